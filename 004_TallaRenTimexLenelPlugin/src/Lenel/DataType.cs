@@ -1,0 +1,15 @@
+namespace TallaRen.Timex.LenelPlugin.Lenel
+{
+    internal enum DataType
+    {
+        Employee,
+        Department,
+        Division,
+        Post,
+        Company,
+        RegPoint,
+        TimeZone,
+        Event,
+        Image
+    }
+}

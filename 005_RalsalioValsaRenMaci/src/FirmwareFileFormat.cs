@@ -1,0 +1,16 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace Ralsalio.ValsaRen.Maci
+{
+    /// <summary>
+    /// Zero selects the MA2G format and 1 the MA5G format.
+    /// </summary>
+    [ComVisible(true)]
+    [Guid("ABFE856F-13C3-40ED-9B9C-5A470D01D21B")]
+    public enum FirmwareFileFormat
+    {
+        MA2G_FIRMWARE_FILE_FORMAT = 0,
+        MA5G_FIRMWARE_FILE_FORMAT = 1
+    }
+}

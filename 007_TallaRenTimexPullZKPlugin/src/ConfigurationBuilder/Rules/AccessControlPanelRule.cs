@@ -1,0 +1,21 @@
+using TallaRen.Timex.SDK.ExternalSystem;
+
+
+namespace TallaRen.Timex.PullZKPlugin.ConfigurationBuilder.Rules
+{
+    /// <summary>
+    /// The panel places no limit on what its descendants accept.
+    /// </summary>
+    internal class AccessControlPanelRule : IRule
+    {
+        public EType NodeType => EType.AccessControlPanel;
+
+        /// <summary>
+        /// Always allows, so this rule never blocks an addition deeper in the tree.
+        /// </summary>
+        public bool CanAddToChild(EType type, PullZKComposite currentComposite)
+        {
+            return true;
+        }
+    }
+}
