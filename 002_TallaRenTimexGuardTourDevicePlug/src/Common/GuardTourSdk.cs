@@ -7,7 +7,7 @@ namespace TallaRen.Timex.GuardTourDevicePlugin.Common
     using System.Reactive.Disposables;
     using System.Reactive.Linq;
     using System.Threading;
-    using TallaRen.ZalmefenGet.ZalmefenLib.LinqEx;
+    using TallaRen.ArmoGet.ArmoLib.LinqEx;
     using TallaRen.Timex.Common.Others;
     using TallaRen.Timex.GuardTourDeviceSDK;
 

@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using TallaRen.ZalmefenGet.ZalmefenLib.LinqEx;
+using TallaRen.ArmoGet.ArmoLib.LinqEx;
 using TallaRen.Timex.Common;
 using TallaRen.Timex.Common.ExternalSystems;
 using TallaRen.Timex.PullZKPlugin.Device.Commands;

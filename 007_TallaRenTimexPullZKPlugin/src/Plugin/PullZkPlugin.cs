@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using TallaRen.ZalmefenGet.ZalmefenLib.LinqEx;
+using TallaRen.ArmoGet.ArmoLib.LinqEx;
 using TallaRen.Timex.Common.ExternalSystems;
 using TallaRen.Timex.PullZKPlugin.Device;
 using TallaRen.Timex.PullZKPlugin.Plugin.Elements;

@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
-using TallaRen.TelveFen.ArmoLib;
-using TallaRen.TelveFen.ArmoLib.LinqEx;
+using TallaRen.ArmoGet.ArmoLib;
+using TallaRen.ArmoGet.ArmoLib.LinqEx;
 using TallaRen.GalvoLor.Communication;
 using TallaRen.Timex.Common.Others;
 using TallaRen.Timex.SDK.ExternalSystem;

@@ -1,5 +1,5 @@
 using System;
-using TallaRen.TelveFen.ArmoLib.LinqEx;
+using TallaRen.ArmoGet.ArmoLib.LinqEx;
 using TallaRen.Timex.Common.Others;
 using TallaRen.Timex.SDK.ExternalSystem;
 using TallaRen.Timex.Shared.CommonClasses;

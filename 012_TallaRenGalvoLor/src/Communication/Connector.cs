@@ -7,7 +7,7 @@ using System.Reactive.Disposables;
 using System.Threading;
 using TallaRen.GalvoLor.Common;
 using TallaRen.GalvoLor.Commands;
-using TallaRen.ZalmefenGet.ZalmefenLib.LinqEx;
+using TallaRen.ArmoGet.ArmoLib.LinqEx;
 
 namespace TallaRen.GalvoLor.Communication
 {

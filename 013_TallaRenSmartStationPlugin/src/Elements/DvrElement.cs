@@ -2,7 +2,7 @@ using TallaRen.Timex.SDK.ExternalSystem;
 using TallaRen.Timex.SDK.ExternalSystem.Events;
 using TallaRen.Timex.SDK.ExternalSystem.Interfaces;
 using TallaRen.Timex.SDK.ExternalSystem.InteractionInterfaces;
-using TallaRen.TelveFen.ArmoLib.LinqEx;
+using TallaRen.ArmoGet.ArmoLib.LinqEx;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -5,7 +5,7 @@ namespace TallaRen.Timex.GlobalLinksPlugin.ChangeAccessLevelOperation {
 	using System.Reactive;
 	using System.Reactive.Concurrency;
 	using System.Reactive.Linq;
-	using TallaRen.TelveFen.ArmoLib.LinqEx;
+	using TallaRen.ArmoGet.ArmoLib.LinqEx;
 	using TallaRen.Timex.Common.Others;
 	using TallaRen.Timex.SDK.GlobalLink.Service;
 	using TallaRen.Timex.SDKService.SDKClasses;

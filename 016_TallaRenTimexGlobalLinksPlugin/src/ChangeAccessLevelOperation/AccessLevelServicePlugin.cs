@@ -3,7 +3,7 @@ namespace TallaRen.Timex.GlobalLinksPlugin.ChangeAccessLevelOperation {
 	using System.Collections.Generic;
 	using System.Linq;
 	using System.Threading;
-	using TallaRen.TelveFen.ArmoLib.LinqEx;
+	using TallaRen.ArmoGet.ArmoLib.LinqEx;
 	using TallaRen.Timex.Common;
 	using TallaRen.Timex.Common.CommonExtensions;
 	using TallaRen.Timex.Common.Controls.EmpsChooser.FilterStrategy;

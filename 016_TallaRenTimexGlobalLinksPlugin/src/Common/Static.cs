@@ -3,7 +3,7 @@ namespace TallaRen.Timex.GlobalLinksPlugin.Common {
 	using System.Collections.Generic;
 	using System.Linq;
 	using System.Reactive.Concurrency;
-	using TallaRen.TelveFen.ArmoLib.LinqEx;
+	using TallaRen.ArmoGet.ArmoLib.LinqEx;
 	using TallaRen.Timex.GlobalLinksPlugin.DeviceOperations.Filters;
 	using TallaRen.Timex.GlobalLinksPlugin.ExternalSystemOperations.ServiceOperations;
 	using TallaRen.Timex.SDK.GlobalLink.UI;

@@ -1,5 +1,5 @@
 using System;
-using TallaRen.ZalmefenGet.ZalmefenLib.LinqEx;
+using TallaRen.ArmoGet.ArmoLib.LinqEx;
 using TallaRen.Timex.Common;
 using TallaRen.Timex.PullZKPlugin.Device;
 using TallaRen.Timex.PullZKPlugin.Device.Commands;

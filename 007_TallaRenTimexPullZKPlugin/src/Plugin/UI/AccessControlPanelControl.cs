@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using TallaRen.ZalmefenGet.ZalmefenLib.LinqEx;
+using TallaRen.ArmoGet.ArmoLib.LinqEx;
 using TallaRen.Timex.Common.ExternalSystems;
 using TallaRen.Timex.Common.Others;
 using TallaRen.Timex.PullZKPlugin.Plugin.Properties;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 
-using TallaRen.ZalmefenGet.ZalmefenLib.LinqEx;
+using TallaRen.ArmoGet.ArmoLib.LinqEx;
 using TallaRen.Timex.Common.Others;
 using TallaRen.Timex.PullZKPlugin.ConfigurationBuilder;
 using TallaRen.Timex.SDK.ExternalSystem;

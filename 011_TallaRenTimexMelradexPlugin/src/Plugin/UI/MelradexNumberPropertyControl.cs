@@ -1,7 +1,7 @@
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using TallaRen.TelveFen.GalnoRen;
+using TallaRen.ArmoGet.ArmoLib;
 using TallaRen.Timex.Common.Others;
 using TallaRen.Timex.SDK.ExternalSystem.UI;
 using TallaRen.Timex.Shared.CommonClasses;

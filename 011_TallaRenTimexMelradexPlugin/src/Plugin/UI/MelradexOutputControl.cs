@@ -1,6 +1,6 @@
 using System.ComponentModel;
 using System.Windows.Forms;
-using TallaRen.TelveFen.ArmoLib.LinqEx;
+using TallaRen.ArmoGet.ArmoLib.LinqEx;
 using TallaRen.Timex.Common.Others;
 using TallaRen.Timex.SDK.ExternalSystem.UI;
 using TallaRen.Timex.Shared.CommonClasses;

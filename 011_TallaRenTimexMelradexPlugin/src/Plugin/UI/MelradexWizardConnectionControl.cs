@@ -1,6 +1,6 @@
 using System;
 using System.ComponentModel;
-using TallaRen.TelveFen.GalnoRen.LinqEx;
+using TallaRen.ArmoGet.ArmoLib.LinqEx;
 using TallaRen.GalvoLor.Communication;
 using TallaRen.Timex.Common.Others;
 using TallaRen.Timex.SDK.ExternalSystem.UI;

@@ -10,7 +10,7 @@ using TallaRen.GalvoLor.Commands.LogServer;
 using TallaRen.GalvoLor.Common;
 using TallaRen.GalvoLor.Data;
 using Gurock.SmartInspect;
-using TallaRen.ZalmefenGet.ZalmefenLib.LinqEx;
+using TallaRen.ArmoGet.ArmoLib.LinqEx;
 
 namespace TallaRen.GalvoLor.Communication.Realtime
 {

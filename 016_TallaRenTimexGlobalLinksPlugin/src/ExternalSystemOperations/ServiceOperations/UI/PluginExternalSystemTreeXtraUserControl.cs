@@ -1,6 +1,6 @@
 namespace TallaRen.Timex.GlobalLinksPlugin.ExternalSystemOperations.ServiceOperations.UI
 {
-    using TelveFen.ArmoLib.LinqEx;
+    using TallaRen.ArmoGet.ArmoLib.LinqEx;
 
     using TallaRen.Timex.Common.Controls.ExternalSystemsTree;
     using TallaRen.Timex.Common.Others;
