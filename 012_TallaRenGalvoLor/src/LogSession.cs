@@ -31,8 +31,9 @@ namespace TallaRen.GalvoLor
                    PropagationFlags.None,
                    AccessControlType.Allow));
                 // The rule goes on the shared parent and inherits to child folders and files, so
-                // every user can write beneath it.
-                Directory.SetAccessControl(projePath, dSecurity);
+                // every user can write beneath it. Folder ACLs exist on Windows only.
+                if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                    Directory.SetAccessControl(projePath, dSecurity);
             }
             // Appends to one file per process, rotating at 50MB and keeping up to 5 parts.
             si.Connections = $"file(filename={path}\\{Process.GetCurrentProcess().ProcessName}.log, append=true, maxsize=\"50MB\", maxparts=5 )";

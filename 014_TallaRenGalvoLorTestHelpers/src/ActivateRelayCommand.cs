@@ -32,8 +32,8 @@ namespace TallaRen.GalvoLor.TestHelpers
                 messageWriter.WriteReserved(1);
                 // Both flags are written as zero, so the relay always goes to the first level with
                 // a permanent state change.
-                messageWriter.Write(0); //0 - первый уровень
-                messageWriter.Write(0); //0 - постоянное изменение состояния
+                messageWriter.Write((byte)0); //0 - первый уровень
+                messageWriter.Write((byte)0); //0 - постоянное изменение состояния
                 messageWriter.WriteReserved(8);
                 return messageWriter.Message;
             }

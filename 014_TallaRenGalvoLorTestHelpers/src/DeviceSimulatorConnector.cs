@@ -75,7 +75,7 @@ namespace TallaRen.GalvoLor.TestHelpers
             try
             {
                 if (socket.Send(package.ToArray()) != package.Count)
-                    throw new GalvoLorException(EErrors.FfmpConnectionError);
+                    throw new GalvoLorException(EErrors.SentAndReceivedBytesCountDoesntMatch);
                 var receivedBytes = new List<byte>();
                 int bytesReceived;
                 var buffer = new byte[1024];
@@ -110,11 +110,11 @@ namespace TallaRen.GalvoLor.TestHelpers
             var reader = new MessageReader(answer);
 
             if (reader.ReadByte() != CommandType) //*CmdType
-                throw new GalvoLorException(EErrors.DeviceCommandTypeMissmatch);
+                throw new GalvoLorException(EErrors.WrongCommandTypeAnswer);
             if (reader.ReadByte() != GroupCommandType) //*CmdGroup          
-                throw new GalvoLorException(EErrors.DeviceGroupCommandMissmatch);
+                throw new GalvoLorException(EErrors.WrongGroupCommandTypeAnswer);
             if (reader.ReadByte() != action) //*CmdActionType            
-                throw new GalvoLorException(EErrors.DeviceActionCommandMissmatch);
+                throw new GalvoLorException(EErrors.WrongCommandActionAnswer);
             //параметр error (bool/uint)
             if (reader.ReadBool())
                 throw new Exception($"Error number {reader.Skip(2).ReadUshort()}");
@@ -126,7 +126,7 @@ namespace TallaRen.GalvoLor.TestHelpers
             // only after the command fields and error flag pass.
             var crc = answer.TakeLast(2).ToList();
             if (!crc.SequenceEqual(Crc16Ccitt.ComputeChecksumBytes(answer.SkipLast(2))))
-                throw new GalvoLorException(EErrors.BadCrc);
+                throw new GalvoLorException(EErrors.CheckSumIsInvalid);
         }
     }
 }

@@ -213,9 +213,9 @@ namespace TallaRen.GalvoLor.Communication
             reader.ReadUshort();
             reader.ReadInt();
 
-            // The checksum is taken over the raw answer, not the decrypted bytes: the last two
-            // bytes against everything before them.
-            if (!answer.TakeLast(2).SequenceEqual(Crc16Ccitt.ComputeChecksumBytes(answer.SkipLast(2))))
+            // The checksum is taken over the decrypted answer: the last two bytes against
+            // everything before them.
+            if (!decrypt.TakeLast(2).SequenceEqual(Crc16Ccitt.ComputeChecksumBytes(decrypt.SkipLast(2))))
             {
                 throw new GalvoLorException(EErrors.CheckSumIsInvalid);
             }

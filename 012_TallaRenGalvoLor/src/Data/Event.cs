@@ -89,6 +89,14 @@ namespace TallaRen.GalvoLor.Data {
             Battery = 120,
         }
 
+        /// <summary>
+        /// The state of a log record; Status holds it as a byte.
+        /// </summary>
+        public enum EStatus : byte {
+            Unread = 0,
+            Read = 1,
+        }
+
         public int Number { get; set; }
 
         public uint ControllerNumber { get; set; }

@@ -25,7 +25,7 @@ namespace TallaRen.GalvoLor.Commands.Events
 			{
 				var reply = new MessageReader(Send());
 				var eventt = reply.ReadEvent();
-				return eventt.Status == Event.EStatus.Read ? eventt : null;
+				return (Event.EStatus)eventt.Status == Event.EStatus.Read ? eventt : null;
 			}
 			catch (GalvoLorException exception)
 			{

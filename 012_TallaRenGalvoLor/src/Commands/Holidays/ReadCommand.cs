@@ -26,8 +26,8 @@ namespace TallaRen.GalvoLor.Commands.Holidays
 
             return
                 new Data.Holidays(
-                    years.Where(item => item > 0)
-                        .Select((year, index) => new DateTime(year, months[index], days[index])));
+                    years.Select((year, index) => new { year, index }).Where(item => item.year > 0)
+                        .Select(item => new DateTime(item.year, months[item.index], days[item.index])));
         }
     }
 }
