@@ -1,0 +1,63 @@
+namespace TallaRen.Timex.SatelSdk.Protocol
+{
+    /// <summary>
+    /// Command codes of the integration protocol. A read is answered with the same code and its data; a control
+    /// command (user code first) is answered with <see cref="Result"/>.
+    /// </summary>
+    internal enum ECommand : byte
+    {
+        ZonesViolation = 0x00,
+        ZonesTamper = 0x01,
+        ZonesAlarm = 0x02,
+        ZonesTamperAlarm = 0x03,
+        ZonesAlarmMemory = 0x04,
+        ZonesTamperAlarmMemory = 0x05,
+        ZonesBypass = 0x06,
+        ZonesNoViolationTrouble = 0x07,
+        ZonesLongViolationTrouble = 0x08,
+        PartitionsArmedSuppressed = 0x09,
+        PartitionsArmedReally = 0x0A,
+        PartitionsArmedInMode2 = 0x0B,
+        PartitionsArmedInMode3 = 0x0C,
+        PartitionsWith1StCodeEntered = 0x0D,
+        PartitionsEntryTime = 0x0E,
+        PartitionsExitTimeGt10S = 0x0F,
+        PartitionsExitTimeLt10S = 0x10,
+        PartitionsTemporaryBlocked = 0x11,
+        PartitionsBlockedForGuardRound = 0x12,
+        PartitionsAlarm = 0x13,
+        PartitionsFireAlarm = 0x14,
+        PartitionsAlarmMemory = 0x15,
+        PartitionsFireAlarmMemory = 0x16,
+        OutputsState = 0x17,
+        DoorsOpened = 0x18,
+        DoorsOpenedTooLong = 0x19,
+        Troubles1 = 0x1B,
+        Troubles2 = 0x1C,
+        Troubles3 = 0x1D,
+        Troubles4 = 0x1E,
+        Troubles5 = 0x1F,
+        TroublesMemory1 = 0x20,
+        TroublesMemory2 = 0x21,
+        TroublesMemory3 = 0x22,
+        TroublesMemory4 = 0x23,
+        TroublesMemory5 = 0x24,
+        PartitionsWithViolatedZones = 0x25,
+        ZonesIsolate = 0x26,
+        ReadVersion = 0x7C,
+        ArmInMode0 = 0x80,
+        ArmInMode1 = 0x81,
+        ArmInMode2 = 0x82,
+        ArmInMode3 = 0x83,
+        Disarm = 0x84,
+        ClearAlarm = 0x85,
+        BypassZones = 0x86,
+        UnbypassZones = 0x87,
+        OutputsOn = 0x88,
+        OutputsOff = 0x89,
+        ReadEvent = 0x8C,
+        SetClock = 0x8E,
+        ReadName = 0xEE,
+        Result = 0xEF
+    }
+}
