@@ -33,6 +33,8 @@ namespace Ralsalio.ValsaRen.Maci
         DIN_V66400_CS = 125,
         DIN_V66400_CS_AA = 124,
         BIOSCRYPT = 197,
+        BIO_DATA_FORMAT_MO = 0x01,
+        Ansiiso = 66,
         PKLITE = 0xCC
     }
 }

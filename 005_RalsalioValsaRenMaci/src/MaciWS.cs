@@ -419,6 +419,10 @@ namespace Ralsalio.ValsaRen.Maci
 		LOG_ACTION_USR_TIMED_ANTI_PASSBACK						= 42,
 		LOG_ACTION_SENSOR_RECOVERY_START						= 43,
 		LOG_ACTION_SENSOR_RECOVERY_END							= 44,
+		// Names the Sagem plugin reads the entry and refusal actions by.
+		PeopleEnter												= LOG_ACTION_USER_CONTROL_SUCCESSFUL,
+		AccessDeniedPass										= LOG_ACTION_USER_ID_NOT_IN_DB,
+		AccessDeniedAny											= LOG_ACTION_BIOMETRIC_MISMATCH,
 		/// <summary>
 		/// LOG_ACTION_MAX_CODE is one past the last real action, so 45 bounds the valid range
 		/// 0..44; raise it whenever a new action is added.
