@@ -87,7 +87,7 @@ namespace MSO
 
         public static void config_delete(config* cfg) => Marshal.FreeHGlobal((IntPtr)cfg);
 
-        /// <summary>Opens the sensor with this id; null when none is plugged in.</summary>
+        /// <summary>Opens the sensor with this id; null when none is plugged in (one that is answers at once, so the timeout is not waited).</summary>
         public static device_handle* device_open(string id, int timeout)
         {
             var s = sensor.find(id);
