@@ -117,13 +117,13 @@ namespace TallaRen.Timex.LenelPlugin.Lenel
             timexUnitOfWork.CommitChangesWithConstraint();
             // The notification handlers refresh controller data on the same event loop as the
             // import passes, so they never run at the same time as a pass on this unit of work.
-            NotificationExtensions.GetObserver(ENotificationType.ControllersRegPointREFType)
+            NotificationExtensions.GetObserver(ENotificationType.RegistrationPoints)
                 .ObserveOn(scheduler)
                 .Subscribe(item => { timexUnitOfWork.ControllerRegistrationPoints.ReloadOrAdd(item.ToList()); }, cancellationToken);
-            NotificationExtensions.GetObserver(ENotificationType.GlobalAccessLevelsType)
+            NotificationExtensions.GetObserver(ENotificationType.Employees)
                 .ObserveOn(scheduler)
                 .Subscribe(item => { timexUnitOfWork.ControllerEmployees.ReloadOrAdd(item.ToList()); }, exception => exception.Log(), cancellationToken);
-            NotificationExtensions.GetObserver(ENotificationType.ControllerLevelsAccessType)
+            NotificationExtensions.GetObserver(ENotificationType.AccessLevels)
                 .ObserveOn(scheduler)
                 .Subscribe(item => { timexUnitOfWork.ControllerUrovniDostupa.ReloadOrAdd(item.ToList()); }, exception => exception.Log(), cancellationToken);
             ImportAction(scheduler, cancellationToken, importEventsFrom, timexUnitOfWork, "LenelRealtime", integrKey, lastEvents);

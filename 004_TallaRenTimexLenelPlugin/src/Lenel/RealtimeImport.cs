@@ -158,31 +158,31 @@ namespace TallaRen.Timex.LenelPlugin.Lenel
                 return;
             }
 
-            ENotificationType.ControllerEmployeesChanged.GetObserver()
+            ENotificationType.Employees.GetObserver()
                 .ObserveOn(scheduler)
                 .Subscribe(item => { timexUnitOfWork.ControllerEmployees.ReloadOrAdd(item.ToList()); },
                     exception => exception.Log(), cancellationTokenSource.Token);
-            ENotificationType.ControllerWorkingAreasChanged.GetObserver()
+            ENotificationType.WorkingAreas.GetObserver()
                 .ObserveOn(scheduler)
                 .Subscribe(item => { timexUnitOfWork.ControllerWorkingAreas.ReloadOrAdd(item.ToList()); },
                     exception => exception.Log(), cancellationTokenSource.Token);
-            ENotificationType.ControllerWorkGraphicsLineChanged.GetObserver()
+            ENotificationType.Schedules.GetObserver()
                 .ObserveOn(scheduler)
                 .Subscribe(item => { timexUnitOfWork.ControllerGrafikRaboti.ReloadOrAdd(item.ToList()); },
                     exception => exception.Log(), cancellationTokenSource.Token);
-            ENotificationType.ControllerDepartmentsChanged.GetObserver()
+            ENotificationType.Departments.GetObserver()
                 .ObserveOn(scheduler)
                 .Subscribe(item => { timexUnitOfWork.ControllerDepartments.ReloadOrAdd(item.ToList()); },
                     exception => exception.Log(), cancellationTokenSource.Token);
-            ENotificationType.ControllerPostsChanged.GetObserver()
+            ENotificationType.Posts.GetObserver()
                 .ObserveOn(scheduler)
                 .Subscribe(item => { postManager.Reload(); },
                     exception => exception.Log(), cancellationTokenSource.Token);
-            ENotificationType.ControllerAccessLevelsChanged.GetObserver()
+            ENotificationType.AccessLevels.GetObserver()
                 .ObserveOn(scheduler)
                 .Subscribe(item => { timexUnitOfWork.ControllerUrovniDostupa.ReloadOrAdd(item.ToList()); },
                     exception => exception.Log(), cancellationTokenSource.Token);
-            ENotificationType.ControllerRegistrationPointsChanged.GetObserver()
+            ENotificationType.RegistrationPoints.GetObserver()
                 .ObserveOn(scheduler)
                 .Subscribe(item => { timexUnitOfWork.ControllerRegistrationPoints.ReloadOrAdd(item.ToList()); },
                     exception => exception.Log(), cancellationTokenSource.Token);

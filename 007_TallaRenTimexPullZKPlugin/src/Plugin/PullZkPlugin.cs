@@ -51,7 +51,7 @@ namespace TallaRen.Timex.PullZKPlugin.Plugin
                 (sdk, session, ids) => sdk.GetLogicalTimeZones(session, ids),
                 item => item.Oid,
                 item => item.IsDeleted,
-                ENotificationType.ADD_NEW | ENotificationType.MODIFIED | ENotificationType.DELETED);
+                ENotificationType.LogicalTimeZones);
             // Subscription is released in Dispose; the two calls must stay paired.
             this.repoTimeZones.SubscribeOnChanges();
             // Types mapped to null have no settings control; types missing from the map make

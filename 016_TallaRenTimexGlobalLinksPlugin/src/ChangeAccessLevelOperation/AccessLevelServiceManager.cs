@@ -30,17 +30,17 @@ namespace TallaRen.Timex.GlobalLinksPlugin.ChangeAccessLevelOperation {
 		/// </summary>
 		public void Init(EventLoopScheduler scheduler) {
 			uow = new TimexUnitOfWork();
-			observers.Add(ENotificationType.EmployeesChanged.GetObserver().Subscribe(ids =>
+			observers.Add(ENotificationType.Employees.GetObserver().Subscribe(ids =>
 				  scheduler.Schedule(() => uow.ControllerEmployees.ReloadOrAdd(ids.ToList()), ex => CommonExtensions.Log(ex))));
-			observers.Add(ENotificationType.DepartmentsChanged.GetObserver().Subscribe(ids =>
+			observers.Add(ENotificationType.Departments.GetObserver().Subscribe(ids =>
 				  scheduler.Schedule(() => uow.ControllerDepartments.ReloadOrAdd(ids.ToList()), ex => CommonExtensions.Log(ex))));
-			observers.Add(ENotificationType.AccessLevelChanged.GetObserver().Subscribe(ids =>
+			observers.Add(ENotificationType.AccessLevels.GetObserver().Subscribe(ids =>
 				  scheduler.Schedule(() => uow.ControllerUrovniDostupa.ReloadOrAdd(ids.ToList()), ex => CommonExtensions.Log(ex))));
-			observers.Add(ENotificationType.GroupedCategoriesChanged.GetObserver().Subscribe(ids =>
+			observers.Add(ENotificationType.GroupCategories.GetObserver().Subscribe(ids =>
 				  scheduler.Schedule(() => uow.ControllerGroupedCategories.ReloadOrAdd(ids.ToList())), ex => CommonExtensions.Log(ex)));
-			observers.Add(ENotificationType.ChangeExternalSystem.GetObserver().Subscribe(ids =>
+			observers.Add(ENotificationType.Systems.GetObserver().Subscribe(ids =>
 				  scheduler.Schedule(() => uow.ControllerExternalSystemObjects.ReloadOrAdd(ids.ToList()), ex => CommonExtensions.Log(ex))));
-			observers.Add(ENotificationType.ChangeExternalSystemPlugin.GetObserver().Subscribe(ids =>
+			observers.Add(ENotificationType.PluginsOfSystem.GetObserver().Subscribe(ids =>
 				  scheduler.Schedule(() => uow.ControllerExternalSystemPlugin.ReloadOrAdd(ids.ToList()), ex => CommonExtensions.Log(ex))));
 		}
 

@@ -57,19 +57,19 @@ namespace TallaRen.Timex.GlobalLinksPlugin.ChangeAccessLevelOperation
             // Each notification reloads or adds the given ids in the shared unit of work, so every
             // open screen sees new records. The subscriptions are kept so Dispose can end them.
             this.observers.Add(
-                GlobalLinksPluginHelper.GetObservableCurrentSyncContext(ENotificationType.EmployeeAdded)
+                GlobalLinksPluginHelper.GetObservableCurrentSyncContext(ENotificationType.Employees)
                 .Subscribe(ids => this.uow.ControllerEmployees.ReloadOrAdd(ids.ToList())));
 
             this.observers.Add(
-                GlobalLinksPluginHelper.GetObservableCurrentSyncContext(ENotificationType.DepartmentAdded)
+                GlobalLinksPluginHelper.GetObservableCurrentSyncContext(ENotificationType.Departments)
                 .Subscribe(ids => this.uow.ControllerDepartments.ReloadOrAdd(ids.ToList())));
 
             this.observers.Add(
-                GlobalLinksPluginHelper.GetObservableCurrentSyncContext(ENotificationType.AccessLevelAdded)
+                GlobalLinksPluginHelper.GetObservableCurrentSyncContext(ENotificationType.AccessLevels)
                 .Subscribe(ids => this.uow.ControllerUrovniDostupa.ReloadOrAdd(ids.ToList())));
 
             this.observers.Add(
-                GlobalLinksPluginHelper.GetObservableCurrentSyncContext(ENotificationType.ObjectGroupAdded)
+                GlobalLinksPluginHelper.GetObservableCurrentSyncContext(ENotificationType.GroupCategories)
                 .Subscribe(ids => this.uow.ControllerGroupedCategories.ReloadOrAdd(ids.ToList())));
         }
 

@@ -61,7 +61,7 @@ namespace TallaRen.Timex.MelradexPlugin.MelradexUploader.ReaderIndication
                 timexUnitOfWork.ControllerEmployees.Collection.Load();
                 // Change notices are marshalled onto the scheduler so reloads never run
                 // concurrently with GetEmps.
-                disposable.Add(ENotificationType.TimexTimeZones.GetObserver().ObserveOn(scheduler).Subscribe(item =>
+                disposable.Add(ENotificationType.LogicalTimeZones.GetObserver().ObserveOn(scheduler).Subscribe(item =>
                 {
                     timexUnitOfWork.ControllerTimexTimeZones.ReloadOrAdd(item.ToList());
                     // Only marks the employee list stale; the rebuild is deferred to the next
@@ -71,7 +71,7 @@ namespace TallaRen.Timex.MelradexPlugin.MelradexUploader.ReaderIndication
                 {
                     exception.Log();
                 }));
-                disposable.Add(ENotificationType.SKDControl.GetObserver().ObserveOn(scheduler).Subscribe(item =>
+                disposable.Add(ENotificationType.AccessLevels.GetObserver().ObserveOn(scheduler).Subscribe(item =>
                 {
                     timexUnitOfWork.ControllerUrovniDostupa.ReloadOrAdd(item.ToList());
                     needUpdateEmps = true;

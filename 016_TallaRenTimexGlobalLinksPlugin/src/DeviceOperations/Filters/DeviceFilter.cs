@@ -12,7 +12,7 @@ namespace TallaRen.Timex.GlobalLinksPlugin.DeviceOperations.Filters
     /// <summary>
     /// Ties this filter to device-change notifications and the Device1XPO source type.
     /// </summary>
-    [OperationSource(ENotificationType.MOD_Device, typeof(Device1XPO))]
+    [OperationSource(ENotificationType.DevicesForService, typeof(Device1XPO))]
     internal class DeviceFilter : IOperationFilter
     {
         public IEnumerable<SourceXPO> FilterCollection(IEnumerable<SourceXPO> collection,

@@ -12,7 +12,7 @@ namespace TallaRen.Timex.GlobalLinksPlugin.DeviceOperations.Filters
     /// <summary>
     /// Ties this filter to output-change notifications and the VihodXPO source type.
     /// </summary>
-    [OperationSource(ENotificationType.MOD_Output, typeof(VihodXPO))]
+    [OperationSource(ENotificationType.Outputs, typeof(VihodXPO))]
     internal class OutputFilter : IOperationFilter
     {
         public IEnumerable<SourceXPO> FilterCollection(IEnumerable<SourceXPO> collection,

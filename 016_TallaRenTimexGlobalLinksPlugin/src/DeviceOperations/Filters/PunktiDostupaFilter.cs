@@ -12,7 +12,7 @@ namespace TallaRen.Timex.GlobalLinksPlugin.DeviceOperations.Filters
     /// <summary>
     /// Ties this filter to access-point-change notifications and the PunktDostupa2XPO source type.
     /// </summary>
-    [OperationSource(ENotificationType.MOD_DoorPoint, typeof(PunktDostupa2XPO))]
+    [OperationSource(ENotificationType.AccessPoints, typeof(PunktDostupa2XPO))]
     internal class PunktiDostupaFilter : IOperationFilter
     {
         public IEnumerable<SourceXPO> FilterCollection(IEnumerable<SourceXPO> collection,

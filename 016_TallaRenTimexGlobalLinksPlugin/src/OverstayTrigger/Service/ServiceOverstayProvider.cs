@@ -53,7 +53,7 @@ namespace TallaRen.Timex.GlobalLinksPlugin.OverstayTrigger.Service
                     scheduler.Schedule(() => this.timexUnitOfWork.ControllerDepartments.ReloadOrAdd(ids.ToList()), ex => ex.Log())));
             this.observers.Add(ENotificationType.Areas.GetObserver().Subscribe(ids =>
                     scheduler.Schedule(() => this.timexUnitOfWork.ControllerAreas.ReloadOrAdd(ids.ToList()), ex => ex.Log())));
-            this.observers.Add(ENotificationType.VhodVOblastEvent.GetObserver()
+            this.observers.Add(ENotificationType.EnterAreaEvents.GetObserver()
                 .Subscribe(ids => scheduler.Schedule(() => this.OnNewEvents(ids), ex => ex.Log())));
         }
 

@@ -36,7 +36,7 @@ namespace TallaRen.Timex.GlobalLinksPlugin.OverstayTrigger.UI
             this.observers.Add(GlobalLinksPluginHelper.GetObservableCurrentSyncContext(ENotificationType.Areas).Subscribe(ids => this.timexUnitOfWork.ControllerAreas.ReloadOrAdd(ids.ToList())));
             this.observers.Add(GlobalLinksPluginHelper.GetObservableCurrentSyncContext(ENotificationType.Employees).Subscribe(ids => this.timexUnitOfWork.ControllerEmployees.ReloadOrAdd(ids.ToList())));
             this.observers.Add(GlobalLinksPluginHelper.GetObservableCurrentSyncContext(ENotificationType.Departments).Subscribe(ids => this.timexUnitOfWork.ControllerDepartments.ReloadOrAdd(ids.ToList())));
-            this.observers.Add(GlobalLinksPluginHelper.GetObservableCurrentSyncContext(ENotificationType.GroupedCategories).Subscribe(ids => this.timexUnitOfWork.ControllerGroupedCategories.ReloadOrAdd(ids.ToList())));
+            this.observers.Add(GlobalLinksPluginHelper.GetObservableCurrentSyncContext(ENotificationType.GroupCategories).Subscribe(ids => this.timexUnitOfWork.ControllerGroupedCategories.ReloadOrAdd(ids.ToList())));
             SetupUI();
             // The field descriptions are localized, so they are rebuilt whenever the culture
             // changes.

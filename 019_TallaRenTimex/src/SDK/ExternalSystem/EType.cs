@@ -45,5 +45,6 @@ namespace TallaRen.Timex.SDK.ExternalSystem
         ioPair = 36,
         iot = 37,
         timeZone = 38,
+        @lock = 39,
     }
 }

@@ -100,11 +100,11 @@ namespace TallaRen.Timex.GlobalLinksPlugin.ExternalSystemOperations.PlayOnlineVi
             // thread.
             this.observer = new CompositeDisposable
             {
-                ENotificationType.ControllerExternalSystemObjectsLoaded.GetObserver()
+                ENotificationType.Systems.GetObserver()
                     .ObserveOn(scheduler)
                     .Subscribe(item => this.timexUnitOfWork.ControllerExternalSystemObjects.ReloadOrAdd(item.ToList())),
 
-                ENotificationType.ControllerRabochieStanciiLoaded.GetObserver()
+                ENotificationType.Workstations.GetObserver()
                     .ObserveOn(scheduler)
                     .Subscribe(item => this.timexUnitOfWork.ControllerRabochieStancii.ReloadOrAdd(item.ToList()))
             };

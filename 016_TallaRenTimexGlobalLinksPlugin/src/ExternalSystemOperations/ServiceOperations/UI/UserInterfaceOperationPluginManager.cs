@@ -33,8 +33,8 @@ namespace TallaRen.Timex.GlobalLinksPlugin.ExternalSystemOperations.ServiceOpera
             // Change notifications reload the matching controller on the context captured here, so
             // the manager must be created on the UI thread.
             this.observers.Add(ENotificationType.Services.GetObserver().ObserveOn(System.Threading.SynchronizationContext.Current).Subscribe(ids => this.timexUnitOfWork.ControllerServices.ReloadOrAdd(ids.ToList())));
-            this.observers.Add(ENotificationType.ExternalSystemOperations.GetObserver().ObserveOn(System.Threading.SynchronizationContext.Current).Subscribe(ids => this.timexUnitOfWork.ControllerExternalSystemObjects.ReloadOrAdd(ids.ToList())));
-            this.observers.Add(ENotificationType.ExternalSystems.GetObserver().ObserveOn(System.Threading.SynchronizationContext.Current).Subscribe(ids => this.timexUnitOfWork.ControllerExternalSystemPlugin.ReloadOrAdd(ids.ToList())));
+            this.observers.Add(ENotificationType.Systems.GetObserver().ObserveOn(System.Threading.SynchronizationContext.Current).Subscribe(ids => this.timexUnitOfWork.ControllerExternalSystemObjects.ReloadOrAdd(ids.ToList())));
+            this.observers.Add(ENotificationType.PluginsOfSystem.GetObserver().ObserveOn(System.Threading.SynchronizationContext.Current).Subscribe(ids => this.timexUnitOfWork.ControllerExternalSystemPlugin.ReloadOrAdd(ids.ToList())));
         }
 
         public void Dispose()

@@ -23,19 +23,19 @@ namespace TallaRen.Timex.Common.DBObserverService
                 // Access-granted variants each have their own callback; keep the case label and
                 // the callback name paired when adding a variant, since the compiler cannot catch
                 // a swapped pairing.
-                case ENotificationType.AccessGrantedDoorStayClosed:
+                case ENotificationType.AccessGrantedDoorStayClosedEvents:
                     callbackClient.OnAccessGrantedDoorStayClosedEvents(ids);
                     return;
-                case ENotificationType.AccessGrantedEmergencyCode:
+                case ENotificationType.AccessGrantedEmergencyCodeEvents:
                     callbackClient.OnAccessGrantedEmergencyCodeEvents(ids);
                     return;
-                case ENotificationType.AccessGrantedEnterOk:
+                case ENotificationType.AccessGrantedEnterOkEvents:
                     callbackClient.OnAccessGrantedEnterOkEvents(ids);
                     return;
-                case ENotificationType.AccessGranted:
+                case ENotificationType.AccessGrantedEvents:
                     callbackClient.OnAccessGrantedEvents(ids);
                     return;
-                case ENotificationType.AccessGrantedMultiCard:
+                case ENotificationType.AccessGrantedMultiCardEvents:
                     callbackClient.OnAccessGrantedMultiCardEvents(ids);
                     return;
                 case ENotificationType.AccessLevels:
@@ -47,7 +47,7 @@ namespace TallaRen.Timex.Common.DBObserverService
                 case ENotificationType.AccessPointsStatuses:
                     callbackClient.OnAccessPointsStatuses(ids);
                     return;
-                case ENotificationType.AccessUnderDuress:
+                case ENotificationType.AccessUnderDuressEvents:
                     callbackClient.OnAccessUnderDuressEvents(ids);
                     return;
                 case ENotificationType.Adjustments:
@@ -61,33 +61,33 @@ namespace TallaRen.Timex.Common.DBObserverService
                     return;
                 // Arm types do not follow the name-to-method pattern: ArmAccepted goes to
                 // OnArmEvents and ArmNotAccepted goes to OnArmFailedEvents.
-                case ENotificationType.ArmAccepted:
+                case ENotificationType.ArmEvents:
                     callbackClient.OnArmEvents(ids);
                     return;
-                case ENotificationType.ArmNotAccepted:
+                case ENotificationType.ArmFailedEvents:
                     callbackClient.OnArmFailedEvents(ids);
                     return;
-                case ENotificationType.Attack:
+                case ENotificationType.AttackEvents:
                     callbackClient.OnAttackEvents(ids);
                     return;
-                case ENotificationType.AttackRestored:
+                case ENotificationType.AttackRestoredEvents:
                     callbackClient.OnAttackRestoredEvents(ids);
                     return;
                 // Audit login and logout types drop the "User" part of the type name in the
                 // callback name (OnAuditLogInEvents, OnAuditLogOutEvents).
-                case ENotificationType.AuditUserLoggedIn:
+                case ENotificationType.AuditLogInEvents:
                     callbackClient.OnAuditLogInEvents(ids);
                     return;
-                case ENotificationType.AuditUserLoggedOut:
+                case ENotificationType.AuditLogOutEvents:
                     callbackClient.OnAuditLogOutEvents(ids);
                     return;
-                case ENotificationType.AuditObjectChanged:
+                case ENotificationType.AuditObjectChangedEvents:
                     callbackClient.OnAuditObjectChangedEvents(ids);
                     return;
-                case ENotificationType.AuditObjectCreated:
+                case ENotificationType.AuditObjectCreatedEvents:
                     callbackClient.OnAuditObjectCreatedEvents(ids);
                     return;
-                case ENotificationType.AuditObjectDeleted:
+                case ENotificationType.AuditObjectDeletedEvents:
                     callbackClient.OnAuditObjectDeletedEvents(ids);
                     return;
                 case ENotificationType.BaseCheckPoints:
@@ -96,30 +96,30 @@ namespace TallaRen.Timex.Common.DBObserverService
                 case ENotificationType.BasePluginGlobalLinks:
                     callbackClient.OnBasePluginGlobalLinks(ids);
                     return;
-                case ENotificationType.BreakingDevice:
+                case ENotificationType.BreakingDeviceEvents:
                     callbackClient.OnBreakingDeviceEvents(ids);
                     return;
-                case ENotificationType.Burglary:
+                case ENotificationType.BurglaryEvents:
                     callbackClient.OnBurglaryEvents(ids);
                     return;
                 // The enum member is spelled BurgleryRestored while the callback is
                 // OnBurglaryRestoredEvents; both names must stay as they are to match the enum and
                 // the generated client.
-                case ENotificationType.BurgleryRestored:
+                case ENotificationType.BurglaryRestoredEvents:
                     callbackClient.OnBurglaryRestoredEvents(ids);
                     return;
-                case ENotificationType.Bypass:
+                case ENotificationType.BypassEvents:
                     callbackClient.OnBypassEvents(ids);
                     return;
                 // CheckPoints goes to OnCheckPointEvents, not an OnCheckPoints method, unlike
                 // BaseCheckPoints just above.
-                case ENotificationType.CheckPoints:
+                case ENotificationType.CheckPointEvents:
                     callbackClient.OnCheckPointEvents(ids);
                     return;
-                case ENotificationType.ConnectionLost:
+                case ENotificationType.ConnectionLostEvents:
                     callbackClient.OnConnectionLostEvents(ids);
                     return;
-                case ENotificationType.ConnectionRestored:
+                case ENotificationType.ConnectionRestoredEvents:
                     callbackClient.OnConnectionRestoredEvents(ids);
                     return;
                 case ENotificationType.DailyRoutes:
@@ -131,16 +131,16 @@ namespace TallaRen.Timex.Common.DBObserverService
                 case ENotificationType.Departments:
                     callbackClient.OnDepartments(ids);
                     return;
-                case ENotificationType.DeviceConnected:
+                case ENotificationType.DeviceConnectedEvents:
                     callbackClient.OnDeviceConnectedEvents(ids);
                     return;
-                case ENotificationType.DeviceDisconnected:
+                case ENotificationType.DeviceDisconnectedEvents:
                     callbackClient.OnDeviceDisconnectedEvents(ids);
                     return;
                 case ENotificationType.DeviceFirmwares:
                     callbackClient.OnDeviceFirmwares(ids);
                     return;
-                case ENotificationType.DeviceRebooted:
+                case ENotificationType.DeviceRebootedEvents:
                     callbackClient.OnDeviceRebootedEvents(ids);
                     return;
                 case ENotificationType.DevicesForService:
@@ -148,7 +148,7 @@ namespace TallaRen.Timex.Common.DBObserverService
                     return;
                 // The enum uses "Ui" while the client method uses "UI"; the same holds for
                 // OperationsForUi below.
-                case ENotificationType.DevicesForUi:
+                case ENotificationType.DevicesForUI:
                     callbackClient.OnDevicesForUI(ids);
                     return;
                 case ENotificationType.DevicesStatuses:
@@ -157,91 +157,91 @@ namespace TallaRen.Timex.Common.DBObserverService
                 case ENotificationType.DirectedAreas:
                     callbackClient.OnDirectedAreas(ids);
                     return;
-                case ENotificationType.Disarm:
+                case ENotificationType.DisarmEvents:
                     callbackClient.OnDisarmEvents(ids);
                     return;
-                case ENotificationType.DoorBlockedByRemote:
+                case ENotificationType.DoorBlockedByRemoteEvents:
                     callbackClient.OnDoorBlockedByRemoteEvents(ids);
                     return;
-                case ENotificationType.DoorBlockedByTimeZone:
+                case ENotificationType.DoorBlockedByTimeZoneEvents:
                     callbackClient.OnDoorBlockedByTimeZoneEvents(ids);
                     return;
-                case ENotificationType.DoorBlockedTrigger:
+                case ENotificationType.DoorBlockedTriggerEvents:
                     callbackClient.OnDoorBlockedTriggerEvents(ids);
                     return;
-                case ENotificationType.DoorBreakOff:
+                case ENotificationType.DoorBreakOffEvents:
                     callbackClient.OnDoorBreakOffEvents(ids);
                     return;
-                case ENotificationType.DoorBreakOn:
+                case ENotificationType.DoorBreakOnEvents:
                     callbackClient.OnDoorBreakOnEvents(ids);
                     return;
-                case ENotificationType.DoorClosed:
+                case ENotificationType.DoorClosedEvents:
                     callbackClient.OnDoorClosedEvents(ids);
                     return;
-                case ENotificationType.DoorClosedOnCommand:
+                case ENotificationType.DoorClosedOnCommandEvents:
                     callbackClient.OnDoorClosedOnCommandEvents(ids);
                     return;
-                case ENotificationType.DoorDeactivated:
+                case ENotificationType.DoorDeactivatedEvents:
                     callbackClient.OnDoorDeactivatedEvents(ids);
                     return;
-                case ENotificationType.DoorDeactivatedExitButton:
+                case ENotificationType.DoorDeactivatedExitButtonEvents:
                     callbackClient.OnDoorDeactivatedExitButtonEvents(ids);
                     return;
-                case ENotificationType.DoorOpenedByOperator:
+                case ENotificationType.DoorOpenedByOperatorEvents:
                     callbackClient.OnDoorOpenedByOperatorEvents(ids);
                     return;
-                case ENotificationType.DoorOpened:
+                case ENotificationType.DoorOpenedEvents:
                     callbackClient.OnDoorOpenedEvents(ids);
                     return;
-                case ENotificationType.DoorOpenedTooLong:
+                case ENotificationType.DoorOpenedTooLongEvents:
                     callbackClient.OnDoorOpenedTooLongEvents(ids);
                     return;
-                case ENotificationType.DoorOpenedTooLongOff:
+                case ENotificationType.DoorOpenedTooLongOffEvents:
                     callbackClient.OnDoorOpenedTooLongOffEvents(ids);
                     return;
-                case ENotificationType.DoorOpenedTooLongOn:
+                case ENotificationType.DoorOpenedTooLongOnEvents:
                     callbackClient.OnDoorOpenedTooLongOnEvents(ids);
                     return;
-                case ENotificationType.DoorOpenedUnexpectedly:
+                case ENotificationType.DoorOpenedUnexpectedlyEvents:
                     callbackClient.OnDoorOpenedUnexpectedlyEvents(ids);
                     return;
-                case ENotificationType.DoorTriggeredOnCommand:
+                case ENotificationType.DoorTriggeredOnCommandEvents:
                     callbackClient.OnDoorTriggeredOnCommandEvents(ids);
                     return;
-                case ENotificationType.DoorUnblockedByFirstAccess:
+                case ENotificationType.DoorUnblockedByFirstAccessEvents:
                     callbackClient.OnDoorUnblockedByFirstAccessEvents(ids);
                     return;
-                case ENotificationType.DoorUnblockedByRemote:
+                case ENotificationType.DoorUnblockedByRemoteEvents:
                     callbackClient.OnDoorUnblockedByRemoteEvents(ids);
                     return;
-                case ENotificationType.DoorUnblockedByTimeZone:
+                case ENotificationType.DoorUnblockedByTimeZoneEvents:
                     callbackClient.OnDoorUnblockedByTimeZoneEvents(ids);
                     return;
-                case ENotificationType.DoorUnblockedTrigger:
+                case ENotificationType.DoorUnblockedTriggerEvents:
                     callbackClient.OnDoorUnblockedTriggerEvents(ids);
                     return;
-                case ENotificationType.DrvChannelWarning:
+                case ENotificationType.DrvChannelWarningEvents:
                     callbackClient.OnDrvChannelWarningEvents(ids);
                     return;
-                case ENotificationType.Duress:
+                case ENotificationType.DuressEvents:
                     callbackClient.OnDuressEvents(ids);
                     return;
-                case ENotificationType.DuressRestored:
+                case ENotificationType.DuressRestoredEvents:
                     callbackClient.OnDuressRestoredEvents(ids);
                     return;
-                case ENotificationType.DvrChannelAlarm:
+                case ENotificationType.DvrChannelAlarmEvents:
                     callbackClient.OnDvrChannelAlarmEvents(ids);
                     return;
-                case ENotificationType.DvrChannelInfo:
+                case ENotificationType.DvrChannelInfoEvents:
                     callbackClient.OnDvrChannelInfoEvents(ids);
                     return;
-                case ENotificationType.DvrDeviceAlarm:
+                case ENotificationType.DvrDeviceAlarmEvents:
                     callbackClient.OnDvrDeviceAlarmEvents(ids);
                     return;
-                case ENotificationType.DvrDeviceInfo:
+                case ENotificationType.DvrDeviceInfoEvents:
                     callbackClient.OnDvrDeviceInfoEvents(ids);
                     return;
-                case ENotificationType.DvrDeviceWarning:
+                case ENotificationType.DvrDeviceWarningEvents:
                     callbackClient.OnDvrDeviceWarningEvents(ids);
                     return;
                 case ENotificationType.Employees:
@@ -250,7 +250,7 @@ namespace TallaRen.Timex.Common.DBObserverService
                 case ENotificationType.EmployeesStatuses:
                     callbackClient.OnEmployeesStatuses(ids);
                     return;
-                case ENotificationType.EnterArea:
+                case ENotificationType.EnterAreaEvents:
                     callbackClient.OnEnterAreaEvents(ids);
                     return;
                 case ENotificationType.Events:
@@ -258,22 +258,22 @@ namespace TallaRen.Timex.Common.DBObserverService
                     return;
                 // ExitButtonPressed goes to OnExitButtonEvents, not a method named after the full
                 // type.
-                case ENotificationType.ExitButtonPressed:
+                case ENotificationType.ExitButtonEvents:
                     callbackClient.OnExitButtonEvents(ids);
                     return;
-                case ENotificationType.ExpiredValidityPeriod:
+                case ENotificationType.ExpiredValidityPeriodEvents:
                     callbackClient.OnExpiredValidityPeriodEvents(ids);
                     return;
                 case ENotificationType.FilteringSettings:
                     callbackClient.OnFilteringSettings(ids);
                     return;
-                case ENotificationType.Fire:
+                case ENotificationType.FireEvents:
                     callbackClient.OnFireEvents(ids);
                     return;
-                case ENotificationType.FireRestored:
+                case ENotificationType.FireRestoredEvents:
                     callbackClient.OnFireRestoredEvents(ids);
                     return;
-                case ENotificationType.GlobalLink:
+                case ENotificationType.GlobalLinkEvents:
                     callbackClient.OnGlobalLinkEvents(ids);
                     return;
                 case ENotificationType.GlobalLinks:
@@ -285,40 +285,40 @@ namespace TallaRen.Timex.Common.DBObserverService
                 case ENotificationType.GroupCategories:
                     callbackClient.OnGroupCategories(ids);
                     return;
-                case ENotificationType.InputBreakLine:
+                case ENotificationType.InputBreakLineEvents:
                     callbackClient.OnInputBreakLineEvents(ids);
                     return;
-                case ENotificationType.InputBreakLineRestored:
+                case ENotificationType.InputBreakLineRestoredEvents:
                     callbackClient.OnInputBreakLineRestoredEvents(ids);
                     return;
-                case ENotificationType.InputOff:
+                case ENotificationType.InputOffEvents:
                     callbackClient.OnInputOffEvents(ids);
                     return;
-                case ENotificationType.InputOn:
+                case ENotificationType.InputOnEvents:
                     callbackClient.OnInputOnEvents(ids);
                     return;
-                case ENotificationType.InputRequestExit:
+                case ENotificationType.InputRequestExitEvents:
                     callbackClient.OnInputRequestExitEvents(ids);
                     return;
-                case ENotificationType.InputRestored:
+                case ENotificationType.InputRestoredEvents:
                     callbackClient.OnInputRestoredEvents(ids);
                     return;
-                case ENotificationType.InputShortCircuit:
+                case ENotificationType.InputShortCircuitEvents:
                     callbackClient.OnInputShortCircuitEvents(ids);
                     return;
-                case ENotificationType.InputShortCircuitRestored:
+                case ENotificationType.InputShortCircuitRestoredEvents:
                     callbackClient.OnInputShortCircuitRestoredEvents(ids);
                     return;
-                case ENotificationType.InvalidAccessLevel:
+                case ENotificationType.InvalidAccessLevelEvents:
                     callbackClient.OnInvalidAccessLevelEvents(ids);
                     return;
-                case ENotificationType.InvalidCode:
+                case ENotificationType.InvalidCodeEvents:
                     callbackClient.OnInvalidCodeEvents(ids);
                     return;
-                case ENotificationType.InvalidIdentificationMode:
+                case ENotificationType.InvalidIdentificationModeEvents:
                     callbackClient.OnInvalidIdentificationModeEvents(ids);
                     return;
-                case ENotificationType.InvalidTimeZone:
+                case ENotificationType.InvalidTimeZoneEvents:
                     callbackClient.OnInvalidTimeZoneEvents(ids);
                     return;
                 case ENotificationType.LockRecords:
@@ -327,52 +327,52 @@ namespace TallaRen.Timex.Common.DBObserverService
                 case ENotificationType.LogicalTimeZones:
                     callbackClient.OnLogicalTimeZones(ids);
                     return;
-                case ENotificationType.ModeGatewayViolation:
+                case ENotificationType.ModeGatewayViolationEvents:
                     callbackClient.OnModeGatewayViolationEvents(ids);
                     return;
                 case ENotificationType.MulticardCategories:
                     callbackClient.OnMulticardCategories(ids);
                     return;
-                case ENotificationType.OperationCanceled:
+                case ENotificationType.OperationCanceledEvents:
                     callbackClient.OnOperationCanceledEvents(ids);
                     return;
-                case ENotificationType.OperationCompleted:
+                case ENotificationType.OperationCompletedEvents:
                     callbackClient.OnOperationCompletedEvents(ids);
                     return;
-                case ENotificationType.OperationFailed:
+                case ENotificationType.OperationFailedEvents:
                     callbackClient.OnOperationFailedEvents(ids);
                     return;
                 case ENotificationType.OperationsForService:
                     callbackClient.OnOperationsForService(ids);
                     return;
-                case ENotificationType.OperationsForUi:
+                case ENotificationType.OperationsForUI:
                     callbackClient.OnOperationsForUI(ids);
                     return;
-                case ENotificationType.OperationStarted:
+                case ENotificationType.OperationStartedEvents:
                     callbackClient.OnOperationStartedEvents(ids);
                     return;
-                case ENotificationType.Operator:
+                case ENotificationType.OperatorEvents:
                     callbackClient.OnOperatorEvents(ids);
                     return;
-                case ENotificationType.OperatorPatrolClosed:
+                case ENotificationType.OperatorPatrolClosedEvents:
                     callbackClient.OnOperatorPatrolClosedEvents(ids);
                     return;
-                case ENotificationType.OperatorPatrolStarted:
+                case ENotificationType.OperatorPatrolStartedEvents:
                     callbackClient.OnOperatorPatrolStartedEvents(ids);
                     return;
                 case ENotificationType.Outputs:
                     callbackClient.OnOutputs(ids);
                     return;
-                case ENotificationType.OutputTurnOff:
+                case ENotificationType.OutputTurnOffEvents:
                     callbackClient.OnOutputTurnOffEvents(ids);
                     return;
-                case ENotificationType.OutputTurnOn:
+                case ENotificationType.OutputTurnOnEvents:
                     callbackClient.OnOutputTurnOnEvents(ids);
                     return;
-                case ENotificationType.PatrolClosed:
+                case ENotificationType.PatrolClosedEvents:
                     callbackClient.OnPatrolClosedEvents(ids);
                     return;
-                case ENotificationType.PatrolStarted:
+                case ENotificationType.PatrolStartedEvents:
                     callbackClient.OnPatrolStartedEvents(ids);
                     return;
                 case ENotificationType.PluginsOfSystem:
@@ -384,18 +384,18 @@ namespace TallaRen.Timex.Common.DBObserverService
                 case ENotificationType.Posts:
                     callbackClient.OnPosts(ids);
                     return;
-                case ENotificationType.PowerSupplyOff:
+                case ENotificationType.PowerSupplyOffEvents:
                     callbackClient.OnPowerSupplyOffEvents(ids);
                     return;
-                case ENotificationType.PowerSupplyRestored:
+                case ENotificationType.PowerSupplyRestoredEvents:
                     callbackClient.OnPowerSupplyRestoredEvents(ids);
                     return;
-                case ENotificationType.ReadingDelay:
+                case ENotificationType.ReadingDelayEvents:
                     callbackClient.OnReadingDelayEvents(ids);
                     return;
                 // DeviceInitialized is routed to OnReadyDeviceEvents; the names differ, so search
                 // by the case label rather than the method name when tracing this event.
-                case ENotificationType.DeviceInitialized:
+                case ENotificationType.ReadyDeviceEvents:
                     callbackClient.OnReadyDeviceEvents(ids);
                     return;
                 case ENotificationType.RegistrationPoints:
@@ -407,10 +407,10 @@ namespace TallaRen.Timex.Common.DBObserverService
                 case ENotificationType.ReportTemplates:
                     callbackClient.OnReportTemplates(ids);
                     return;
-                case ENotificationType.Reset:
+                case ENotificationType.ResetEvents:
                     callbackClient.OnResetEvents(ids);
                     return;
-                case ENotificationType.RestoreEnter:
+                case ENotificationType.RestoreEnterEvents:
                     callbackClient.OnRestoreEnterEvents(ids);
                     return;
                 case ENotificationType.RoutePoints:
@@ -425,16 +425,16 @@ namespace TallaRen.Timex.Common.DBObserverService
                 case ENotificationType.RoutesWithBeginTime:
                     callbackClient.OnRoutesWithBeginTime(ids);
                     return;
-                case ENotificationType.RunExeFailed:
+                case ENotificationType.RunExeFailedEvents:
                     callbackClient.OnRunExeFailedEvents(ids);
                     return;
-                case ENotificationType.RunExeSuccess:
+                case ENotificationType.RunExeSuccessEvents:
                     callbackClient.OnRunExeSuccessEvents(ids);
                     return;
-                case ENotificationType.Sabotage:
+                case ENotificationType.SabotageEvents:
                     callbackClient.OnSabotageEvents(ids);
                     return;
-                case ENotificationType.SabotageRestored:
+                case ENotificationType.SabotageRestoredEvents:
                     callbackClient.OnSabotageRestoredEvents(ids);
                     return;
                 case ENotificationType.Schedules:
@@ -443,7 +443,7 @@ namespace TallaRen.Timex.Common.DBObserverService
                 case ENotificationType.ScoreboardCellsSettings:
                     callbackClient.OnScoreboardCellsSettings(ids);
                     return;
-                case ENotificationType.ServiceInfo:
+                case ENotificationType.ServiceInfoEvents:
                     callbackClient.OnServiceInfoEvents(ids);
                     return;
                 case ENotificationType.Services:
@@ -455,7 +455,7 @@ namespace TallaRen.Timex.Common.DBObserverService
                 case ENotificationType.Shifts:
                     callbackClient.OnShifts(ids);
                     return;
-                case ENotificationType.StartDevice:
+                case ENotificationType.StartDeviceEvents:
                     callbackClient.OnStartDeviceEvents(ids);
                     return;
                 case ENotificationType.SystemObjectStatuses:
@@ -470,55 +470,55 @@ namespace TallaRen.Timex.Common.DBObserverService
                 case ENotificationType.TimexOperators:
                     callbackClient.OnTimexOperators(ids);
                     return;
-                case ENotificationType.TriggerEnter:
+                case ENotificationType.TriggerEnterEvents:
                     callbackClient.OnTriggerEnterEvents(ids);
                     return;
-                case ENotificationType.TriggerLinkage:
+                case ENotificationType.TriggerLinkageEvents:
                     callbackClient.OnTriggerLinkageEvents(ids);
                     return;
-                case ENotificationType.Trouble:
+                case ENotificationType.TroubleEvents:
                     callbackClient.OnTroubleEvents(ids);
                     return;
-                case ENotificationType.TroubleRestored:
+                case ENotificationType.TroubleRestoredEvents:
                     callbackClient.OnTroubleRestoredEvents(ids);
                     return;
-                case ENotificationType.UnBypass:
+                case ENotificationType.UnBypassEvents:
                     callbackClient.OnUnBypassEvents(ids);
                     return;
-                case ENotificationType.UnknownCardFormat:
+                case ENotificationType.UnknownCardFormatEvents:
                     callbackClient.OnUnknownCardFormatEvents(ids);
                     return;
-                case ENotificationType.UnknownIdentifier:
+                case ENotificationType.UnknownIdentifierEvents:
                     callbackClient.OnUnknownIdentifierEvents(ids);
                     return;
-                case ENotificationType.VideoRecording:
+                case ENotificationType.VideoRecordingEvents:
                     callbackClient.OnVideoRecordingEvents(ids);
                     return;
-                case ENotificationType.Violation:
+                case ENotificationType.ViolationEvents:
                     callbackClient.OnViolationEvents(ids);
                     return;
-                case ENotificationType.ViolationGuardRoute:
+                case ENotificationType.ViolationGuardRouteEvents:
                     callbackClient.OnViolationGuardRouteEvents(ids);
                     return;
-                case ENotificationType.ViolationOperatorPatrolClosed:
+                case ENotificationType.ViolationOperatorPatrolClosedEvents:
                     callbackClient.OnViolationOperatorPatrolClosedEvents(ids);
                     return;
-                case ENotificationType.ViolationOperatorPatrolStarted:
+                case ENotificationType.ViolationOperatorPatrolStartedEvents:
                     callbackClient.OnViolationOperatorPatrolStartedEvents(ids);
                     return;
-                case ENotificationType.ViolationPatrolClosed:
+                case ENotificationType.ViolationPatrolClosedEvents:
                     callbackClient.OnViolationPatrolClosedEvents(ids);
                     return;
-                case ENotificationType.ViolationPatrolStarted:
+                case ENotificationType.ViolationPatrolStartedEvents:
                     callbackClient.OnViolationPatrolStartedEvents(ids);
                     return;
-                case ENotificationType.ViolationRestored:
+                case ENotificationType.ViolationRestoredEvents:
                     callbackClient.OnViolationRestoredEvents(ids);
                     return;
-                case ENotificationType.Warning:
+                case ENotificationType.WarningEvents:
                     callbackClient.OnWarningEvents(ids);
                     return;
-                case ENotificationType.WarningRestored:
+                case ENotificationType.WarningRestoredEvents:
                     callbackClient.OnWarningRestoredEvents(ids);
                     return;
                 case ENotificationType.WorkingAreas:
@@ -527,13 +527,13 @@ namespace TallaRen.Timex.Common.DBObserverService
                 case ENotificationType.Workstations:
                     callbackClient.OnWorkstations(ids);
                     return;
-                case ENotificationType.Worktime:
+                case ENotificationType.WorktimeEvents:
                     callbackClient.OnWorktimeEvents(ids);
                     return;
-                case ENotificationType.WrongCardCodeRule:
+                case ENotificationType.WrongCardCodeRuleEvents:
                     callbackClient.OnWrongCardCodeRuleEvents(ids);
                     return;
-                case ENotificationType.ZppViolation:
+                case ENotificationType.ZppViolationEvents:
                     callbackClient.OnZppViolationEvents(ids);
                     return;
                 // Any type with no case here, including one added to the enum later without a
