@@ -123,6 +123,11 @@ namespace Gurock.SmartInspect
             this.parent.Write(this, Level.Message, args.Length == 0 ? title : string.Format(title, args), null);
         }
 
+        public void LogWarning(string title, params object[] args)
+        {
+            this.parent.Write(this, Level.Warning, args.Length == 0 ? title : string.Format(title, args), null);
+        }
+
         public void LogText(string title, string text)
         {
             this.parent.Write(this, Level.Debug, title, text);

@@ -39,19 +39,19 @@ namespace TallaRen.Timex.Shared.CommonClasses
             }
 
         /// <summary>
-        /// Assumes date already sits on a quarter's first day: 1 Apr gives 30 Jun.
+        /// The last day of the quarter that holds the date: 15 May gives 30 Jun.
         /// </summary>
         public DateTime GetEndOffQuarter()
             {
-            return date.AddMonths(3).AddDays(-1);
+            return GetStartOfQuater().AddMonths(3).AddDays(-1);
             }
 
         public DateTime GetStartOfQuater()
             {
             const int qstateToStartMonth = 1;
-            // The month moves by 1 - Month%3 and the day goes back to the 1st: 15 May (5%3=2)
-            // gives 1 Apr, 20 Aug (8%3=2) gives 1 Jul.
-            return date.AddMonths(-date.Month%3 + qstateToStartMonth).AddDays(-date.Day + 1);
+            // The day goes back to the 1st and the month back by (Month - 1)%3: 31 May gives
+            // 1 Apr, 20 Aug gives 1 Jul, 3 Dec gives 1 Oct.
+            return date.AddDays(-date.Day + 1).AddMonths(-((date.Month - qstateToStartMonth)%3));
             }
 
         protected override void OnPressSpinDown()
@@ -192,8 +192,8 @@ namespace TallaRen.Timex.Shared.CommonClasses
 
         public override bool Validate(Control control, object value)
             {
-            // The limit 16777216 is 2^24.
-            return value.SafelyGetValue(val => Convert.ToUInt64(val.ToString().Trim()) <= 16777216,
+            // The identifier must fit in 24 bits: at most 16777215.
+            return value.SafelyGetValue(val => Convert.ToUInt64(val.ToString().Trim()) <= 16777215,
                 true);
             }
         }

@@ -54,9 +54,7 @@ namespace TallaRen.Timex.Shared.XPO
             set
             {
                 if (cameraSettings == value) return;
-                // The change is reported under the field name "cameraSettings", not the property
-                // name.
-                SetPropertyValue("cameraSettings", ref cameraSettings, value);
+                SetPropertyValue(nameof(CameraSettings), ref cameraSettings, value);
                 Updated = true;
             }
         }

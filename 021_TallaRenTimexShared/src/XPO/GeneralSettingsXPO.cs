@@ -23,16 +23,12 @@ namespace TallaRen.Timex.Shared.XPO
         {
         }
 
-        /// <summary>
-        /// The property name differs from its persisted member name "OperationsVisibleSpan"; keep
-        /// the string as it is or the mapping changes.
-        /// </summary>
         [DXDisplayName(typeof (GeneralSettingsXPO), "Timex", "OperationsVisibleSpanOfDays")]
         [Audit(AuditAttribute.EChangedValuesBehavior.Display)]
         public int OperationsVisibleSpanOfDays
         {
             get { return operationsVisibleSpan; }
-            set { SetPropertyValue("OperationsVisibleSpan", ref operationsVisibleSpan, value); }
+            set { SetPropertyValue(nameof(OperationsVisibleSpanOfDays), ref operationsVisibleSpan, value); }
         }
 
         [DXDisplayName(typeof(GeneralSettingsXPO), "Timex", "CardCodeFormat")]

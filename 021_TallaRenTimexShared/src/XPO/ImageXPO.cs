@@ -34,7 +34,7 @@ namespace TallaRen.Timex.Shared.XPO
         [SDKProperty]
         [DXDisplayName(typeof(ImageXPO), "Timex", nameof(HashPicturePreview))]
         public string HashPicturePreview { get { return hashPicturePreview; } set { SetPropertyValue(nameof(HashPicturePreview), ref hashPicturePreview, value); } }
-        [Audit(Audit.EChangedValuesBehavior.NotSave), Delayed(nameof(photo), nameof(Picture)), SDKProperty(IsDelayed = true)]
+        [Audit.AuditAttribute(Audit.AuditAttribute.EChangedValuesBehavior.NotSave), Delayed(nameof(photo), nameof(Picture)), SDKProperty(IsDelayed = true)]
         [ValueConverter(typeof(DevExpress.Xpo.Metadata.ImageValueConverter))]
         [DXDisplayName(typeof(ImageXPO), "Timex", nameof(Picture))]
         public Image Picture { get { var image = (Image)photo.Value; if (image != null) IsBigPropertyLoaded = true; return image; } set { if (Picture == value) return; photo.Value = value; Updated = true; OnChanged(nameof(Picture)); } }

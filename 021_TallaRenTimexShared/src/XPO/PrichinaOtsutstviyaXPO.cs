@@ -77,11 +77,7 @@ namespace TallaRen.Timex.Shared.XPO
             }
             set
             {
-                // The change notification uses the name "ZaschitivatKak", which belongs to the
-                // obsolete StatusVremeniXPO property rather than this one. Listeners bound to
-                // ZaschitivatOtsutstvieKak by name will not see the change, and handlers for
-                // ZaschitivatKak will fire for either property.
-                SetPropertyValue("ZaschitivatKak", ref zaschitivatOtsutstvieKak, value);
+                SetPropertyValue("ZaschitivatOtsutstvieKak", ref zaschitivatOtsutstvieKak, value);
             }
         }
 

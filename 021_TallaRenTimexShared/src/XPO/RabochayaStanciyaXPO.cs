@@ -317,7 +317,7 @@ namespace TallaRen.Timex.Shared.XPO
         /// <summary>
         /// Delayed property mapped to the "Update" column and loaded only on first access.
         /// </summary>
-        [Delayed("timeForUpdate", "Update", true)]
+        [Delayed("_timeForUpdate", "Update", true)]
         public DateTime TimeForUpdate
         {
             get

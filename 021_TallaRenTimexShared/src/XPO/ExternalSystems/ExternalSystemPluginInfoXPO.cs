@@ -79,8 +79,7 @@ namespace TallaRen.Timex.Shared.XPO.ExternalSystems
             {
                 if (externalSystemGroup == value)
                     return;
-                // Persists under the name "Group", not the property name ExternalSystemGroup.
-                SetPropertyValue(@"Group", ref externalSystemGroup, value);
+                SetPropertyValue(nameof(ExternalSystemGroup), ref externalSystemGroup, value);
             }
         }
     }

@@ -1,0 +1,21 @@
+using System;
+
+namespace TallaRen.Timex.Shared.Convertors
+{
+    public static class SharedStatic
+    {
+        /// <summary>
+        /// The start of Unix time, the earliest event time a service reads from.
+        /// </summary>
+        public static readonly DateTime MinUnixDateTime = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+
+        /// <summary>
+        /// Address of a WCF service of the product: net.tcp to the host and port, then the
+        /// service path, e.g. "net.tcp://server:8000/Timex/Proxy/".
+        /// </summary>
+        public static string WcfConnectionString(string address, int port, string path)
+        {
+            return $"net.tcp://{address}:{port}/{path}";
+        }
+    }
+}

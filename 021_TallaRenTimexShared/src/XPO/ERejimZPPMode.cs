@@ -1,0 +1,10 @@
+namespace TallaRen.Timex.Shared.XPO
+{
+    /// <summary>
+    /// The mode of a controller mode record (RejimZppXPO). Stored by number; members are added with
+    /// the part that first names them, each with an explicit value.
+    /// </summary>
+    public enum ERejimZPPMode
+    {
+    }
+}

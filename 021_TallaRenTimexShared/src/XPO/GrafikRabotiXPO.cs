@@ -1,0 +1,12 @@
+using DevExpress.Xpo;
+
+namespace TallaRen.Timex.Shared.XPO
+{
+    /// <summary>
+    /// A work schedule.
+    /// </summary>
+    public sealed class GrafikRabotiXPO : XPObject
+    {
+        public GrafikRabotiXPO(Session session) : base(session) { }
+    }
+}

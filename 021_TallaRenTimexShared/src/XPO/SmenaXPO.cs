@@ -1,0 +1,12 @@
+using DevExpress.Xpo;
+
+namespace TallaRen.Timex.Shared.XPO
+{
+    /// <summary>
+    /// A shift.
+    /// </summary>
+    public sealed class SmenaXPO : XPObject
+    {
+        public SmenaXPO(Session session) : base(session) { }
+    }
+}
