@@ -61,7 +61,7 @@ namespace TallaRen.Timex.RxDesigner.DesignerObjects
             set { SetPropertyValue<Color>("BorderColor", ref borderColor, value); }
         }
         [SRCategory(ReportStringId.CatLayout)]
-        [DefaultValue(typeof (int), "1")]
+        [DefaultValue(typeof (float), "1")]
         [XtraReportsLocalizedDescription("XRControlBorderWidth")]
         [DXDisplayName(typeof (ResFinder), "PropertyNamesRes", "DevExpress.XtraReports.UI.XRControl.BorderWidth")]
         public float BorderWidth
@@ -160,19 +160,18 @@ namespace TallaRen.Timex.RxDesigner.DesignerObjects
             }
         }
         /// <summary>
-        /// Name is not copied, so a clone has no name until one is set.
+        /// The clone is of the same type; Name is not copied, so it keeps its type's default name.
         /// </summary>
         public virtual object Clone()
         {
-            return new BaseDesignerObject
-            {
-                Size = Size,
-                Location = Location,
-                BackColor = BackColor,
-                BorderColor = BorderColor,
-                BorderWidth = BorderWidth,
-                Border = Border
-            };
+            var clone = (BaseDesignerObject)Activator.CreateInstance(GetType(), true);
+            clone.Size = Size;
+            clone.Location = Location;
+            clone.BackColor = BackColor;
+            clone.BorderColor = BorderColor;
+            clone.BorderWidth = BorderWidth;
+            clone.Border = Border;
+            return clone;
         }
         [SRCategory(ReportStringId.CatLayout)]
         [DXDisplayName(typeof (ResFinder), "PropertyNamesRes", "DevExpress.XtraReports.UI.XRControl.Size")]

@@ -108,13 +108,14 @@ namespace TallaRen.Timex.RxDesigner.DesignerObjects
             return CopyBaseProperties(new XRLabel { Text = Text, TextAlignment = textAlign.ToTextAlignment(), Font = TextFont, ForeColor = TextColor });
         }
 
-        /// <summary>
-        /// Only the position, size and back colour are copied; the text, font, colours and
-        /// alignment fall back to the constructor defaults.
-        /// </summary>
         public override object Clone()
         {
-            return new LableDesignerObject {Location = Location, Size = Size, BackColor = BackColor};
+            var clone = (LableDesignerObject)base.Clone();
+            clone.Text = Text;
+            clone.TextFont = TextFont;
+            clone.TextColor = TextColor;
+            clone.TextAlign = TextAlign;
+            return clone;
         }
     }
 }

@@ -115,20 +115,16 @@ namespace TallaRen.Timex.RxDesigner.DesignerObjects
         }
 
         /// <summary>
-        /// LineStyle and Name are not copied, so a clone is always solid and keeps the default line
-        /// name.
+        /// Name is not copied, so a clone keeps the default line name.
         /// </summary>
         public override object Clone()
         {
-            return new LineDesignerObject
-            {
-                Direction = Direction,
-                Location = Location,
-                Size = Size,
-                ColorLine = ColorLine,
-                BackColor = BackColor,
-                LineWidth = LineWidth
-            };
+            var clone = (LineDesignerObject)base.Clone();
+            clone.Direction = Direction;
+            clone.ColorLine = ColorLine;
+            clone.LineWidth = LineWidth;
+            clone.LineStyle = LineStyle;
+            return clone;
         }
     }
 }

@@ -66,5 +66,12 @@ namespace TallaRen.Timex.RxDesigner.DesignerObjects
             control.DataBindings.Add("Image",null,UsePreview?EmployerPreviewPhotoField : EmployerFullPhotoField);
             return control;
         }
+
+        public override object Clone()
+        {
+            var clone = (PhotoDesignerObject)base.Clone();
+            clone.UsePreview = UsePreview;
+            return clone;
+        }
     }
 }

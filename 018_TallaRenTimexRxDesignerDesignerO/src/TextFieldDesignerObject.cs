@@ -73,8 +73,9 @@ namespace TallaRen.Timex.RxDesigner.DesignerObjects
 
         public override object Clone()
         {
-            // Field is not copied, so a clone starts unbound with empty text.
-            return new TextFieldDesignerObject { Location = Location, Size = Size, BackColor = BackColor };
+            var clone = (TextFieldDesignerObject)base.Clone();
+            clone.Field = Field;
+            return clone;
         }
     }
 }
