@@ -3,12 +3,13 @@ namespace TallaRen.Timex.SDKInternal.ServiceHost
     #region Using
 
     using System;
+    using System.Linq;
     using System.ServiceModel;
     using System.ServiceModel.Channels;
     using System.ServiceModel.Description;
     using System.ServiceModel.Dispatcher;
 
-    using Microsoft.Practices.Unity;
+    using Unity;
 
     #endregion
 

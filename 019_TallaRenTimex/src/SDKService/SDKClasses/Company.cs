@@ -1,0 +1,9 @@
+namespace TallaRen.Timex.SDKService.SDKClasses
+{
+    /// <summary>
+    /// A company.
+    /// </summary>
+    public class Company : SdkObject
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace TallaRen.Timex.SDKService.SDKClasses
+{
+    /// <summary>
+    /// A device.
+    /// </summary>
+    public class Device : SdkObject
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace TallaRen.Timex.SDKService.SDKClasses
+{
+    /// <summary>
+    /// A device disconnected.
+    /// </summary>
+    public class DeviceDisconnectedEvent : SdkEvent
+    {
+    }
+}

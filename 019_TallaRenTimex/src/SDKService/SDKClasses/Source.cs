@@ -1,0 +1,9 @@
+namespace TallaRen.Timex.SDKService.SDKClasses
+{
+    /// <summary>
+    /// A source of events.
+    /// </summary>
+    public class Source : SdkObject
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace TallaRen.Timex.SDKService.SDKClasses
+{
+    /// <summary>
+    /// A time zone of sources.
+    /// </summary>
+    public class TimeZone : SdkObject
+    {
+    }
+}

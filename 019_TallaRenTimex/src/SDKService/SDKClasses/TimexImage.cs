@@ -1,0 +1,9 @@
+namespace TallaRen.Timex.SDKService.SDKClasses
+{
+    /// <summary>
+    /// A stored image.
+    /// </summary>
+    public class TimexImage : SdkObject
+    {
+    }
+}
