@@ -10,7 +10,7 @@ using System.Linq;
 
 namespace TallaRen.SmartStationPlugin.Elements
 {
-    internal class DvrElement : BaseElement, IComposite, IStatusWithChildren, IRealtime
+    internal partial class DvrElement : BaseElement, IComposite, IStatusWithChildren, IRealtime
 	{
 		/// <summary>
 		/// Replaced as a whole by ReadConfiguration. Until then the DVR reports no children.
