@@ -43,5 +43,15 @@ namespace TallaRen.Timex.Shared.CommonClasses
         public static string PunktDostupa => GetString(nameof(PunktDostupa));
 
         public static string GuardTourDevice => GetString(nameof(GuardTourDevice));
+
+        public static string Photo => GetString(nameof(Photo));
+
+        public static string BadgeTextField => GetString(nameof(BadgeTextField));
+
+        public static string Rectangle => GetString(nameof(Rectangle));
+
+        public static string BadgeLine => GetString(nameof(BadgeLine));
+
+        public static string BadgeLable => GetString(nameof(BadgeLable));
     }
 }
