@@ -13,32 +13,41 @@ namespace DevExpress.Xpo
     /// </summary>
     internal sealed class DataView
     {
-        private readonly Dictionary<object, StoredRecord> committed;
+        private readonly Session session;
+        private readonly bool inTransaction;
+        private readonly StoreSnapshot committed;
         private readonly Dictionary<object, Row> overlay = new Dictionary<object, Row>();
 
         public DataView(Session session, bool inTransaction)
         {
-            committed = session.DataStore.Records;
-            if (!inTransaction)
-                return;
-            foreach (var item in session.PendingObjects)
-                overlay[item.Key] = new Row(this, session.BuildRecord(item, false), item);
+            this.session = session;
+            this.inTransaction = inTransaction;
+            committed = session.DataStore.Current;
         }
 
         public Row Find(object key)
         {
-            if (key == null)
-                return null;
-            if (overlay.TryGetValue(key, out var row))
-                return row;
-            return committed.TryGetValue(key, out var record) && record.Type != null ? new Row(this, record, null) : null;
+            var item = inTransaction ? session.FindPending(key) : null;
+            if (item != null)
+                return PendingRow(item);
+            return key != null && committed.Records.TryGetValue(key, out var record) && record.Type != null ? new Row(this, record, null) : null;
         }
 
         public IEnumerable<Row> Rows(Type classType) =>
-            committed.Values
-                .Where(record => !overlay.ContainsKey(record.Key) && record.Type != null && classType.IsAssignableFrom(record.Type))
+            committed.RecordsOf(classType)
+                .Where(record => !inTransaction || session.FindPending(record.Key) == null)
                 .Select(record => new Row(this, record, null))
-                .Concat(overlay.Values.Where(row => classType.IsAssignableFrom(row.Type)));
+                .Concat(inTransaction ? session.PendingOf(classType).Select(PendingRow) : Enumerable.Empty<Row>());
+
+        /// <summary>
+        /// A pending object's row: the record its changes would write, made when first needed.
+        /// </summary>
+        private Row PendingRow(XPBaseObject item)
+        {
+            if (!overlay.TryGetValue(item.Key, out var row))
+                overlay[item.Key] = row = new Row(this, session.BuildRecord(item, false), item);
+            return row;
+        }
     }
 
     /// <summary>

@@ -30,6 +30,7 @@ namespace DevExpress.Xpo
         private readonly Dictionary<object, XPBaseObject> identityMap = new Dictionary<object, XPBaseObject>();
         private readonly List<XPBaseObject> toSave = new List<XPBaseObject>();
         private readonly HashSet<XPBaseObject> toSaveSet = new HashSet<XPBaseObject>();
+        private readonly Dictionary<Type, List<XPBaseObject>> toSaveByClass = new Dictionary<Type, List<XPBaseObject>>();
         private readonly HashSet<XPBaseObject> newObjects = new HashSet<XPBaseObject>();
         private readonly Dictionary<XPBaseObject, long> loadedVersions = new Dictionary<XPBaseObject, long>();
         private readonly List<XPBaseObject> loadedBatch = new List<XPBaseObject>();
@@ -101,7 +102,7 @@ namespace DevExpress.Xpo
                             list.Remove(child);
                     }
                 }
-                else if (member.IsReference && !member.IsDelayed && member.GetValue(item) is XPBaseObject referenced)
+                else if (member.IsReference && member.GetValue(item) is XPBaseObject referenced)
                 {
                     if (member.IsAggregated)
                         Delete(referenced);
@@ -139,9 +140,7 @@ namespace DevExpress.Xpo
                     identityMap[item.Key] = item;
                     loadedVersions[item] = version;
                 }
-                toSave.Clear();
-                toSaveSet.Clear();
-                newObjects.Clear();
+                ClearChanges();
             }
             finally
             {
@@ -157,16 +156,15 @@ namespace DevExpress.Xpo
         public virtual void RollbackTransaction()
         {
             var changed = toSave.ToList();
-            toSave.Clear();
-            toSaveSet.Clear();
+            var created = newObjects.ToList();
+            ClearChanges();
             foreach (var item in changed)
             {
-                if (newObjects.Contains(item))
+                if (created.Contains(item))
                     identityMap.Remove(item.Key);
                 else if (DataStore.Records.TryGetValue(item.Key, out var record))
                     Populate(item, record);
             }
-            newObjects.Clear();
             foreach (var item in identityMap.Values)
                 item.ResetCollections();
         }
@@ -174,9 +172,7 @@ namespace DevExpress.Xpo
         public void Dispose()
         {
             identityMap.Clear();
-            toSave.Clear();
-            toSaveSet.Clear();
-            newObjects.Clear();
+            ClearChanges();
             loadedVersions.Clear();
             IsDisposed = true;
         }
@@ -191,11 +187,70 @@ namespace DevExpress.Xpo
 
         internal void MarkChanged(XPBaseObject item)
         {
-            if (item.Session == this && !item.IsLoading && toSaveSet.Add(item))
-                toSave.Add(item);
+            if (item.Session != this || item.IsLoading || !toSaveSet.Add(item))
+                return;
+            toSave.Add(item);
+            if (!toSaveByClass.TryGetValue(item.GetType(), out var ofClass))
+                toSaveByClass[item.GetType()] = ofClass = new List<XPBaseObject>();
+            ofClass.Add(item);
         }
 
+        internal bool IsNew(XPBaseObject item) => newObjects.Contains(item);
+
         internal bool IsDeletedHere(object key) => identityMap.TryGetValue(key, out var item) && item.IsDeleted;
+
+        /// <summary>
+        /// The new, changed or deleted object of that key that would reach the store (a new object deleted
+        /// again would not), or null.
+        /// </summary>
+        internal XPBaseObject FindPending(object key) => key != null && identityMap.TryGetValue(key, out var item) && IsPending(item) ? item : null;
+
+        /// <summary>
+        /// The pending objects of the class and its subclasses.
+        /// </summary>
+        internal IEnumerable<XPBaseObject> PendingOf(Type classType) =>
+            toSaveByClass.Where(pair => classType.IsAssignableFrom(pair.Key)).SelectMany(pair => pair.Value).Where(IsPending);
+
+        /// <summary>
+        /// The objects an association collection of the owner holds: the committed links and this session's
+        /// unsaved ones alike. A new owner's collection starts empty and follows each link made to it (Relink).
+        /// </summary>
+        internal List<XPBaseObject> GetLinkedObjects(XPBaseObject owner, XPMemberInfo member)
+        {
+            var partner = member.GetAssociatedMember();
+            var linked = new List<XPBaseObject>();
+            if (newObjects.Contains(owner))
+                return linked;
+            foreach (var record in DataStore.Current.RecordsOf(member.CollectionElementType))
+                if (!record.Deleted && FindPending(record.Key) == null && Links(record, partner, owner.Key))
+                    linked.Add(GetObjectFor(record));
+            linked.AddRange(PendingOf(member.CollectionElementType).Where(item => !item.IsDeleted && Links(item, partner, owner)).ToList());
+            return linked;
+        }
+
+        private static bool Links(StoredRecord record, XPMemberInfo partner, object ownerKey) =>
+            record.Values.TryGetValue(partner.Name, out var stored)
+            && (stored is StoredRef reference ? Equals(reference.Key, ownerKey) : stored is object[] keys && keys.Contains(ownerKey));
+
+        private bool Links(XPBaseObject item, XPMemberInfo partner, XPBaseObject owner)
+        {
+            if (!partner.IsAssociationList)
+                return ReferenceEquals(partner.GetValue(item), owner);
+            var list = item.GetLoadedCollection(partner.Name);
+            if (list != null && list.IsLoaded)
+                return list.Objects.Contains(owner);
+            return DataStore.Records.TryGetValue(item.Key, out var record) && Links(record, partner, owner.Key);
+        }
+
+        private bool IsPending(XPBaseObject item) => toSaveSet.Contains(item) && !(item.IsDeleted && newObjects.Contains(item));
+
+        private void ClearChanges()
+        {
+            toSave.Clear();
+            toSaveSet.Clear();
+            toSaveByClass.Clear();
+            newObjects.Clear();
+        }
 
         /// <summary>
         /// The objects of the class (and its subclasses) that fit the criteria, read from the committed store or
@@ -399,11 +454,6 @@ namespace DevExpress.Xpo
                 return member.Converter.ConvertToStorageType(value);
             return value is Enum ? Convert.ChangeType(value, Enum.GetUnderlyingType(value.GetType())) : value;
         }
-
-        /// <summary>
-        /// The new, changed and deleted objects that would reach the store (a new object deleted again would not).
-        /// </summary>
-        internal IEnumerable<XPBaseObject> PendingObjects => toSave.Where(item => !(item.IsDeleted && newObjects.Contains(item)));
 
         private static object NormalizeKey(Type classType, object id)
         {

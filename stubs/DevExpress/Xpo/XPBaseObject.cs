@@ -37,6 +37,7 @@ namespace DevExpress.Xpo
                     member.DelayedField?.SetValue(this, holder);
                 }
                 holder.Owner = this;
+                holder.Member = member;
                 delayedValues[member.Name] = holder;
             }
             if (forLoad)
@@ -74,7 +75,7 @@ namespace DevExpress.Xpo
         /// <summary>
         /// The key value: Oid for an XPObject, else the [Key] member.
         /// </summary>
-        internal object Key => ClassInfo.KeyProperty.GetValue(this);
+        internal object Key => this is XPObject item ? item.Oid : ClassInfo.KeyProperty.GetValue(this);
 
         /// <summary>
         /// Runs once for an object created in code, never for one loaded from the store.
@@ -146,11 +147,7 @@ namespace DevExpress.Xpo
             Session.MarkChanged(this);
             var member = ClassInfo.FindMember(propertyName);
             if (member != null && member.IsReference && member.IsAssociation)
-            {
-                var partner = member.GetAssociatedMember();
-                (oldValue as XPBaseObject)?.GetLoadedCollection(partner.Name)?.RemoveLinked(this);
-                (newValue as XPBaseObject)?.GetLoadedCollection(partner.Name)?.AddLinked(this);
-            }
+                Relink(member, oldValue, newValue);
             RaiseChangeEvent(new ObjectChangeEventArgs(Session, this, ObjectChangeReason.PropertyChanged, propertyName, oldValue, newValue));
             RaisePropertyChangedEvent(propertyName);
         }
@@ -181,6 +178,21 @@ namespace DevExpress.Xpo
 
         protected internal virtual void OnDeleted()
         {
+        }
+
+        /// <summary>
+        /// Moves this object from the old owner's association collection to the new owner's, where those
+        /// are loaded; a new owner's collection is always kept, as nothing stored can link to it.
+        /// </summary>
+        internal void Relink(XPMemberInfo reference, object oldOwner, object newOwner)
+        {
+            var partner = reference.GetAssociatedMember();
+            (oldOwner as XPBaseObject)?.GetLoadedCollection(partner.Name)?.RemoveLinked(this);
+            if (!(newOwner is XPBaseObject owner))
+                return;
+            var list = owner.Session.IsNew(owner) ? owner.GetAssociationList(partner) : owner.GetLoadedCollection(partner.Name);
+            list?.Load();
+            list?.AddLinked(this);
         }
 
         internal XPDelayedProperty GetDelayedHolder(string propertyName) =>
@@ -255,6 +267,8 @@ namespace DevExpress.Xpo
 
         internal XPBaseObject Owner { get; set; }
 
+        internal XPMemberInfo Member { get; set; }
+
         public bool IsLoaded => loader == null;
 
         public object Value
@@ -271,10 +285,15 @@ namespace DevExpress.Xpo
             }
             set
             {
+                var keepsLinks = Owner != null && !Owner.IsLoading && Member.IsReference && Member.IsAssociation;
+                var oldValue = keepsLinks ? Value : null;
                 loader = null;
                 this.value = value;
-                if (Owner != null && !Owner.IsLoading)
-                    Owner.Session.MarkChanged(Owner);
+                if (Owner == null || Owner.IsLoading)
+                    return;
+                Owner.Session.MarkChanged(Owner);
+                if (keepsLinks && !ReferenceEquals(oldValue, value))
+                    Owner.Relink(Member, oldValue, value);
             }
         }
 

@@ -146,18 +146,9 @@ namespace DevExpress.Xpo
                 return;
             if (session == null)
                 throw new InvalidOperationException("The collection has no Session.");
-            List<XPBaseObject> loaded;
-            if (owner == null)
-                loaded = session.GetObjects(typeof(T), criteria, false, selectDeleted, sorting, skipReturnedObjects, topReturnedObjects);
-            else
-            {
-                // The owner's links as the session sees them: committed ones and unsaved ones alike.
-                var partner = member.GetAssociatedMember();
-                var links = partner.IsAssociationList
-                    ? new ContainsOperator(partner.Name, new BinaryOperator("This", owner))
-                    : (CriteriaOperator) new BinaryOperator(partner.Name, owner);
-                loaded = session.GetObjects(typeof(T), links, true, false, null, 0, 0);
-            }
+            var loaded = owner == null
+                ? session.GetObjects(typeof(T), criteria, false, selectDeleted, sorting, skipReturnedObjects, topReturnedObjects)
+                : session.GetLinkedObjects(owner, member);
             items.Clear();
             items.AddRange(loaded.Cast<T>());
             IsLoaded = true;

@@ -15,7 +15,7 @@ namespace DevExpress.Xpo.DB
     public sealed class InMemoryDataStore
     {
         private readonly object syncRoot = new object();
-        private Dictionary<object, StoredRecord> records = new Dictionary<object, StoredRecord>();
+        private StoreSnapshot current = new StoreSnapshot(new Dictionary<object, StoredRecord>());
         private int lastOid;
         private long version;
 
@@ -43,12 +43,12 @@ namespace DevExpress.Xpo.DB
                     StoreFile file;
                     using (var stream = File.OpenRead(path))
                         file = (StoreFile) new BinaryFormatter().Deserialize(stream);
-                    records = file.Records.ToDictionary(item => item.Key);
+                    current = new StoreSnapshot(file.Records.ToDictionary(item => item.Key));
                     lastOid = file.LastOid;
                 }
                 else
                 {
-                    records = new Dictionary<object, StoredRecord>();
+                    current = new StoreSnapshot(new Dictionary<object, StoredRecord>());
                     lastOid = 0;
                 }
                 version++;
@@ -63,7 +63,7 @@ namespace DevExpress.Xpo.DB
         {
             lock (syncRoot)
             {
-                records = new Dictionary<object, StoredRecord>();
+                current = new StoreSnapshot(new Dictionary<object, StoredRecord>());
                 lastOid = 0;
                 version++;
                 FileName = null;
@@ -71,9 +71,11 @@ namespace DevExpress.Xpo.DB
         }
 
         /// <summary>
-        /// The committed records; the dictionary is replaced, never changed, on commit, so readers need no lock.
+        /// The committed records; a commit replaces the snapshot, never changes it, so readers need no lock.
         /// </summary>
-        internal Dictionary<object, StoredRecord> Records => records;
+        internal StoreSnapshot Current => current;
+
+        internal Dictionary<object, StoredRecord> Records => current.Records;
 
         internal int NextOid()
         {
@@ -88,7 +90,7 @@ namespace DevExpress.Xpo.DB
         {
             lock (syncRoot)
             {
-                var next = new Dictionary<object, StoredRecord>(records);
+                var next = new Dictionary<object, StoredRecord>(current.Records);
                 version++;
                 foreach (var record in changed)
                 {
@@ -104,7 +106,7 @@ namespace DevExpress.Xpo.DB
                         File.Delete(FileName);
                     File.Move(temp, FileName);
                 }
-                records = next;
+                current = new StoreSnapshot(next);
                 return version;
             }
         }
@@ -115,6 +117,28 @@ namespace DevExpress.Xpo.DB
             public int LastOid;
             public List<StoredRecord> Records;
         }
+    }
+
+    /// <summary>
+    /// The records of the store at one moment, with an index by class made when first asked for.
+    /// </summary>
+    internal sealed class StoreSnapshot
+    {
+        private readonly Lazy<StoredRecord[][]> byClass;
+
+        public StoreSnapshot(Dictionary<object, StoredRecord> records)
+        {
+            Records = records;
+            byClass = new Lazy<StoredRecord[][]>(() => records.Values.GroupBy(item => item.TypeName).Select(group => group.ToArray()).ToArray());
+        }
+
+        public Dictionary<object, StoredRecord> Records { get; }
+
+        /// <summary>
+        /// The records of the class and its subclasses (classes whose assembly is not loaded are left out).
+        /// </summary>
+        public IEnumerable<StoredRecord> RecordsOf(Type classType) =>
+            byClass.Value.Where(group => group[0].Type != null && classType.IsAssignableFrom(group[0].Type)).SelectMany(group => group);
     }
 
     /// <summary>
