@@ -1,39 +1,51 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using Newtonsoft.Json;
-using Newtonsoft.Json.Converters;
+using DevExpress.Xpo;
+using DevExpress.Xpo.DB;
 using TallaRen.Timex.SDK.ExternalSystem;
+using TallaRen.Timex.SDK.ExternalSystem.Attributes;
 using TallaRen.Timex.SDK.ExternalSystem.Interfaces;
+using TallaRen.Timex.Shared.XPO.ExternalSystems;
 
 namespace PluginHost
 {
     /// <summary>
-    /// The host's record of one element, kept in the data file between runs.
+    /// The host's container over one element of the data model (ExternalSystemObjectXPO). The
+    /// element reads the settings the user gave (UISharedSettings); what it holds after a job is
+    /// what the service has (ServiceSharedSettings), and the model compares the two.
     /// </summary>
     internal sealed class ElementContainer : IElementContainer
     {
-        public string Id { get; set; }
+        public ElementContainer(ExternalSystemObjectXPO xpo)
+        {
+            this.Xpo = xpo;
+            this.Children = xpo.Children.Where(child => !child.IsDeleted).Select(child => new ElementContainer(child)).ToList();
+        }
 
-        public string ElementId { get; set; }
+        public ExternalSystemObjectXPO Xpo { get; }
 
-        public string Name { get; set; }
+        public string Id => this.Xpo.ID;
 
-        [JsonConverter(typeof(StringEnumConverter))]
-        public EType Type { get; set; }
+        public string ElementId => this.Xpo.ElementId;
 
-        [JsonIgnore]
+        public string Name => this.Xpo.Name;
+
+        public EType Type => this.Xpo.Type;
+
         public IElement Element { get; set; }
 
-        public string Settings { get; set; }
+        public string Settings => this.Xpo.UISharedSettings;
 
-        public string ServiceSettings { get; set; }
+        /// <summary>
+        /// The plugin's own state of the element lives for one run: the model's
+        /// ExternalSystemObjectServiceSettings has no member to keep it in.
+        /// </summary>
+        public string ServiceSettings { get; private set; }
 
-        [JsonConverter(typeof(StringEnumConverter))]
-        public ESynchronizationStatus SynchronizationStatus { get; set; }
+        public ESynchronizationStatus SynchronizationStatus => this.Xpo.SynchronizationStatus;
 
-        public List<ElementContainer> Children { get; set; } = new List<ElementContainer>();
+        public List<ElementContainer> Children { get; }
 
         IEnumerable<IElementContainer> IElementContainer.Children => this.Children;
 
@@ -44,47 +56,73 @@ namespace PluginHost
         {
             if (this.Element == null)
                 return;
-            this.Settings = this.Element.GetSettings();
+            this.Xpo.ServiceSharedSettings = this.Element.GetSettings();
             this.ServiceSettings = this.Element.GetServiceSettings();
         }
     }
 
     /// <summary>
-    /// One system of a plugin: its connection settings and its element tree.
+    /// The data file: the data model's store (the XPO stand-in) kept in that file, so that a run
+    /// sees what the runs before it stored. It holds the plugin's system (ExternalSystemPluginXPO
+    /// with its connection settings) and the system's element tree.
     /// </summary>
-    internal sealed class SystemRecord
+    internal sealed class SystemStore : IDisposable
     {
-        public Guid PluginId { get; set; }
+        private readonly UnitOfWork unitOfWork;
 
-        public string ConnectionSettings { get; set; }
-
-        public ElementContainer Root { get; set; }
-    }
-
-    /// <summary>
-    /// The data file: the systems of all plugins, as JSON, so that a run sees what the runs before
-    /// it stored.
-    /// </summary>
-    internal sealed class DataFile
-    {
-        public List<SystemRecord> Systems { get; set; } = new List<SystemRecord>();
-
-        public static DataFile Load(string path)
+        public SystemStore(string path, ExternalSystemPluginAttribute plugin)
         {
-            return File.Exists(path) ? JsonConvert.DeserializeObject<DataFile>(File.ReadAllText(path)) : new DataFile();
+            InMemoryDataStore.Default.Open(path);
+            this.unitOfWork = new UnitOfWork();
+            this.System = new XPCollection<ExternalSystemPluginXPO>(this.unitOfWork).FirstOrDefault(item => item.PluginInfo?.PluginTypeIdentifier == plugin.Id)
+                ?? new ExternalSystemPluginXPO(this.unitOfWork)
+                {
+                    PluginInfo = new XPCollection<ExternalSystemPluginInfoXPO>(this.unitOfWork).FirstOrDefault(item => item.PluginTypeIdentifier == plugin.Id)
+                        ?? new ExternalSystemPluginInfoXPO(this.unitOfWork) { PluginTypeIdentifier = plugin.Id, Name = plugin.Name, ExternalSystemGroup = plugin.Group },
+                };
+            this.Root = this.System.Root == null ? null : new ElementContainer(this.System.Root);
         }
 
-        public void Save(string path)
+        public ExternalSystemPluginXPO System { get; }
+
+        public ElementContainer Root { get; private set; }
+
+        /// <summary>
+        /// Adds an element under the parent, or the system's root when there is no parent.
+        /// </summary>
+        public ElementContainer Add(ElementContainer parent, EType type, string name, string elementId, string settings)
         {
-            File.WriteAllText(path, JsonConvert.SerializeObject(this, Formatting.Indented));
+            var xpo = new ExternalSystemObjectXPO(this.unitOfWork)
+            {
+                Name = name,
+                Type = type,
+                ElementId = elementId,
+                SynchronizationStatus = ESynchronizationStatus.Added,
+                Plugin = this.System,
+                Parent = parent?.Xpo,
+            };
+            if (settings != null)
+                xpo.UISharedSettings = settings;
+            var container = new ElementContainer(xpo);
+            if (parent != null)
+                parent.Children.Add(container);
+            else
+            {
+                this.System.Root = xpo;
+                this.System.PluginInfo.Type = type;
+                this.Root = container;
+            }
+            return container;
         }
 
-        public SystemRecord GetSystem(Guid pluginId)
+        public void Save()
         {
-            var system = this.Systems.FirstOrDefault(item => item.PluginId == pluginId);
-            if (system == null)
-                this.Systems.Add(system = new SystemRecord { PluginId = pluginId });
-            return system;
+            this.unitOfWork.CommitChanges();
+        }
+
+        public void Dispose()
+        {
+            this.unitOfWork.Dispose();
         }
     }
 }

@@ -11,23 +11,27 @@ namespace PluginHost
     internal sealed class Canceler : ICanceler
     {
         private readonly CancellationToken token;
+        private readonly DateTime deadline;
 
-        public Canceler(CancellationToken token)
+        public Canceler(CancellationToken token, TimeSpan? limit)
         {
             this.token = token;
+            this.deadline = limit.HasValue ? DateTime.UtcNow + limit.Value : DateTime.MaxValue;
         }
 
-        public bool IsCancellationRequested => this.token.IsCancellationRequested;
+        public bool IsCancellationRequested => this.token.IsCancellationRequested || DateTime.UtcNow >= this.deadline;
 
         public void ThrowIfCancellationRequested()
         {
-            this.token.ThrowIfCancellationRequested();
+            if (this.IsCancellationRequested)
+                throw new OperationCanceledException(this.token);
         }
 
         public void ThrowIfCancellationRequested(int millisecondsTimeout)
         {
-            this.token.WaitHandle.WaitOne(millisecondsTimeout);
-            this.token.ThrowIfCancellationRequested();
+            var left = this.deadline - DateTime.UtcNow;
+            this.token.WaitHandle.WaitOne(left < TimeSpan.FromMilliseconds(millisecondsTimeout) ? (left > TimeSpan.Zero ? left : TimeSpan.Zero) : TimeSpan.FromMilliseconds(millisecondsTimeout));
+            this.ThrowIfCancellationRequested();
         }
     }
 

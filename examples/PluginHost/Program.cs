@@ -17,7 +17,7 @@ namespace PluginHost
 @"PluginHost [assembly.dll ...] <data-file> <plugin> <command> [arguments]
 
   assembly.dll  assemblies to search for plugins (without any: those next to PluginHost.exe)
-  data-file     where the systems' connection settings and elements are kept between runs
+  data-file     the data model's store, where systems and their elements are kept between runs
   plugin        a system plugin's name, id or class name, or a trigger or operation type
 
 System plugin commands (an element is given by its id, element id or name):
@@ -69,7 +69,8 @@ Trigger and operation commands:
             {
                 var systemPlugin = catalog.FindSystemPlugin(rest[1]);
                 if (systemPlugin != null)
-                    return new SystemJobs(systemPlugin, catalog.SystemPlugins[systemPlugin].Id, rest[0], output).Run(rest[2], rest.Skip(3).ToList());
+                    using (var store = new SystemStore(rest[0], catalog.SystemPlugins[systemPlugin]))
+                        return new SystemJobs(systemPlugin, store, output).Run(rest[2], rest.Skip(3).ToList());
                 var operations = catalog.OperationFactories.FirstOrDefault(factory => factory.GetTypes().Contains(rest[1]));
                 if (operations != null)
                     return RuleJobs.Run(operations, rest[1], rest[2], rest.Skip(3).ToList(), output);

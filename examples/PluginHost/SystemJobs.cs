@@ -18,21 +18,15 @@ namespace PluginHost
     internal sealed class SystemJobs
     {
         private readonly Type pluginType;
-        private readonly Guid pluginId;
-        private readonly string dataPath;
         private readonly TextWriter output;
-        private readonly DataFile data;
-        private readonly SystemRecord system;
+        private readonly SystemStore store;
         private readonly Dictionary<string, Action<ElementContainer, IList<string>, LifetimeInfo>> elementJobs;
 
-        public SystemJobs(Type pluginType, Guid pluginId, string dataPath, TextWriter output)
+        public SystemJobs(Type pluginType, SystemStore store, TextWriter output)
         {
             this.pluginType = pluginType;
-            this.pluginId = pluginId;
-            this.dataPath = dataPath;
+            this.store = store;
             this.output = output;
-            this.data = DataFile.Load(dataPath);
-            this.system = this.data.GetSystem(pluginId);
             this.elementJobs = new Dictionary<string, Action<ElementContainer, IList<string>, LifetimeInfo>>
             {
                 ["events"] = (c, a, l) => this.output.WriteLine($"{As<ICollectEvents>(c).GetEvents(c, a.Count > 0 ? DateTime.Parse(a[0], CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal) : DateTime.UtcNow, TimeZoneInfo.Local, l).Count()} events returned"),
@@ -71,7 +65,7 @@ namespace PluginHost
                     return 0;
                 case "test-connection":
                     if (arguments.Count > 0)
-                        this.system.ConnectionSettings = arguments[0];
+                        this.store.System.ConnectionSettings = arguments[0];
                     this.RunInLifecycle((plugin, root, lifetime) => plugin.TestConnection(lifetime.Canceler), fillElements: false);
                     this.output.WriteLine("Connection is fine.");
                     return 0;
@@ -98,20 +92,10 @@ namespace PluginHost
 
         private void Add(IList<string> arguments)
         {
-            var container = new ElementContainer
-            {
-                Id = Guid.NewGuid().ToString(),
-                ElementId = Guid.NewGuid().ToString(),
-                Type = (EType)Enum.Parse(typeof(EType), Argument(arguments, 1, "type"), true),
-                Name = Argument(arguments, 2, "name"),
-                Settings = arguments.Count > 3 ? arguments[3] : null,
-                SynchronizationStatus = ESynchronizationStatus.NotConfigured,
-            };
-            if (arguments[0] == "-")
-                this.system.Root = container;
-            else
-                this.Find(arguments[0]).Children.Add(container);
-            this.data.Save(this.dataPath);
+            var parent = Argument(arguments, 0, "parent") == "-" ? null : this.Find(arguments[0]);
+            var type = (EType)Enum.Parse(typeof(EType), Argument(arguments, 1, "type"), true);
+            var container = this.store.Add(parent, type, Argument(arguments, 2, "name"), Guid.NewGuid().ToString(), arguments.Count > 3 ? arguments[3] : null);
+            this.store.Save();
             this.output.WriteLine($"Added {container.Name} ({container.Type}) id {container.Id}");
         }
 
@@ -127,7 +111,7 @@ namespace PluginHost
                     Program.ShowInWindow(control, "Connection");
                     // A control that edits the plugin's own settings object gives nothing back;
                     // the plugin then holds what the user entered.
-                    this.system.ConnectionSettings = control.GetSettings() ?? plugin.GetConnectionSettings();
+                    this.store.System.ConnectionSettings = control.GetSettings() ?? plugin.GetConnectionSettings();
                 }
                 else if (what == "import")
                 {
@@ -143,22 +127,22 @@ namespace PluginHost
                     var control = plugin.GetSettingsControl(container.Type) ?? throw new HostException($"{container.Type} has no settings control.");
                     control.SetSettings(container.Settings);
                     Program.ShowInWindow(control, container.Name);
-                    container.Settings = control.GetSettings();
+                    container.Xpo.UISharedSettings = control.GetSettings();
                 }
-                this.data.Save(this.dataPath);
+                this.store.Save();
                 this.output.WriteLine("Settings kept.");
             }
         }
 
         private void RunInLifecycle(Action<IPlugin, ElementContainer, LifetimeInfo> job, bool fillElements = true, TimeSpan? limit = null)
         {
-            using (var cancellation = limit.HasValue ? new CancellationTokenSource(limit.Value) : new CancellationTokenSource())
+            using (var cancellation = new CancellationTokenSource())
             using (var plugin = this.CreatePlugin())
             {
                 ConsoleCancelEventHandler onCancel = (sender, e) => { e.Cancel = true; cancellation.Cancel(); };
                 Console.CancelKeyPress += onCancel;
-                var lifetime = new LifetimeInfo(new Canceler(cancellation.Token), this.output);
-                var root = fillElements ? this.Root : this.system.Root;
+                var lifetime = new LifetimeInfo(new Canceler(cancellation.Token, limit), this.output);
+                var root = fillElements ? this.Root : this.store.Root;
                 try
                 {
                     if (fillElements)
@@ -177,21 +161,21 @@ namespace PluginHost
                 {
                     Console.CancelKeyPress -= onCancel;
                 }
-                this.system.ConnectionSettings = plugin.GetConnectionSettings();
+                this.store.System.ConnectionSettings = plugin.GetConnectionSettings();
                 if (root != null)
                 {
                     root.SelfWithChildren().Cast<ElementContainer>().ToList().ForEach(item => item.TakeSettingsFromElement());
                     this.PrintTree(root, string.Empty);
                 }
-                this.data.Save(this.dataPath);
+                this.store.Save();
             }
         }
 
         private IPlugin CreatePlugin()
         {
             var plugin = (IPlugin)Activator.CreateInstance(this.pluginType, true);
-            if (this.system.ConnectionSettings != null)
-                plugin.SetConnectionSettings(this.system.ConnectionSettings);
+            if (this.store.System.ConnectionSettings != null)
+                plugin.SetConnectionSettings(this.store.System.ConnectionSettings);
             plugin.SetTimeZone(TimeZoneInfo.Local);
             return plugin;
         }
@@ -203,7 +187,7 @@ namespace PluginHost
         {
             if (container.Element is IComposite composite)
                 foreach (var child in composite.GetChildren().Where(child => container.Children.All(item => item.ElementId != child.Id)).ToList())
-                    container.Children.Add(new ElementContainer { Id = Guid.NewGuid().ToString(), ElementId = child.Id, Name = child.Name, Type = child.Type, Element = child });
+                    this.store.Add(container, child.Type, child.Name, child.Id, child.GetSettings()).Element = child;
             container.Children.ForEach(this.AddCompositeChildren);
         }
 
@@ -236,7 +220,7 @@ namespace PluginHost
             element.UpdateFirmware(container, firmware, lifetime);
         }
 
-        private ElementContainer Root => this.system.Root ?? throw new HostException("The system has no elements yet: add its root first.");
+        private ElementContainer Root => this.store.Root ?? throw new HostException("The system has no elements yet: add its root first.");
 
         private ElementContainer Find(string name)
         {
@@ -247,7 +231,7 @@ namespace PluginHost
 
         private void PrintTree(ElementContainer container, string indent)
         {
-            this.output.WriteLine($"{indent}{container.Name} ({container.Type}) id {container.Id}, status {container.Element?.Status.ToString() ?? "-"}");
+            this.output.WriteLine($"{indent}{container.Name} ({container.Type}) id {container.Id}, status {container.Element?.Status.ToString() ?? "-"}, {container.SynchronizationStatus}");
             container.Children.ForEach(child => this.PrintTree(child, indent + "  "));
         }
 

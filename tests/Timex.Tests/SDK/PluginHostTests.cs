@@ -1,16 +1,20 @@
 using System;
 using System.IO;
 using System.Linq;
+using DevExpress.Xpo;
+using DevExpress.Xpo.DB;
 using PluginHost;
 using TallaRen.Timex.SDK.ExternalSystem;
+using TallaRen.Timex.Shared.XPO.ExternalSystems;
 using Xunit;
 
 namespace Timex.Tests.SDK
 {
     /// <summary>
-    /// PluginHost run as its command line is, on the plugins of this assembly.
+    /// PluginHost run as its command line is, on the plugins of this assembly; its data file is
+    /// the process's XPO store kept in a file.
     /// </summary>
-    [Collection("PluginHost")]
+    [Collection("DataStore")]
     public class PluginHostTests : IDisposable
     {
         private const string PluginName = "Host test system";
@@ -20,11 +24,13 @@ namespace Timex.Tests.SDK
         public PluginHostTests()
         {
             File.Delete(this.dataFile);
+            InMemoryDataStore.Default.Reset();
             TestRulePlugins.Calls.Clear();
         }
 
         public void Dispose()
         {
+            InMemoryDataStore.Default.Reset();
             File.Delete(this.dataFile);
         }
 
@@ -57,14 +63,15 @@ namespace Timex.Tests.SDK
         public void DispatchesElementCommandsOnTheElementsOfTheDataFile()
         {
             Assert.Equal(0, this.Run("add", "-", "AccessControlPanel", "Panel").code);
-            Assert.Equal(0, this.Run("add", "Panel", "AccessPoint", "Door 1").code);
+            Assert.Equal(0, this.Run("add", "Panel", "AccessPoint", "Door 1", "4").code);
+            InMemoryDataStore.Default.Reset();
 
-            Assert.Equal(0, this.Run("open-door", "Door 1").code);
             var (code, output) = this.Run("open-door", "Door 1");
 
             Assert.Equal(0, code);
             Assert.Contains("  Door 1 (AccessPoint) id", output);
-            Assert.Equal("2", DataFile.Load(this.dataFile).Systems.Single().Root.Children.Single().Settings);
+            var door = this.System().Root.Children.Single();
+            Assert.Equal(("4", "5", ESynchronizationStatus.NeedSynchronization), (door.UISharedSettings, door.ServiceSharedSettings, door.SynchronizationStatus));
             Assert.Contains("Door 1 (AccessPoint) has no ICloseDoor.", this.Run("close-door", "Door 1").output);
             Assert.Contains("No element 'Door 9'.", this.Run("open-door", "Door 9").output);
         }
@@ -76,7 +83,7 @@ namespace Timex.Tests.SDK
             Assert.Equal(1, this.Run("test-connection", "wrong").code);
             Assert.Equal(0, this.Run("test-connection", "secret").code);
 
-            Assert.Equal("secret", DataFile.Load(this.dataFile).Systems.Single().ConnectionSettings);
+            Assert.Equal("secret", this.System().ConnectionSettings);
             Assert.Equal(0, this.Run("test-connection").code);
         }
 
@@ -100,6 +107,12 @@ namespace Timex.Tests.SDK
 
             Assert.Equal(new[] { "init", "begin", "end", "take away", "dispose", "init", "begin", "execute level 2: emp 1,emp 2", "end", "take away", "dispose" },
                 TestRulePlugins.Calls);
+        }
+
+        private ExternalSystemPluginXPO System()
+        {
+            InMemoryDataStore.Default.Open(this.dataFile);
+            return new XPCollection<ExternalSystemPluginXPO>(new UnitOfWork()).Single();
         }
 
         private (int code, string output) Run(params string[] command)

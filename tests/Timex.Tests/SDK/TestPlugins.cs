@@ -74,7 +74,8 @@ namespace Timex.Tests.SDK
     }
 
     /// <summary>
-    /// Counts its openings in its settings, so a run sees the openings of the runs before it.
+    /// A door whose settings are its count of openings: it starts from the count the user set and
+    /// holds one more after each opening.
     /// </summary>
     internal sealed class TestDoorElement : IElement, IOpenDoor, IRealtime
     {
