@@ -109,7 +109,7 @@ namespace TallaRen.Timex.SDKInternal.Common
             if (xpoItem.EmployerPhoto != null)
                 model.Photo = CreateTimexImage(xpoItem.EmployerPhoto);
             model.ExternalSystemID = xpoItem.ExternalSystemID;
-            model.Gender = xpoItem.Gender;
+            model.Gender = (EGender)xpoItem.Gender;
             model.SchedulesWithStartDate = xpoItem.GrafikiSDatoyNachala.Select(item => CreateScheduleWithStartDate(item)).ToArray();
             model.IntegrationID = xpoItem.IntegrationID;
             model.IsGuard = xpoItem.IsGuard;
@@ -125,7 +125,7 @@ namespace TallaRen.Timex.SDKInternal.Common
             model.Password = xpoItem.Password;
             model.Pin = xpoItem.Pin;
             model.EmploymentDate = xpoItem.PrinyatNaRabotu;
-            model.DeviceUserRole = xpoItem.Privilege;
+            model.DeviceUserRole = (EDeviceUserRole)xpoItem.Privilege;
             model.TableNumber = xpoItem.TableNumber;
             model.DismissalDate = xpoItem.Uvolen;
             if (xpoItem.Vehicle != null)
@@ -196,7 +196,7 @@ namespace TallaRen.Timex.SDKInternal.Common
                 xpoItem.Doljnost = null;
             xpoItem.Email = sdkItem.Email;
             xpoItem.ExternalSystemID = sdkItem.ExternalSystemID;
-            xpoItem.Gender = sdkItem.Gender;
+            xpoItem.Gender = (Gender)sdkItem.Gender;
             if (sdkItem.SchedulesWithStartDate != null && sdkItem.SchedulesWithStartDate.Any())
             {
                 // Schedules with a start date are synced by the same rule as access levels.
@@ -238,7 +238,7 @@ namespace TallaRen.Timex.SDKInternal.Common
             xpoItem.Password = sdkItem.Password;
             xpoItem.Pin = sdkItem.Pin;
             xpoItem.PrinyatNaRabotu = sdkItem.EmploymentDate;
-            xpoItem.Privilege = sdkItem.DeviceUserRole;
+            xpoItem.Privilege = (DevicePrivileges)sdkItem.DeviceUserRole;
             xpoItem.TableNumber = sdkItem.TableNumber;
             xpoItem.Uvolen = sdkItem.DismissalDate;
             xpoItem.WorkPhone = sdkItem.WorkPhone;

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace TallaRen.Timex.Shared.Convertors
 {
@@ -13,6 +14,22 @@ namespace TallaRen.Timex.Shared.Convertors
         /// Address of a WCF service of the product: net.tcp to the host and port, then the
         /// service path, e.g. "net.tcp://server:8000/Timex/Proxy/".
         /// </summary>
+        /// <summary>
+        /// The Oid as the SDK service hands it out.
+        /// </summary>
+        public static string Encode(int oid)
+        {
+            return oid.ToString(CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// The Oid of an SDK object's key.
+        /// </summary>
+        public static int Decode(this string oid)
+        {
+            return int.Parse(oid, CultureInfo.InvariantCulture);
+        }
+
         public static string WcfConnectionString(string address, int port, string path)
         {
             return $"net.tcp://{address}:{port}/{path}";

@@ -12,6 +12,7 @@ namespace TallaRen.Timex.Shared.XPO
         private FingerPrintType algoVersion;
         private bool isFingerPrint;
         private EmployerXPO employer;
+        private readonly XPDelayedProperty fingerWablon = new XPDelayedProperty();
 
         public FingerPrintXPO(Session session) : base(session) { }
 
@@ -31,6 +32,16 @@ namespace TallaRen.Timex.Shared.XPO
         {
             get { return isFingerPrint; }
             set { SetPropertyValue(nameof(IsFingerPrint), ref isFingerPrint, value); }
+        }
+
+        /// <summary>
+        /// The template (base64), read only when asked for.
+        /// </summary>
+        [Delayed(nameof(fingerWablon)), Size(SizeAttribute.Unlimited)]
+        public string FingerWablon
+        {
+            get { return (string)fingerWablon.Value; }
+            set { fingerWablon.Value = value; }
         }
 
         [Association("EmployerXPO-FingerPrint")]

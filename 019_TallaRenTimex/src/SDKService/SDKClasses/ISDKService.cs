@@ -30,9 +30,6 @@ namespace TallaRen.Timex.SDKService.SDKClasses
         Calendar[] GetPackCalendars(string session, int count, int skip, string criteria);
 
         [OperationContract]
-        VeinTemplate[] GetEmployeesVeinTemplates(string session, string[] employeeIds);
-
-        [OperationContract]
         RegistrationPoint[] GetPackRegistrationPoints(string session, int count, int skip, string criteria);
 
         [OperationContract]
