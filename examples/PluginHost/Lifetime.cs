@@ -29,8 +29,13 @@ namespace PluginHost
 
         public void ThrowIfCancellationRequested(int millisecondsTimeout)
         {
+            var timeout = TimeSpan.FromMilliseconds(millisecondsTimeout);
             var left = this.deadline - DateTime.UtcNow;
-            this.token.WaitHandle.WaitOne(left < TimeSpan.FromMilliseconds(millisecondsTimeout) ? (left > TimeSpan.Zero ? left : TimeSpan.Zero) : TimeSpan.FromMilliseconds(millisecondsTimeout));
+            // A wait that runs to the deadline ends the job, even if the clock reads a moment before it.
+            var untilDeadline = left <= timeout;
+            this.token.WaitHandle.WaitOne(untilDeadline ? (left > TimeSpan.Zero ? left : TimeSpan.Zero) : timeout);
+            if (untilDeadline)
+                throw new OperationCanceledException(this.token);
             this.ThrowIfCancellationRequested();
         }
     }
