@@ -11,23 +11,32 @@ namespace PluginHost
     internal sealed class Canceler : ICanceler
     {
         private readonly CancellationToken token;
+        private readonly DateTime deadline;
 
-        public Canceler(CancellationToken token)
+        public Canceler(CancellationToken token, TimeSpan? limit)
         {
             this.token = token;
+            this.deadline = limit.HasValue ? DateTime.UtcNow + limit.Value : DateTime.MaxValue;
         }
 
-        public bool IsCancellationRequested => this.token.IsCancellationRequested;
+        public bool IsCancellationRequested => this.token.IsCancellationRequested || DateTime.UtcNow >= this.deadline;
 
         public void ThrowIfCancellationRequested()
         {
-            this.token.ThrowIfCancellationRequested();
+            if (this.IsCancellationRequested)
+                throw new OperationCanceledException(this.token);
         }
 
         public void ThrowIfCancellationRequested(int millisecondsTimeout)
         {
-            this.token.WaitHandle.WaitOne(millisecondsTimeout);
-            this.token.ThrowIfCancellationRequested();
+            var timeout = TimeSpan.FromMilliseconds(millisecondsTimeout);
+            var left = this.deadline - DateTime.UtcNow;
+            // A wait that runs to the deadline ends the job, even if the clock reads a moment before it.
+            var untilDeadline = left <= timeout;
+            this.token.WaitHandle.WaitOne(untilDeadline ? (left > TimeSpan.Zero ? left : TimeSpan.Zero) : timeout);
+            if (untilDeadline)
+                throw new OperationCanceledException(this.token);
+            this.ThrowIfCancellationRequested();
         }
     }
 

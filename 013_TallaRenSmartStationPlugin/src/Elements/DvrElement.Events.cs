@@ -5,6 +5,7 @@ using DevExpress.Data.Filtering;
 using DevExpress.Xpo;
 using TallaRen.SmartStationPlugin.Common;
 using TallaRen.SmartStationPlugin.Events;
+using TallaRen.Timex.Common.Others;
 using TallaRen.Timex.SDK.ExternalSystem.Events;
 using TallaRen.Timex.SDK.ExternalSystem.Interfaces;
 using TallaRen.Timex.SDK.ExternalSystem.InteractionInterfaces;
@@ -23,7 +24,7 @@ namespace TallaRen.SmartStationPlugin.Elements
 
         public IEnumerable<Event> GetEvents(IElementContainer elementContainer, DateTime timeLoadTo, TimeZoneInfo pluginTimeZone, ILifetimeInfo lifetimeInfo)
         {
-            using (var uow = new UnitOfWork())
+            using (var uow = new TimexUnitOfWork())
             {
                 var source = uow.FindObject<ExternalSystemObjectXPO>(new BinaryOperator("ID", elementContainer.Id));
                 var fromTime = new XPCollection<ExternalSystemEventXPO>(uow, new BinaryOperator("Source", source))

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading;
 using DevExpress.Xpo;
 using Newtonsoft.Json;
@@ -105,8 +106,8 @@ namespace Timex.Tests.SmartStation
 
         private static string Statuses(string tree)
         {
-            return string.Join(", ", tree.Split('\n').Where(line => line.Contains(", status "))
-                .Select(line => $"{line.Trim().Split(' ')[0]} {line.Substring(line.LastIndexOf(' ') + 1).Trim()}"));
+            return string.Join(", ", Regex.Matches(tree, @"^\s*(\S+) .*, status (\w+)", RegexOptions.Multiline).Cast<Match>()
+                .Select(match => $"{match.Groups[1].Value} {match.Groups[2].Value}"));
         }
 
         private (int code, string output) Run(params string[] command)
