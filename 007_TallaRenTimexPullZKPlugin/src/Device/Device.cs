@@ -10,6 +10,8 @@ using TallaRen.Timex.PullZKPlugin.Device.Commands.New;
 using TallaRen.Timex.PullZKPlugin.Device.Commands.Set;
 using TallaRen.Timex.PullZKPlugin.Plugin.UI;
 using TallaRen.Timex.SDK.ExternalSystem.Interfaces;
+using TallaRen.Timex.Shared.CommonClasses;
+using TallaRen.Timex.Shared.XPO;
 using Newtonsoft.Json;
 
 namespace TallaRen.Timex.PullZKPlugin.Device
@@ -21,9 +23,9 @@ namespace TallaRen.Timex.PullZKPlugin.Device
         private readonly int port;
         private readonly object sync = new object();
         private readonly UpdatesUploadContext uploadContext;
-        private readonly string DeviceID;
-        private readonly string ComPort;
-        private readonly Int32 Rate;
+        public int DeviceID { private get; set; }
+        private readonly int ComPort;
+        private readonly BaudRate Rate;
         private readonly String ConnectionPassword;
         private readonly ST_VR041EM deviceInfo;
 
@@ -35,13 +37,13 @@ namespace TallaRen.Timex.PullZKPlugin.Device
         private uint userCardNumberUploaded;
         private uint userDataReset;
       
-        public Device(string ip, int port,string DeviceId,string ComPort, int Rate, EConnectionType connectionType,string ConnectionPassword,ST_VR041EM deviceInfo)
+        public Device(string ip, int port,int DeviceId,int ComPort, BaudRate Rate, DeviceConnectionType connectionType,string ConnectionPassword,ST_VR041EM deviceInfo)
         {
             // Upload messages and errors are reported through a context keyed by IP address.
             this.uploadContext = new UpdatesUploadContext(ip);
             this.ip = ip;
             this.port = port;
-            this.connectionType = connectionType;
+            this.connectionType = connectionType == DeviceConnectionType.Net ? EConnectionType.Tcp : EConnectionType.Rs485;
             DeviceID = DeviceId;
             this.ConnectionPassword = ConnectionPassword;
             this.deviceInfo = deviceInfo;
@@ -315,8 +317,7 @@ namespace TallaRen.Timex.PullZKPlugin.Device
 
         public void UploadAccessGroup(AccessGroupData accessGroup)
         {
-            // Command object is built every call so ManualResult can be checked even when reset is
-            // skipped.
+            // Command object is built every call; it is sent only by the first.
             var resetDataCmd = new ResetUserDataCommand(this.ip, this.port);
 
             //try reset data only if not reset before (reset command has sense only once)
@@ -329,9 +330,8 @@ namespace TallaRen.Timex.PullZKPlugin.Device
             // reset.
             this.userDataReset++;
 
-            // On calls after the first, the unsent command's result decides whether an error is
-            // reported.
-            if (this.IsErrorCommand(resetDataCmd.ManualResult))
+            // Only the call that sent the reset checks its result.
+            if (this.userDataReset == 1 && this.IsErrorCommand(resetDataCmd.ManualResult))
             {
                 this.uploadContext.SetError("Reset user data was failed");
                 return;

@@ -19,6 +19,7 @@ using TallaRen.Timex.Shared.XPO;
 using TallaRen.Timex.Shared.XPO.Source.PunktiDostupa;
 using TallaRen.Timex.Shared.XPOExt;
 using MoreLinq;
+using TallaRen.ArmoGet.ArmoLib.LinqEx;
 using Newtonsoft.Json;
 using ZkTecoDevice = TallaRen.Timex.PullZKPlugin.Device.Device;
 using User = TallaRen.Timex.PullZKPlugin.Device.Device.User;
@@ -822,18 +823,17 @@ namespace TallaRen.Timex.PullZKPlugin.PullZKDataManager
         }
 
         /// <summary>
-        /// Doors are numbered 1, 2, 3 in the order they are found in the container tree. Reader
-        /// settings, by contrast, use the Number stored in the door's own settings.
+        /// Doors and their readers are read by the Number stored in the door's own settings.
         /// </summary>
         private IEnumerable<Tuple<AccessPointProperties, ReaderProperties>> LoadPunktiDostupaSettings()
         {
-            var accessPoints = container.SelfWithChildren().Where(item => item.Type == EType.Door).ToList();
+            var accessPoints = container.SelfWithChildren().Where(item => item.Type == EType.AccessPoint).ToList();
             for (var i = 0; i < accessPoints.Count; i++)
             {
                 var element = accessPoints[i];
                 var accessPointProperties = JsonConvert.DeserializeObject<AccessPointProperties>(element.Element.GetSettings());
 
-                var doorNumber = i + 1;
+                var doorNumber = accessPointProperties.Number;
 
                 // The door time-zone IDs are kept in the dictionaries because the apply step
                 // compares against them by door number.
@@ -914,8 +914,8 @@ namespace TallaRen.Timex.PullZKPlugin.PullZKDataManager
                 return;
 
             nativeTerminal.Device.GetAlgoVersion(value => deviceProperties.AlgoVersion = value == 9
-                ? FingerPrintType.ZkTeco9
-                : FingerPrintType.ZkTeco10);
+                ? FingerPrintType.ZK9
+                : FingerPrintType.ZK10);
             nativeTerminal.Device.GetVThreshold(
                 value => deviceProperties.BioThresholdOneToOne = value.ThresholdOneToOneFromInt());
             nativeTerminal.Device.GetMThreshold(value => deviceProperties.BioThresholdOneToN = value.ThresholdOneToNFromInt());
@@ -1004,11 +1004,9 @@ namespace TallaRen.Timex.PullZKPlugin.PullZKDataManager
                 <AccessPointProperties, ReaderProperties> prevPropertieses)
         {
             foreach (var item in container.Children.Expand(item => item.Children)
-                .Where(item => item.Type == EType.Door).ToList())
+                .Where(item => item.Type == EType.AccessPoint).ToList())
             {
-                // Here the door number comes from GetNumber, while the getters used each door's
-                // position in the list. prevAccessPoint is null when no loaded door has this
-                // number, and the property reads below would then throw.
+                // The door number comes from GetNumber, as the getters used it.
                 var doorNumber = item.GetNumber();
                 var prevAccessPoint = prevPropertieses.Keys.FirstOrDefault(item1 => item1.Number == doorNumber);
 
@@ -1053,7 +1051,7 @@ namespace TallaRen.Timex.PullZKPlugin.PullZKDataManager
                         () =>
                             nativeTerminal.Device.SetDoorIntertime(doorNumber, readerProperties.ReadingDelay));
                     // Identification mode None is never written to the terminal.
-                    if (readerProperties.IdentificationMode != TallaRen.Timex.SDKService.SDKClasses.EIdentificationMode.None)
+                    if (readerProperties.IdentificationMode != EIdentificationMode.None)
                         SetIfNeedParameter(readerProperties.IdentificationMode, prevReaderProperties.IdentificationMode,
                             () =>
                                 nativeTerminal.Device.SetDoorVerifyType(doorNumber,
@@ -1122,7 +1120,7 @@ namespace TallaRen.Timex.PullZKPlugin.PullZKDataManager
         private static ReaderProperties GetReaderProperties(IElementContainer accessPoint)
         {
             // Only door elements have readers; the first child of type Reader is used.
-            if (accessPoint.Type != EType.Door)
+            if (accessPoint.Type != EType.AccessPoint)
                 throw new ArgumentException();
 
             var readerContainer = accessPoint.Children.FirstOrDefault(item => item.Type == EType.Reader);
@@ -1251,7 +1249,7 @@ namespace TallaRen.Timex.PullZKPlugin.PullZKDataManager
 
         private IEnumerable<IElementContainer> GetAccessPoints()
         {
-            return container.SelfWithChildren().Where(item => item.Type == EType.Door).ToList();
+            return container.SelfWithChildren().Where(item => item.Type == EType.AccessPoint).ToList();
         }
 
 

@@ -1,6 +1,6 @@
 namespace TallaRen.Timex.PullZKPlugin.PullZKDataManager
 {
-    using TallaRen.Timex.PullZKPlugin.Device.Device;
+    using static TallaRen.Timex.PullZKPlugin.Device.Device;
     using Newtonsoft.Json;
     using System.Collections.Generic;
 

@@ -49,9 +49,9 @@ namespace TallaRen.Timex.PullZKPlugin.Sdk
         /// <returns>converted value</returns>
         public static string ConvertFromWiegandFormatType(this TerminalWiegandType type, string customFormat)
         {
-            // UserDefined returns the user's format string unchanged, and any other value sends
-            // its enum name as the format.
-            return type == TerminalWiegandType.UserDefined ? customFormat : type.ToString();
+            // Manual returns the user's format string unchanged, and any other value sends its
+            // enum name as the format.
+            return type == TerminalWiegandType.Manual ? customFormat : type.ToString();
         }
 
         /// <summary>

@@ -69,6 +69,15 @@ namespace TallaRen.Timex.SDKInternal.Common
             });
         }
 
+        public Employee[] GetPackEmployees(string session, int count, int skip, string criteria) =>
+            this.GetPack<EmployerXPO, Employee>(session, count, skip, criteria, SDKClassessFactory.CreateEmployee);
+
+        public VeinTemplate[] GetEmployeesVeinTemplates(string session, string[] employeeIds) =>
+            this.Run(session, uow => uow.GetByIds<EmployerXPO>((employeeIds ?? new string[0]).Select(item => item.Decode()))
+                .SelectMany(employee => employee.VeinsTemplates.Where(item => !string.IsNullOrEmpty(item.Template))
+                    .Select(item => new VeinTemplate { EmployeeId = employeeIds.First(id => id.Decode() == employee.Oid), Index = item.Index, Template = item.Template }))
+                .ToArray());
+
         /// <summary>
         /// The objects that fit the criteria text (null: all), by Oid, count of them (0: all) after skip.
         /// </summary>

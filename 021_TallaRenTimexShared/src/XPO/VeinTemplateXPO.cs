@@ -9,6 +9,7 @@ namespace TallaRen.Timex.Shared.XPO
     {
         private int index;
         private EmployerXPO employer;
+        private string template;
 
         public VeinTemplateXPO(Session session) : base(session) { }
 
@@ -16,6 +17,16 @@ namespace TallaRen.Timex.Shared.XPO
         {
             get { return index; }
             set { SetPropertyValue(nameof(Index), ref index, value); }
+        }
+
+        /// <summary>
+        /// The template read from a vein reader, as its text; empty while the finger has none.
+        /// </summary>
+        [Size(SizeAttribute.Unlimited)]
+        public string Template
+        {
+            get { return template; }
+            set { SetPropertyValue(nameof(Template), ref template, value); }
         }
 
         [Association("EmployerXPO-VeinsTemplates")]

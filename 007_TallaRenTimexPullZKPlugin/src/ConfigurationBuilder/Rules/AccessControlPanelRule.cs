@@ -17,5 +17,13 @@ namespace TallaRen.Timex.PullZKPlugin.ConfigurationBuilder.Rules
         {
             return true;
         }
+
+        /// <summary>
+        /// The panel takes an element while the device has a free number for its type.
+        /// </summary>
+        public bool CanAddToSelf(EType type, PullZKComposite currentComposite, ElementsPool pool)
+        {
+            return pool.HasFreeNumber(type);
+        }
     }
 }

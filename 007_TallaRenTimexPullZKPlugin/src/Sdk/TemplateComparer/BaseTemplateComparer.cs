@@ -60,7 +60,7 @@ namespace TallaRen.Timex.PullZKPlugin.Sdk.TemplateComparer
         /// Collects templates that template that are different to <see cref="TemplatesOnDevice"/>
         /// but can be connected with templates from <see cref="TemplatesOnDevice"/>
         /// </summary>
-        /// <returns>Collection of templates, marked as Updated</returns>
+        /// <returns>The upload templates, marked to be removed and added again</returns>
         private IEnumerable<Template> GetTemplatesForUpdate()
         {
             // Inverting the map requires each upload value to occur only once, or ToDictionary
@@ -75,8 +75,8 @@ namespace TallaRen.Timex.PullZKPlugin.Sdk.TemplateComparer
                         invertedUploadDictionary.Values.Contains(item.Key) &&
                         (this.UpdateCondition(item.Key, item.Value) || 
                          !string.Equals(item.Key.Hash, invertedUploadDictionary[item.Value].Hash, StringComparison.CurrentCulture)))
-                .Select(item => item.Key)
-                .SetActionType(EUploadActionType.Update);
+                .Select(item => invertedUploadDictionary[item.Value])
+                .SetActionType(EUploadActionType.RemoveAndAdd);
         }
 
         /// <summary>

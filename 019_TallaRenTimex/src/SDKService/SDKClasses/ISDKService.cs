@@ -34,5 +34,14 @@ namespace TallaRen.Timex.SDKService.SDKClasses
 
         [OperationContract]
         void RemoveRegistrationPoints(string session, string[] ids);
+
+        [OperationContract]
+        Employee[] GetPackEmployees(string session, int count, int skip, string criteria);
+
+        /// <summary>
+        /// The vein templates that the employees with these keys have, by finger index.
+        /// </summary>
+        [OperationContract]
+        VeinTemplate[] GetEmployeesVeinTemplates(string session, string[] employeeIds);
     }
 }
