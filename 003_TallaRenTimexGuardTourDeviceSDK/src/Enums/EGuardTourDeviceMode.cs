@@ -9,6 +9,7 @@ namespace TallaRen.Timex.GuardTourDeviceSDK.Enums
         /// Indicates registration mode without controlled shifts.
         /// </summary>
         WithoutShiftsControl = 1,
+        Automatic = WithoutShiftsControl,
 
         /// <summary>
         /// Indicates registration mode with controlled shifts.

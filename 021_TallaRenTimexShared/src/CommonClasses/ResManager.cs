@@ -43,5 +43,7 @@ namespace TallaRen.Timex.Shared.CommonClasses
         public static string PunktDostupa => GetString(nameof(PunktDostupa));
 
         public static string GuardTourDevice => GetString(nameof(GuardTourDevice));
+
+        public static string ConnectFailed => GetString(nameof(ConnectFailed));
     }
 }
