@@ -53,5 +53,7 @@ namespace TallaRen.Timex.Shared.CommonClasses
         public static string BadgeLine => GetString(nameof(BadgeLine));
 
         public static string BadgeLable => GetString(nameof(BadgeLable));
+
+        public static string ConnectFailed => GetString(nameof(ConnectFailed));
     }
 }
