@@ -43,11 +43,11 @@ namespace TallaRen.Timex.Common.Others
 
         public XpoController<TochkaRegistraciiXPO> ControllerRegistrationPoints => this.Controller<TochkaRegistraciiXPO>();
 
-        public XpoController<OperationXPO> ControllerOperations => this.Controller<OperationXPO>();
+        public OperationsController ControllerOperations => this.Controller(uow => new OperationsController(uow));
 
-        public XpoController<OperationTypeXPO> ControllerOperationTypes => this.Controller<OperationTypeXPO>();
+        public OperationTypesController ControllerOperationTypes => this.Controller(uow => new OperationTypesController(uow));
 
-        public XpoController<FilterControlXPO> ControllerFilters => this.Controller<FilterControlXPO>();
+        public FiltersController ControllerFilters => this.Controller(uow => new FiltersController(uow));
 
         public XpoController<RoleXPO> ControllerRoles => this.Controller<RoleXPO>();
 
@@ -57,9 +57,9 @@ namespace TallaRen.Timex.Common.Others
 
         public XpoController<CategoryBaseXPO> ControllerGroupedCategories => this.Controller<CategoryBaseXPO>();
 
-        public XpoController<ExternalSystemObjectXPO> ControllerExternalSystemObjects => this.Controller<ExternalSystemObjectXPO>();
+        public ExternalSystemObjectsController ControllerExternalSystemObjects => this.Controller(uow => new ExternalSystemObjectsController(uow));
 
-        public XpoController<ExternalSystemPluginXPO> ControllerExternalSystemPlugin => this.Controller<ExternalSystemPluginXPO>();
+        public ExternalSystemPluginController ControllerExternalSystemPlugin => this.Controller(uow => new ExternalSystemPluginController(uow));
 
         public RabochieStanciiController ControllerRabochieStancii => this.Controller(uow => new RabochieStanciiController(uow));
 

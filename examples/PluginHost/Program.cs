@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using DevExpress.Xpo.DB;
 
 namespace PluginHost
 {
@@ -71,6 +72,8 @@ Trigger and operation commands:
                 if (systemPlugin != null)
                     using (var store = new SystemStore(rest[0], catalog.SystemPlugins[systemPlugin]))
                         return new SystemJobs(systemPlugin, store, output).Run(rest[2], rest.Skip(3).ToList());
+                // Triggers and operations read the data model from the store the data file keeps.
+                InMemoryDataStore.Default.Open(rest[0]);
                 var operations = catalog.OperationFactories.FirstOrDefault(factory => factory.GetTypes().Contains(rest[1]));
                 if (operations != null)
                     return RuleJobs.Run(operations, rest[1], rest[2], rest.Skip(3).ToList(), output);

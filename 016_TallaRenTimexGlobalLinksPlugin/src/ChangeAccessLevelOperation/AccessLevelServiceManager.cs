@@ -37,7 +37,7 @@ namespace TallaRen.Timex.GlobalLinksPlugin.ChangeAccessLevelOperation {
 			observers.Add(ENotificationType.AccessLevels.GetObserver().Subscribe(ids =>
 				  scheduler.Schedule(() => uow.ControllerUrovniDostupa.ReloadOrAdd(ids.ToList()), ex => CommonExtensions.Log(ex))));
 			observers.Add(ENotificationType.GroupCategories.GetObserver().Subscribe(ids =>
-				  scheduler.Schedule(() => uow.ControllerGroupedCategories.ReloadOrAdd(ids.ToList())), ex => CommonExtensions.Log(ex)));
+				  scheduler.Schedule(() => uow.ControllerGroupedCategories.ReloadOrAdd(ids.ToList()), ex => CommonExtensions.Log(ex))));
 			observers.Add(ENotificationType.Systems.GetObserver().Subscribe(ids =>
 				  scheduler.Schedule(() => uow.ControllerExternalSystemObjects.ReloadOrAdd(ids.ToList()), ex => CommonExtensions.Log(ex))));
 			observers.Add(ENotificationType.PluginsOfSystem.GetObserver().Subscribe(ids =>

@@ -12,6 +12,7 @@ namespace TallaRen.Timex.GlobalLinksPlugin.Common {
 	using TallaRen.Timex.Shared.XPO.Source;
 	using DevExpress.Xpo;
 	using Newtonsoft.Json;
+	using EOperationType = TallaRen.Timex.GlobalLinksPlugin.ExternalSystemOperations.ServiceOperations.EOperationType;
 	using AOperationDictionary = System.Collections.Generic.Dictionary<ExternalSystemOperations.ServiceOperations.EOperationType, Shared.XPO.Operation.OperationTypeXPO.ETypes>;
 
 	internal static class Static {

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 
 namespace TallaRen.Timex.Shared.CommonClasses
@@ -10,6 +11,14 @@ namespace TallaRen.Timex.Shared.CommonClasses
         public static string JoinNonEmptyStrings(string separator, params string[] values)
         {
             return string.Join(separator, values.Where(item => !string.IsNullOrEmpty(item)));
+        }
+
+        /// <summary>
+        /// Writes the exception to the application's log.
+        /// </summary>
+        public static void Log(this Exception exception)
+        {
+            TimexLog.Application.LogException(exception);
         }
     }
 }

@@ -38,7 +38,7 @@ namespace DevExpress.Xpo
     /// an association and also holds the session's unsaved links. Adding or removing an object of an
     /// association sets or clears its reference (or the other side's collection).
     /// </summary>
-    public class XPCollection<T> : IList<T>, IXPAssociationList
+    public class XPCollection<T> : IList<T>, IXPAssociationList, IDisposable
     {
         private readonly List<T> items = new List<T>();
         private readonly XPBaseObject owner;
@@ -153,6 +153,11 @@ namespace DevExpress.Xpo
             items.AddRange(loaded.Cast<T>());
             IsLoaded = true;
         }
+
+        /// <summary>
+        /// Lets go of the objects read; the collection reads them again when used.
+        /// </summary>
+        public void Dispose() => Unload();
 
         /// <summary>
         /// Reads the collection again, so objects committed by other sessions show.

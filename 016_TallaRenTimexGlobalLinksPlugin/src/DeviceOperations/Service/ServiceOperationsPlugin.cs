@@ -35,16 +35,11 @@ namespace TallaRen.Timex.GlobalLinksPlugin.DeviceOperations.Service
         }
 
         /// <summary>
-        /// Runs the creator once per result item, and at least once when there are none. Three
-        /// items queue each selected source's command three times, and zero items queue it once.
+        /// Queues each selected source's command once, whatever the number of result items.
         /// </summary>
         public void Execute(DateTime timeUTC, string id, IReadOnlyList<string> resultsData, Guid activationIdentity)
         {
-            Enumerable.Range(0, Math.Max(1, resultsData.Count))
-             .ForEach(item =>
-             {
-                 operationsCreator.CreateOperations(unitOfWork, collection, props.Properties, opType);
-             });
+            operationsCreator.CreateOperations(unitOfWork, collection, props.Properties, opType);
             // Raised even when no selected source matched, so the manager still commits on
             // EndCheck.
             OperationCreated();

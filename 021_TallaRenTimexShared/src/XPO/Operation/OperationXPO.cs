@@ -1,16 +1,23 @@
 using System;
 using DevExpress.Xpo;
 using TallaRen.Timex.Shared.XPO.ExternalSystems;
+using TallaRen.Timex.Shared.XPO.Source;
+using TallaRen.Timex.Shared.XPO.Source.Operator;
 
 namespace TallaRen.Timex.Shared.XPO.Operation
 {
     /// <summary>
-    /// An operation queued for an external system object; ChangingTime is when its state last changed.
+    /// An operation queued for a source (a device or an external system object); ChangingTime is when its state
+    /// last changed.
     /// </summary>
     public sealed class OperationXPO : XPObject
     {
         private DateTime changingTime;
         private ExternalSystemObjectXPO externalSystemObject;
+        private OperationTypeXPO type;
+        private SourceXPO source;
+        private TimexOperator2XPO @operator;
+        private string parameter;
 
         public OperationXPO(Session session) : base(session) { }
 
@@ -24,6 +31,39 @@ namespace TallaRen.Timex.Shared.XPO.Operation
         {
             get { return externalSystemObject; }
             set { SetPropertyValue(nameof(ExternalSystemObject), ref externalSystemObject, value); }
+        }
+
+        public OperationTypeXPO Type
+        {
+            get { return type; }
+            set { SetPropertyValue(nameof(Type), ref type, value); }
+        }
+
+        /// <summary>
+        /// What the operation is done on.
+        /// </summary>
+        public SourceXPO Source
+        {
+            get { return source; }
+            set { SetPropertyValue(nameof(Source), ref source, value); }
+        }
+
+        /// <summary>
+        /// Who asked for it; none when the service queued it itself.
+        /// </summary>
+        public TimexOperator2XPO Operator
+        {
+            get { return @operator; }
+            set { SetPropertyValue(nameof(Operator), ref @operator, value); }
+        }
+
+        /// <summary>
+        /// The operation's argument as text (an access point, an output index, settings), or none.
+        /// </summary>
+        public string Parameter
+        {
+            get { return parameter; }
+            set { SetPropertyValue(nameof(Parameter), ref parameter, value); }
         }
     }
 }

@@ -1,4 +1,6 @@
+using System.Linq;
 using DevExpress.Xpo;
+using TallaRen.Timex.Shared.XPO.Operation;
 
 namespace TallaRen.Timex.Shared.XPO.Source.Devices
 {
@@ -56,6 +58,20 @@ namespace TallaRen.Timex.Shared.XPO.Source.Devices
         {
             get { return service; }
             set { SetPropertyValue(nameof(Service), ref service, value); }
+        }
+
+        /// <summary>
+        /// The kinds of operations the device carries out.
+        /// </summary>
+        [Association("OperationType-Devices")]
+        public XPCollection<OperationTypeXPO> SupportedOperations
+        {
+            get { return GetCollection<OperationTypeXPO>(nameof(SupportedOperations)); }
+        }
+
+        public bool IsSupportOperation(OperationTypeXPO.ETypes type)
+        {
+            return SupportedOperations.Any(item => item.Type == type);
         }
     }
 }
