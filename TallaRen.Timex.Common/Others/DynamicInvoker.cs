@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Runtime.InteropServices;
 
 namespace TallaRen.Timex.Common.Others
@@ -8,7 +9,8 @@ namespace TallaRen.Timex.Common.Others
     /// <summary>
     /// Binds an export of a native library to a delegate at run time, so that the library is looked for only
     /// when it is used. A library is loaded once per process: from the folder of the assembly that declares
-    /// the delegate when it is there, else by name as the system finds it.
+    /// the delegate (where it was loaded from, or copied to) or of the program when it is there, else by name
+    /// as the system finds it.
     /// </summary>
     public static class DynamicInvoker
     {
@@ -23,7 +25,9 @@ namespace TallaRen.Timex.Common.Others
         public static TDelegate CreateDynamicDllInvoke<TDelegate>(string entryPoint, string library)
             where TDelegate : class
         {
-            var handle = Load(library, Path.GetDirectoryName(typeof(TDelegate).Assembly.Location));
+            var assembly = typeof(TDelegate).Assembly;
+            var handle = Load(library, Path.GetDirectoryName(assembly.Location), Path.GetDirectoryName(new Uri(assembly.CodeBase).LocalPath),
+                AppDomain.CurrentDomain.BaseDirectory);
             var address = IsWindows ? GetProcAddress(handle, entryPoint) : dlsym(handle, entryPoint);
             if (address == IntPtr.Zero)
             {
@@ -33,7 +37,7 @@ namespace TallaRen.Timex.Common.Others
             return (TDelegate)(object)Marshal.GetDelegateForFunctionPointer(address, typeof(TDelegate));
         }
 
-        private static IntPtr Load(string library, string folder)
+        private static IntPtr Load(string library, params string[] folders)
         {
             lock (Libraries)
             {
@@ -43,8 +47,7 @@ namespace TallaRen.Timex.Common.Others
                     return handle;
                 }
 
-                var path = Path.Combine(folder ?? string.Empty, library);
-                path = File.Exists(path) ? path : library;
+                var path = folders.Select(folder => Path.Combine(folder ?? string.Empty, library)).FirstOrDefault(File.Exists) ?? library;
                 handle = IsWindows ? LoadLibrary(path) : dlopen(path, RtldNow);
                 if (handle == IntPtr.Zero)
                 {

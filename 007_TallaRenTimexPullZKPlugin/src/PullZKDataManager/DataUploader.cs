@@ -1277,17 +1277,15 @@ namespace TallaRen.Timex.PullZKPlugin.PullZKDataManager
         }
 
         /// <summary>
-        /// These default zones use an ID taken from their own Oid, unlike
-        /// CreatePullZKVremennieZoni, which numbers zones by their sorted position.
+        /// The default zones are numbered as CreatePullZKVremennieZoni numbers all zones.
         /// </summary>
         private void SetupPunktiDostupaDefaultVremennieZoni()
         {
-            var tz = new List<ZkTecoDevice.TimeZone>
+            using (var sdk = new SdkWrapper())
             {
-                CreateZKVremennieZonaExtracted(vzNever.Oid.Decode(), vzNever),
-                CreateZKVremennieZonaExtracted(vzAlways.Oid.Decode(), vzAlways)
-            };
-            nativeTerminal.Device.AddTimeZones(tz);
+                var tz = CreatePullZKVremennieZoni(sdk, new[] { vzNever.Oid, vzAlways.Oid }).Values;
+                nativeTerminal.Device.AddTimeZones(tz);
+            }
         }
     }
 }

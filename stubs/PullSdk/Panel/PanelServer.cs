@@ -70,7 +70,9 @@ namespace PullPanel
             this.listener = new TcpListener(IPAddress.Loopback, port);
             this.listener.Start();
             this.Port = ((IPEndPoint)this.listener.LocalEndpoint).Port;
-            this.search = new UdpClient(new IPEndPoint(IPAddress.Any, SearchPort));
+            this.search = new UdpClient();
+            this.search.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
+            this.search.Client.Bind(new IPEndPoint(IPAddress.Any, SearchPort));
             new Thread(this.Accept) { IsBackground = true }.Start();
             new Thread(this.AnswerSearches) { IsBackground = true }.Start();
         }
@@ -81,6 +83,11 @@ namespace PullPanel
         /// The door outputs by door: seconds they were opened for (255: kept open), 0 closed.
         /// </summary>
         public Dictionary<int, int> DoorOutputs { get; } = new Dictionary<int, int>();
+
+        /// <summary>
+        /// How many rows were written to each table.
+        /// </summary>
+        public Dictionary<string, int> RowsWritten { get; } = new Dictionary<string, int>();
 
         public int Restarts { get; private set; }
 
@@ -241,6 +248,7 @@ namespace PullPanel
                             var table = this.tables[fields[1]];
                             table.RemoveAll(item => Keys[fields[1]].Length > 0 && Keys[fields[1]].All(key => Value(item, key) == Value(row, key)));
                             table.Add(row);
+                            this.RowsWritten[fields[1]] = (this.RowsWritten.TryGetValue(fields[1], out var written) ? written : 0) + 1;
                         }
 
                         return string.Empty;
