@@ -38,10 +38,9 @@ namespace PluginHost
         public string Settings => this.Xpo.UISharedSettings;
 
         /// <summary>
-        /// The plugin's own state of the element lives for one run: the model's
-        /// ExternalSystemObjectServiceSettings has no member to keep it in.
+        /// The plugin's own state of the element, kept in the model's service settings record.
         /// </summary>
-        public string ServiceSettings { get; private set; }
+        public string ServiceSettings => this.Xpo.ServiceSettings?.Settings;
 
         public ESynchronizationStatus SynchronizationStatus => this.Xpo.SynchronizationStatus;
 
@@ -57,7 +56,7 @@ namespace PluginHost
             if (this.Element == null)
                 return;
             this.Xpo.ServiceSharedSettings = this.Element.GetSettings();
-            this.ServiceSettings = this.Element.GetServiceSettings();
+            (this.Xpo.ServiceSettings ?? (this.Xpo.ServiceSettings = new ExternalSystemObjectServiceSettings(this.Xpo.Session))).Settings = this.Element.GetServiceSettings();
         }
     }
 

@@ -107,7 +107,7 @@ namespace PluginHost
                 if (what == "connection")
                 {
                     var appearance = arguments.Count > 1 ? (EAppearanceType)Enum.Parse(typeof(EAppearanceType), arguments[1], true) : EAppearanceType.Default;
-                    var control = plugin.GetConnectionSettingsControl(appearance);
+                    var control = plugin.GetConnectionSettingsControl(appearance) ?? throw new HostException("The plugin has no connection settings control.");
                     Program.ShowInWindow(control, "Connection");
                     // A control that edits the plugin's own settings object gives nothing back;
                     // the plugin then holds what the user entered.
@@ -181,13 +181,17 @@ namespace PluginHost
         }
 
         /// <summary>
-        /// An element that makes its children itself gets a container for each new one.
+        /// An element that makes its children itself gets a container for each new one, and its
+        /// known children take the elements it made now.
         /// </summary>
         private void AddCompositeChildren(ElementContainer container)
         {
             if (container.Element is IComposite composite)
-                foreach (var child in composite.GetChildren().Where(child => container.Children.All(item => item.ElementId != child.Id)).ToList())
-                    this.store.Add(container, child.Type, child.Name, child.Id, child.GetSettings()).Element = child;
+                foreach (var child in composite.GetChildren().ToList())
+                {
+                    var known = container.Children.FirstOrDefault(item => item.ElementId == child.Id);
+                    (known ?? this.store.Add(container, child.Type, child.Name, child.Id, child.GetSettings())).Element = child;
+                }
             container.Children.ForEach(this.AddCompositeChildren);
         }
 

@@ -72,6 +72,8 @@ namespace Timex.Tests.SDK
             Assert.Contains("  Door 1 (AccessPoint) id", output);
             var door = this.System().Root.Children.Single();
             Assert.Equal(("4", "5", ESynchronizationStatus.NeedSynchronization), (door.UISharedSettings, door.ServiceSharedSettings, door.SynchronizationStatus));
+            this.Run("open-door", "Door 1");
+            Assert.Equal("2", this.System().Root.Children.Single().ServiceSettings.Settings);
             Assert.Contains("Door 1 (AccessPoint) has no ICloseDoor.", this.Run("close-door", "Door 1").output);
             Assert.Contains("No element 'Door 9'.", this.Run("open-door", "Door 9").output);
         }

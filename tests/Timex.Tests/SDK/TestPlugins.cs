@@ -41,7 +41,7 @@ namespace Timex.Tests.SDK
 
         public void FillElements(IElementContainer root)
         {
-            root.SelfWithChildren().ToList().ForEach(item => item.Element = new TestDoorElement(item.ElementId, item.Name, item.Type, item.Settings));
+            root.SelfWithChildren().ToList().ForEach(item => item.Element = new TestDoorElement(item.ElementId, item.Name, item.Type, item.Settings, item.ServiceSettings));
         }
 
         public SettingsControl GetConnectionSettingsControl(EAppearanceType type) => new SettingsControl();
@@ -75,14 +75,16 @@ namespace Timex.Tests.SDK
 
     /// <summary>
     /// A door whose settings are its count of openings: it starts from the count the user set and
-    /// holds one more after each opening.
+    /// holds one more after each opening. Its own state counts the runs it was part of.
     /// </summary>
     internal sealed class TestDoorElement : IElement, IOpenDoor, IRealtime
     {
         private int openings;
+        private readonly int runs;
 
-        public TestDoorElement(string id, string name, EType type, string settings)
+        public TestDoorElement(string id, string name, EType type, string settings, string serviceSettings)
         {
+            this.runs = serviceSettings == null ? 1 : int.Parse(serviceSettings) + 1;
             this.Id = id;
             this.Name = name;
             this.Type = type;
@@ -101,7 +103,7 @@ namespace Timex.Tests.SDK
 
         public string GetSettings() => this.openings.ToString();
 
-        public string GetServiceSettings() => null;
+        public string GetServiceSettings() => this.runs.ToString();
 
         public void OpenDoor(IElementContainer elementContainer, ILifetimeInfo lifetimeInfo)
         {
