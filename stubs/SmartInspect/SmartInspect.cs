@@ -128,6 +128,11 @@ namespace Gurock.SmartInspect
             this.parent.Write(this, Level.Warning, args.Length == 0 ? title : string.Format(title, args), null);
         }
 
+        public void LogError(string title, params object[] args)
+        {
+            this.parent.Write(this, Level.Error, args.Length == 0 ? title : string.Format(title, args), null);
+        }
+
         public void LogText(string title, string text)
         {
             this.parent.Write(this, Level.Debug, title, text);

@@ -5,7 +5,7 @@ namespace TallaRen.Timex.Shared.XPO
     /// <summary>
     /// An employee's face template slot, owned by the employee record.
     /// </summary>
-    public sealed class FaceTemplateXPO : XPObject
+    public sealed partial class FaceTemplateXPO : XPObject
     {
         private bool isFaceTemplate;
 

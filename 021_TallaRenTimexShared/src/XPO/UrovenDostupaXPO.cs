@@ -5,7 +5,7 @@ namespace TallaRen.Timex.Shared.XPO
     /// <summary>
     /// An access level, shared by many employees.
     /// </summary>
-    public sealed class UrovenDostupaXPO : XPObject
+    public sealed partial class UrovenDostupaXPO : XPObject
     {
         public UrovenDostupaXPO(Session session) : base(session) { }
 

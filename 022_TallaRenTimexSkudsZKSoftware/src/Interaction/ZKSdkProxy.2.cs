@@ -90,16 +90,16 @@ namespace TallaRen.Timex.Skuds.ZKSoftware.Interaction
             return strategy.Execute(() => remoteSdk.StartEnrollEx(UserID, FingerID, Flag), "StartEnrollEx");
         }
 
-        public bool SSR_SetUserTmpExt(int dwMachineNumber, int IsDeleted, string dwEnrollNumber, int dwFingerIndex, ref byte TmpData)
+        public unsafe bool SSR_SetUserTmpExt(int dwMachineNumber, int IsDeleted, string dwEnrollNumber, int dwFingerIndex, ref byte TmpData)
         {
-            // C# forbids using a ref parameter inside a lambda, so the byte is copied into a local
-            // that the delegate can capture and pass by ref to the SDK.
-            byte tempTmpData = TmpData;
-            var result = strategy.Execute(() => remoteSdk.SSR_SetUserTmpExt(dwMachineNumber, IsDeleted, dwEnrollNumber, dwFingerIndex, ref tempTmpData), "SSR_SetUserTmpExt");
-            // Copies back whatever the SDK wrote so the caller's ref argument sees it. If Execute
-            // throws, this line is skipped and TmpData keeps its value from before the call.
-            TmpData = tempTmpData;
-            return result;
+            // C# forbids using a ref parameter inside a lambda. TmpData is the first byte of the
+            // caller's template buffer, so the buffer is pinned and the SDK is given that byte
+            // itself through its address, not a copy of it.
+            fixed (byte* pinned = &TmpData)
+            {
+                var buffer = (IntPtr)pinned;
+                return strategy.Execute(() => remoteSdk.SSR_SetUserTmpExt(dwMachineNumber, IsDeleted, dwEnrollNumber, dwFingerIndex, ref *(byte*)buffer), "SSR_SetUserTmpExt");
+            }
         }
 
         public bool SSR_DelUserTmpExt(int dwMachineNumber, string dwEnrollNumber, int dwFingerIndex)

@@ -15,21 +15,24 @@ namespace TallaRen.Timex.Skuds.ZKSoftware.Interaction
         public void set_CardNumber(int Index, int pVal) => this.strategy.Execute(() => this.remoteSdk.set_CardNumber(Index, pVal), "set_CardNumber");
 
         /// <summary>
-        /// Ref parameters cannot be captured inside a lambda, so each by-reference value is copied
-        /// into a local, passed through the strategy, and written back afterwards. If Execute
-        /// throws, the write-back never runs and the caller's Width, Height and Image keep their
-        /// incoming values.
+        /// Ref parameters cannot be captured inside a lambda, so Width and Height are copied into
+        /// locals, passed through the strategy, and written back afterwards. If Execute throws,
+        /// the write-back never runs and the caller's Width and Height keep their incoming values.
+        /// Image is the first byte of the caller's image buffer: the buffer is pinned and the SDK
+        /// writes into it through its address.
         /// </summary>
-        public bool CaptureImage(bool FullImage, ref int Width, ref int Height, ref byte Image, string ImageFile)
+        public unsafe bool CaptureImage(bool FullImage, ref int Width, ref int Height, ref byte Image, string ImageFile)
         {
             var tempWidth = Width;
             var tempHeight = Height;
-            var tempImage = Image;
-            var result = this.strategy.Execute(() => this.remoteSdk.CaptureImage(FullImage, ref tempWidth, ref tempHeight, ref tempImage, ImageFile), "CaptureImage");
-            Width = tempWidth;
-            Height = tempHeight;
-            Image = tempImage;
-            return result;
+            fixed (byte* pinned = &Image)
+            {
+                var buffer = (IntPtr)pinned;
+                var result = this.strategy.Execute(() => this.remoteSdk.CaptureImage(FullImage, ref tempWidth, ref tempHeight, ref *(byte*)buffer, ImageFile), "CaptureImage");
+                Width = tempWidth;
+                Height = tempHeight;
+                return result;
+            }
         }
 
         public bool UpdateFirmware(string FirmwareFile) => this.strategy.Execute(() => this.remoteSdk.UpdateFirmware(FirmwareFile), "UpdateFirmware");
@@ -91,19 +94,20 @@ namespace TallaRen.Timex.Skuds.ZKSoftware.Interaction
         }
 
         /// <summary>
-        /// All three by-reference values go in and come back together. If the strategy throws, none
-        /// of TmpData1, TmpData2 or Size is updated.
+        /// TmpData1 and TmpData2 are the first bytes of the caller's template buffers, pinned and
+        /// given to the SDK through their addresses. If the strategy throws, Size is not updated.
         /// </summary>
-        public bool FPTempConvertNew(ref byte TmpData1, ref byte TmpData2, ref int Size)
+        public unsafe bool FPTempConvertNew(ref byte TmpData1, ref byte TmpData2, ref int Size)
         {
-            var tempTmpData1 = TmpData1;
-            var tempTmpData2 = TmpData2;
             var tempSize = Size;
-            var result = this.strategy.Execute(() => this.remoteSdk.FPTempConvertNew(ref tempTmpData1, ref tempTmpData2, ref tempSize), "FPTempConvertNew");
-            TmpData1 = tempTmpData1;
-            TmpData2 = tempTmpData2;
-            Size = tempSize;
-            return result;
+            fixed (byte* pinned1 = &TmpData1, pinned2 = &TmpData2)
+            {
+                var buffer1 = (IntPtr)pinned1;
+                var buffer2 = (IntPtr)pinned2;
+                var result = this.strategy.Execute(() => this.remoteSdk.FPTempConvertNew(ref *(byte*)buffer1, ref *(byte*)buffer2, ref tempSize), "FPTempConvertNew");
+                Size = tempSize;
+                return result;
+            }
         }
 
         #endregion

@@ -72,26 +72,21 @@ namespace TallaRen.Timex.Skuds.ZKSoftware.Interaction
         }
 
         [Log]
-        public bool WriteCard(int dwMachineNumber, int dwEnrollNumber, int dwFingerIndex1, ref byte TmpData1,
+        public unsafe bool WriteCard(int dwMachineNumber, int dwEnrollNumber, int dwFingerIndex1, ref byte TmpData1,
             int dwFingerIndex2, ref byte TmpData2, int dwFingerIndex3, ref byte TmpData3, int dwFingerIndex4,
             ref byte TmpData4)
         {
-            var tempTmpData1 = TmpData1;
-            var tempTmpData2 = TmpData2;
-            var tempTmpData3 = TmpData3;
-            var tempTmpData4 = TmpData4;
-            // The four template bytes are copied by value, so the SDK receives references to these
-            // locals, not to the caller's variables; any bytes beyond the first one of a caller's
-            // buffer are not reachable through these locals.
-            var result = strategy.Execute(() => remoteSdk.WriteCard(dwMachineNumber, dwEnrollNumber, dwFingerIndex1, ref tempTmpData1,
-                dwFingerIndex2, ref tempTmpData2, dwFingerIndex3, ref tempTmpData3, dwFingerIndex4, ref tempTmpData4), "WriteCard");
-            // Results are written back in the same order as the parameters, and only after Execute
-            // returns without throwing.
-            TmpData1 = tempTmpData1;
-            TmpData2 = tempTmpData2;
-            TmpData3 = tempTmpData3;
-            TmpData4 = tempTmpData4;
-            return result;
+            // The four templates are the caller's buffers, given by their first bytes: they are
+            // pinned and the SDK reads them through their addresses.
+            fixed (byte* pinned1 = &TmpData1, pinned2 = &TmpData2, pinned3 = &TmpData3, pinned4 = &TmpData4)
+            {
+                var buffer1 = (IntPtr)pinned1;
+                var buffer2 = (IntPtr)pinned2;
+                var buffer3 = (IntPtr)pinned3;
+                var buffer4 = (IntPtr)pinned4;
+                return strategy.Execute(() => remoteSdk.WriteCard(dwMachineNumber, dwEnrollNumber, dwFingerIndex1, ref *(byte*)buffer1,
+                    dwFingerIndex2, ref *(byte*)buffer2, dwFingerIndex3, ref *(byte*)buffer3, dwFingerIndex4, ref *(byte*)buffer4), "WriteCard");
+            }
         }
 
         [Log]
@@ -183,25 +178,29 @@ namespace TallaRen.Timex.Skuds.ZKSoftware.Interaction
         }
 
         [Log]
-        public bool SetUserInfoEx(int dwMachineNumber, int dwEnrollNumber, int VerifyStyle, ref byte Reserved)
+        public unsafe bool SetUserInfoEx(int dwMachineNumber, int dwEnrollNumber, int VerifyStyle, ref byte Reserved)
         {
-            var tempReserved = Reserved;
-            var result = strategy.Execute(() => remoteSdk.SetUserInfoEx(dwMachineNumber, dwEnrollNumber, VerifyStyle, ref tempReserved), "SetUserInfoEx");
-            Reserved = tempReserved;
-            return result;
+            fixed (byte* pinned = &Reserved)
+            {
+                var buffer = (IntPtr)pinned;
+                return strategy.Execute(() => remoteSdk.SetUserInfoEx(dwMachineNumber, dwEnrollNumber, VerifyStyle, ref *(byte*)buffer), "SetUserInfoEx");
+            }
         }
         
         [Log]
-        public bool GetUserInfoEx(int dwMachineNumber, int dwEnrollNumber, out int VerifyStyle, out byte Reserved)
+        public unsafe bool GetUserInfoEx(int dwMachineNumber, int dwEnrollNumber, out int VerifyStyle, out byte Reserved)
         {
-            // These defaults, zero and 0, are what the caller receives if the strategy returns
-            // without ever running the delegate.
+            // Zero is what the caller receives in VerifyStyle if the strategy returns without ever
+            // running the delegate. Reserved is the first byte of the caller's buffer, pinned and
+            // filled by the SDK through its address.
             var tempVerifyStyle = 0;
-            var tempReserved = default(byte);
-            var result = strategy.Execute(() => remoteSdk.GetUserInfoEx(dwMachineNumber, dwEnrollNumber, out tempVerifyStyle, out tempReserved), "GetUserInfoEx");
-            VerifyStyle = tempVerifyStyle;
-            Reserved = tempReserved;
-            return result;
+            fixed (byte* pinned = &Reserved)
+            {
+                var buffer = (IntPtr)pinned;
+                var result = strategy.Execute(() => remoteSdk.GetUserInfoEx(dwMachineNumber, dwEnrollNumber, out tempVerifyStyle, out *(byte*)buffer), "GetUserInfoEx");
+                VerifyStyle = tempVerifyStyle;
+                return result;
+            }
         }
 
         [Log]

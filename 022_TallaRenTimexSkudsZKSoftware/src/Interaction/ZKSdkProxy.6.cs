@@ -48,16 +48,18 @@ namespace TallaRen.Timex.Skuds.ZKSoftware.Interaction
             return res;
         }
 
-        public bool SSR_GetUserTmp(int dwMachineNumber, string dwEnrollNumber, int dwFingerIndex, out byte TmpData, out int TmpLength)
+        public unsafe bool SSR_GetUserTmp(int dwMachineNumber, string dwEnrollNumber, int dwFingerIndex, out byte TmpData, out int TmpLength)
         {
-            // Only a single byte is passed through here, so the template length reported in
-            // TmpLength can exceed what TmpData holds.
-            byte tempTmpData = default(byte);
+            // TmpData is the first byte of the caller's buffer: it is pinned and the SDK writes
+            // the template into it through its address, TmpLength bytes long.
             int tempTmpLength = default(int);
-            var res = strategy.Execute<bool>(() => remoteSdk.SSR_GetUserTmp(dwMachineNumber, dwEnrollNumber, dwFingerIndex, out tempTmpData, out tempTmpLength), "SSR_GetUserTmp");
-            TmpData = tempTmpData;
-            TmpLength = tempTmpLength;
-            return res;
+            fixed (byte* pinned = &TmpData)
+            {
+                var buffer = (IntPtr)pinned;
+                var res = strategy.Execute<bool>(() => remoteSdk.SSR_GetUserTmp(dwMachineNumber, dwEnrollNumber, dwFingerIndex, out *(byte*)buffer, out tempTmpLength), "SSR_GetUserTmp");
+                TmpLength = tempTmpLength;
+                return res;
+            }
         }
 
         public bool SSR_GetUserTmpStr(int dwMachineNumber, string dwEnrollNumber, int dwFingerIndex, out string TmpData, out int TmpLength)
@@ -82,15 +84,15 @@ namespace TallaRen.Timex.Skuds.ZKSoftware.Interaction
             return strategy.Execute<bool>(() => remoteSdk.SSR_SetUserInfo(dwMachineNumber, dwEnrollNumber, Name, Password, Privilege, Enabled), "SSR_SetUserInfo");
         }
 
-        public bool SSR_SetUserTmp(int dwMachineNumber, string dwEnrollNumber, int dwFingerIndex, ref byte TmpData)
+        public unsafe bool SSR_SetUserTmp(int dwMachineNumber, string dwEnrollNumber, int dwFingerIndex, ref byte TmpData)
         {
-            // A ref parameter cannot be captured by a lambda either. The caller's value is copied
-            // in here, and whatever the SDK leaves in the local is copied back after Execute
-            // returns.
-            byte tempTmpData = TmpData;
-            var res = strategy.Execute<bool>(() => remoteSdk.SSR_SetUserTmp(dwMachineNumber, dwEnrollNumber, dwFingerIndex, ref tempTmpData), "SSR_SetUserTmp");
-            TmpData = tempTmpData;
-            return res;
+            // A ref parameter cannot be captured by a lambda either. TmpData is the first byte of
+            // the caller's template buffer, pinned and read by the SDK through its address.
+            fixed (byte* pinned = &TmpData)
+            {
+                var buffer = (IntPtr)pinned;
+                return strategy.Execute<bool>(() => remoteSdk.SSR_SetUserTmp(dwMachineNumber, dwEnrollNumber, dwFingerIndex, ref *(byte*)buffer), "SSR_SetUserTmp");
+            }
         }
 
         public bool SSR_SetUserTmpStr(int dwMachineNumber, string dwEnrollNumber, int dwFingerIndex, string TmpData)

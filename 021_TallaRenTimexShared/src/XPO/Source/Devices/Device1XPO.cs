@@ -7,7 +7,7 @@ namespace TallaRen.Timex.Shared.XPO.Source.Devices
     /// records are one-to-one links kept on both sides: each setter stores its own field before it
     /// tells the other side, so the two setters meet and stop.
     /// </summary>
-    public class Device1XPO : SourceXPO
+    public partial class Device1XPO : SourceXPO
     {
         private RejimZppXPO rejimZpp;
         private ShluzXPO shluz;

@@ -45,7 +45,7 @@ namespace TallaRen.Timex.Skuds.PullZK.Interaction
 
 	public static string ConvertFromWiegandFormatType(this TallaRen.Timex.Shared.XPO.TerminalWiegandType type, string customFormat)
 			{
-			if (type == TallaRen.Timex.Shared.XPO.TerminalWiegandType.Custom)
+			if (type == TallaRen.Timex.Shared.XPO.TerminalWiegandType.Manual)
 				{
 				return customFormat;
 				}
