@@ -14,7 +14,8 @@ namespace TallaRen.Timex.Skuds.ZKSoftware.Interaction.ZKSoftwareTerminal
     /// <summary>
     /// Works out what an upload sends to a terminal: the differences between what the terminal
     /// holds (the data of the last upload) and what the store wants on it, the employees of the
-    /// access levels of the terminal with their prints, faces, photos and time zones. The
+    /// access levels of the terminal with their prints (of the terminal's algorithm), faces,
+    /// photos and time zones. The
     /// uploader writes each part it sent back into the data, which then goes to the store.
     /// </summary>
     internal abstract class CommonDataBuilder
@@ -246,7 +247,7 @@ namespace TallaRen.Timex.Skuds.ZKSoftware.Interaction.ZKSoftwareTerminal
             get
             {
                 return Read(nameof(WantedFingersPrints), () => Employees.SelectMany(employee => employee.FingerPrints
-                    .Where(item => item.IsFingerPrint && !string.IsNullOrEmpty(item.FingerWablon))
+                    .Where(item => item.IsFingerPrint && item.AlgoVersion == terminal.AlgoVersion && !string.IsNullOrEmpty(item.FingerWablon))
                     .Select(item => new DataUploaderHelper.FingerPrint
                     {
                         Pin = employee.Pin,

@@ -3,8 +3,9 @@ using DevExpress.Xpo;
 namespace TallaRen.Timex.Shared.XPO.Source.Devices
 {
     /// <summary>
-    /// What a ZK terminal needs for the upload of its data: its type, its address, the access
-    /// levels that give it its employees, and the data last sent to it.
+    /// What a ZK terminal needs for the upload of its data: its type, its address, the algorithm
+    /// of the prints it reads, the access levels that give it its employees, and the data last
+    /// sent to it.
     /// </summary>
     public partial class Device1XPO
     {
@@ -12,6 +13,7 @@ namespace TallaRen.Timex.Shared.XPO.Source.Devices
         private LatestTransactionXPO latestDataTransaction;
         private string ip;
         private int port;
+        private FingerPrintType algoVersion;
 
         public DeviceTypeInfo1XPO TypeInfo
         {
@@ -39,6 +41,15 @@ namespace TallaRen.Timex.Shared.XPO.Source.Devices
         {
             get { return port; }
             set { SetPropertyValue(nameof(Port), ref port, value); }
+        }
+
+        /// <summary>
+        /// The employees' prints of this algorithm are the ones sent.
+        /// </summary>
+        public FingerPrintType AlgoVersion
+        {
+            get { return algoVersion; }
+            set { SetPropertyValue(nameof(AlgoVersion), ref algoVersion, value); }
         }
 
         [Association("AccessLevels-Devices")]
