@@ -1,16 +1,6 @@
 namespace TallaRen.Timex.Shared.XPO
 {
     /// <summary>
-    /// How a terminal reads the Wiegand input: it finds the format itself, or takes the one the user
-    /// wrote.
-    /// </summary>
-    public enum TerminalWiegandType
-    {
-        Auto = 0,
-        Manual = 1
-    }
-
-    /// <summary>
     /// What a Wiegand frame carries: the card number or the user's PIN. Terminals keep the number.
     /// </summary>
     public enum TerminalWiegandDataType
