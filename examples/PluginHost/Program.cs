@@ -27,6 +27,8 @@ System plugin commands (an element is given by its id, element id or name):
   settings-control connection [appearance] show the connection control, keep what it gives
   settings-control <element>               show the element's settings control, keep them
   settings-control import <element>        show the import control, print its settings
+  search [search-settings]                 search for devices (without settings: in the plugin's search control)
+  configuration [appearance]               show the configuration control, add the elements it gives
   elements                                 fill the elements and print the tree
   read-configuration | synchronize-configuration
   events <element> [load-to]               collect the stored events up to a time (UTC)

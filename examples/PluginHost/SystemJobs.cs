@@ -75,6 +75,14 @@ namespace PluginHost
                 case "elements":
                     this.RunInLifecycle((plugin, root, lifetime) => { });
                     return 0;
+                case "search":
+                    using (var plugin = this.CreatePlugin())
+                        this.output.WriteLine(SearchAndConfiguration.Search(plugin, arguments));
+                    return 0;
+                case "configuration":
+                    using (var plugin = this.CreatePlugin())
+                        SearchAndConfiguration.Configure(plugin, this.store, arguments, this.output);
+                    return 0;
                 case "read-configuration":
                     this.RunInLifecycle((plugin, root, lifetime) => plugin.ReadConfiguration(root, lifetime));
                     return 0;

@@ -130,6 +130,7 @@ namespace TallaRen.Timex.PullZKPlugin.Plugin
                     case EType.DoorSensor: item.Element = new DoorSensorElement(item.ElementId, item.Name); break;
                     case EType.Input: item.Element = new InputElement(item.ElementId, item.Name); break;
                     // SimpleIdentifierReader items get a LockElement.
+                    case EType.Lock:
                     case EType.SimpleIdentifierReader: item.Element = new LockElement(item.ElementId, item.Name); break;
                     default: throw new ArgumentException();
                 };

@@ -75,8 +75,6 @@ namespace TallaRen.Timex.PullZKPlugin.Plugin.Properties
             {
                 return algoVersion;
             }
-            // Unlike the other setters, this one raises no property change. Bound editors are not
-            // told when the algorithm changes.
             set
             {
                 if (AlgoVersion == value)
@@ -85,6 +83,7 @@ namespace TallaRen.Timex.PullZKPlugin.Plugin.Properties
                 }
 
                 algoVersion = value;
+                OnPropertyChanged("AlgoVersion");
             }
         }
 

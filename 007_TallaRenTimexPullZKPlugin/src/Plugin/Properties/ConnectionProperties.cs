@@ -36,7 +36,7 @@ namespace TallaRen.Timex.PullZKPlugin.Plugin.Properties
             }
         }
 
-        [DXDisplayName(typeof(ConnectionProperties), nameof(Port))]
+        [DXDisplayName(typeof(ConnectionProperties), nameof(ComPort))]
         public int ComPort
         {
             get { return comPort; }

@@ -289,6 +289,7 @@ namespace TallaRen.Timex.PullZKPlugin.Plugin.UI
                 this.components.Dispose();
             }
 
+            LocalCulture.Changed -= this.SetupUI;
             base.Dispose(disposing);
         }
 

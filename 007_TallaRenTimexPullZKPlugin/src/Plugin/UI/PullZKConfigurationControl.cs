@@ -25,12 +25,12 @@ namespace TallaRen.Timex.PullZKPlugin.Plugin.UI
     {
         readonly List<TreeListElement> baseElementsList = new List<TreeListElement> 
         {
-            new TreeListElement(EType.iot),
-            new TreeListElement(EType.ioPair),
-            new TreeListElement(EType.gateWay),
-            new TreeListElement(EType.timeZone),
-            new TreeListElement(EType.@lock),
-            new TreeListElement(EType.holiday),
+            new TreeListElement(EType.AccessPoint),
+            new TreeListElement(EType.Reader),
+            new TreeListElement(EType.RegistrationPoint),
+            new TreeListElement(EType.ExitButton),
+            new TreeListElement(EType.DoorSensor),
+            new TreeListElement(EType.Input),
         };
 
         private readonly PullZKConfigurationProperties configurationProperties = new PullZKConfigurationProperties();
@@ -145,6 +145,7 @@ namespace TallaRen.Timex.PullZKPlugin.Plugin.UI
             treeListElements.ForceInitialize();
 
             configurationController.OnConfigurationUpdated += UpdateElementPanel;
+            configurationController.OnConfigurationUpdated += FireSettingsChangedEvent;
 
             // This first call sets Enabled for the starting configuration. Later updates come
             // through OnConfigurationUpdated.
@@ -184,6 +185,7 @@ namespace TallaRen.Timex.PullZKPlugin.Plugin.UI
                 ElementPanelVisibility = LayoutVisibility.Always;
 
                 dragDropManager = new SystemDragDropManager(systemTreeList, configurationController);
+                FireSettingsChangedEvent();
             }
             else
             {

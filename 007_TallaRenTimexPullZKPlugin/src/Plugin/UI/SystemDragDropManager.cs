@@ -49,9 +49,8 @@ namespace TallaRen.Timex.PullZKPlugin.Plugin.UI
         protected override void BeforeDragNode(object sender, BeforeDragNodeEventArgs e)
         {
             var systemNode = e.Node.GetData<PullZKSystemNode>();
-            // ParentID is never null for a node, so in practice this test only rejects a missing
-            // node. Door and ExternalSystem items can never be dragged.
-            e.CanDrag = systemNode?.ParentID != null && !systemNode.Type.IsAny(EType.Door, EType.ExternalSystem);
+            // The root (no parent) stays. Door and ExternalSystem items can never be dragged.
+            e.CanDrag = !string.IsNullOrEmpty(systemNode?.ParentID) && !systemNode.Type.IsAny(EType.Door, EType.ExternalSystem);
         }
 
         protected override void DragDrop(object sender, DragEventArgs e)
