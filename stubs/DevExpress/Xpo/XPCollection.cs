@@ -38,7 +38,7 @@ namespace DevExpress.Xpo
     /// an association and also holds the session's unsaved links. Adding or removing an object of an
     /// association sets or clears its reference (or the other side's collection).
     /// </summary>
-    public class XPCollection<T> : IList<T>, IXPAssociationList
+    public class XPCollection<T> : IList<T>, IXPAssociationList, IDisposable
     {
         private readonly List<T> items = new List<T>();
         private readonly XPBaseObject owner;
@@ -275,6 +275,11 @@ namespace DevExpress.Xpo
             if (IsLoaded)
                 Delete((T) (object) item);
         }
+
+        /// <summary>
+        /// Lets go of the objects read.
+        /// </summary>
+        public void Dispose() => Unload();
 
         private void Unload()
         {
