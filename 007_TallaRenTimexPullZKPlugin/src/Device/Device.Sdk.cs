@@ -542,9 +542,24 @@ namespace TallaRen.Timex.PullZKPlugin.Device
         /// <summary>
         /// Where a search looks for panels.
         /// </summary>
-        internal sealed class SearchSettings
+        internal sealed class SearchSettings : System.ComponentModel.INotifyPropertyChanged
         {
-            public string Address { get; set; } = "255.255.255.255";
+            private string address = "255.255.255.255";
+
+            public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+            public string Address
+            {
+                get
+                {
+                    return this.address;
+                }
+                set
+                {
+                    this.address = value;
+                    this.PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(nameof(this.Address)));
+                }
+            }
         }
 
         /// <summary>

@@ -281,11 +281,6 @@ namespace DevExpress.Xpo
                 Delete((T) (object) item);
         }
 
-        /// <summary>
-        /// Lets go of the objects read.
-        /// </summary>
-        public void Dispose() => Unload();
-
         private void Unload()
         {
             items.Clear();

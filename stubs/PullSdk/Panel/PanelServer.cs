@@ -111,6 +111,18 @@ namespace PullPanel
         }
 
         /// <summary>
+        /// A finger's vein template read at the panel's reader for a user.
+        /// </summary>
+        public void EnrollVein(string pin, int finger, string template)
+        {
+            lock (this.sync)
+            {
+                this.tables["fvtemplate"].RemoveAll(row => Value(row, "Pin") == pin && Value(row, "FingerID") == finger.ToString());
+                this.tables["fvtemplate"].Add(new Dictionary<string, string> { ["Pin"] = pin, ["FingerID"] = finger.ToString(), ["Template"] = template });
+            }
+        }
+
+        /// <summary>
         /// A card presented at a door's reader: the user with that card passes (event 0) when one
         /// of their door rights covers the door, else the panel denies (event 27).
         /// </summary>

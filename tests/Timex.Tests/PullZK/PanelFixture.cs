@@ -5,8 +5,7 @@ using DevExpress.Xpo;
 using DevExpress.Xpo.DB;
 using Newtonsoft.Json;
 using PullPanel;
-using TallaRen.Timex.PullZKPlugin.Device;
-using Device = TallaRen.Timex.PullZKPlugin.Device.Device;
+using TallaRen.Timex.PullZKPlugin.Plugin;
 using TallaRen.Timex.PullZKPlugin.Plugin.Elements;
 using TallaRen.Timex.PullZKPlugin.Plugin.Properties;
 using TallaRen.Timex.SDK.ExternalSystem;
@@ -29,11 +28,9 @@ namespace Timex.Tests.PullZK
     public abstract class PanelFixture : IDisposable
     {
         protected readonly PanelServer Panel = new PanelServer(0);
-        internal readonly ST_VR041EM DeviceInfo = new ST_VR041EM();
-        internal readonly Lazy<Device> Device;
+        internal readonly PullZkPlugin Plugin = new PullZkPlugin();
         internal readonly Container Root;
         internal readonly Container Door;
-        internal readonly SdkRepository<LogicalTimeZone> TimeZones;
 
         protected PanelFixture()
         {
@@ -47,22 +44,20 @@ namespace Timex.Tests.PullZK
                 uow.CommitChanges();
             }
 
-            Device = new Lazy<Device>(() => new Device("127.0.0.1", Panel.Port, 1, 1, BaudRate.Rate38400, DeviceConnectionType.Net, string.Empty, DeviceInfo));
-            TimeZones = new SdkRepository<LogicalTimeZone>((sdk, session) => sdk.GetPackLogicalTimeZones(session, 0, 0, null),
-                (sdk, session, ids) => sdk.GetLogicalTimeZones(session, ids), item => item.Oid, item => item.IsDeleted, ENotificationType.LogicalTimeZones);
+            Plugin.SetConnectionSettings(ConnectionSettings);
             var reader = new Container(EType.Reader, "reader", "Reader 1", JsonConvert.SerializeObject(new ReaderProperties { Number = 1, IdentificationMode = TallaRen.Timex.EIdentificationMode.Card }));
             Door = new Container(EType.AccessPoint, "door", "Door 1", JsonConvert.SerializeObject(new AccessPointProperties { Number = 1, DoorUnlockTimeout = 5 }), reader);
             Root = new Container(EType.AccessControlPanel, "panel", "Panel", "{}", Door);
-            Root.Element = new DeviceElement(Device, DeviceInfo, TimeZones, "panel", "Panel", null);
-            Door.Element = new AccessPointElement(Device, "door", "Door 1");
-            reader.Element = new ReaderElement("reader", "Reader 1");
-            new[] { Root, Door, reader }.ToList().ForEach(item => item.Element.SetSettings(item.Settings));
             using (var uow = new UnitOfWork())
             {
                 new[] { Root, Door, reader }.ToList().ForEach(item => new ExternalSystemObjectXPO(uow) { ID = item.Id, Type = item.Type, Name = item.Name });
                 uow.CommitChanges();
             }
+
+            Plugin.FillElements(Root);
         }
+
+        protected string ConnectionSettings => $"{{\"Ip\":\"127.0.0.1\",\"Port\":{Panel.Port},\"ConnectionType\":1}}";
 
         internal DeviceElement Panel_ => (DeviceElement)Root.Element;
 
@@ -70,6 +65,7 @@ namespace Timex.Tests.PullZK
 
         public virtual void Dispose()
         {
+            Plugin.Dispose();
             Panel.Dispose();
         }
     }

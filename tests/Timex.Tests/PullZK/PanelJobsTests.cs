@@ -1,8 +1,7 @@
 using System.Linq;
 using DevExpress.Data.Filtering;
 using DevExpress.Xpo;
-using TallaRen.Timex.PullZKPlugin.Device;
-using Device = TallaRen.Timex.PullZKPlugin.Device.Device;
+using TallaRen.Timex.PullZKPlugin.Plugin;
 using TallaRen.Timex.PullZKPlugin.Sdk;
 using TallaRen.Timex.SDK.ExternalSystem;
 using TallaRen.Timex.Shared.XPO;
@@ -17,22 +16,24 @@ namespace Timex.Tests.PullZK
     public class PanelJobsTests : PanelFixture
     {
         [Fact]
-        public void ConnectReadsThePanelsParametersAndAWrongAddressFails()
+        public void TestConnectionReadsThePanelsParametersAndAWrongAddressFails()
         {
             Panel["LockCount"] = "2";
-            Device.Value.Connect();
+            Plugin.TestConnection(Lifetime);
 
-            Assert.Equal(("ST-VR041EM", "VR041EM0001", "127.0.0.1", 2), (DeviceInfo.Name, DeviceInfo.Parameters["~SerialNumber"], DeviceInfo.Parameters["IPAddress"], DeviceInfo.FPunktovDostupa));
-            var port = Panel.Port;
+            // The standard configuration follows the panel's own count of doors.
+            var configuration = Plugin.GetConfiguration(Plugin.GetConfigurationControl(null, EAppearanceType.Default).GetSettings());
+            Assert.Equal(("ST-VR041EM", 2), (configuration.Name, configuration.Children.Count(item => item.Type == EType.AccessPoint)));
             Panel.Dispose();
-            var error = Assert.Throws<DeviceException>(() => new Device("127.0.0.1", port, 1, 1, BaudRate.Rate38400, TallaRen.Timex.Shared.CommonClasses.DeviceConnectionType.Net, string.Empty, new ST_VR041EM()).Connect());
-            Assert.Equal(-2, error.ErrCode);
+            Plugin.SetConnectionSettings(ConnectionSettings.Replace("127.0.0.1", "127.0.0.2"));
+            Assert.Equal(-2, Assert.Throws<DeviceException>(() => Plugin.TestConnection(Lifetime)).ErrCode);
         }
 
         [Fact]
         public void SearchFindsThePanel()
         {
-            var found = TallaRen.Timex.PullZKPlugin.Device.Device.SearchDevice("{\"Address\":\"127.0.0.1\"}");
+            var found = Newtonsoft.Json.JsonConvert.DeserializeObject<System.Collections.Generic.List<System.Collections.Generic.Dictionary<string, string>>>(
+                Plugin.Search("{\"Address\":\"127.255.255.255\"}", Lifetime));
 
             Assert.Contains(found, item => item["SN"] == "VR041EM0001" && item["IP"] == "127.0.0.1" && item["Port"] == Panel.Port.ToString());
         }
@@ -114,7 +115,7 @@ namespace Timex.Tests.PullZK
         {
             Panel_.Restart(Root, Lifetime);
             Panel_.ClearAlarms(Root, Lifetime);
-            Device.Value.SetRows("fvtemplate", new[] { "Pin=1\tFingerID=2\tFv_ID=0\tTemplate=abc" });
+            Panel.EnrollVein("1", 2, "abc");
 
             Assert.Equal((1, 1), (Panel.Restarts, Panel.AlarmsCleared));
             Assert.Equal("abc", Panel_.ImportVeins(Root, 1, 2, Lifetime));

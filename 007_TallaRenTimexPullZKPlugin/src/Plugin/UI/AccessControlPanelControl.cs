@@ -464,7 +464,7 @@ namespace TallaRen.Timex.PullZKPlugin.Plugin.UI
             this.propertyGridControlProps.Font = new Font("Tahoma", 8.25F, FontStyle.Regular, GraphicsUnit.Point, 204);
             this.propertyGridControlProps.Location = new Point(2, 2);
             this.propertyGridControlProps.Name = "propertyGridControlProps";
-            this.propertyGridControlProps.OptionsBehavior.PropertySort = PropertySort.NoSort;
+            this.propertyGridControlProps.OptionsBehavior.PropertySort = DevExpress.XtraVerticalGrid.PropertySort.NoSort;
             this.propertyGridControlProps.RecordWidth = 103;
             this.propertyGridControlProps.RepositoryItems.AddRange(new RepositoryItem[]
             {
