@@ -261,7 +261,15 @@ namespace TallaRen.Timex.PullZKPlugin.Device
 
         private Dictionary<string, string> ReadParameters(IEnumerable<string> names)
         {
-            var result = this.sdk.GetDeviceParam(this.handle, BufferSize, string.Join(",", names));
+            return ReadParameters(this.sdk, this.handle, names);
+        }
+
+        /// <summary>
+        /// The values of the named parameters of the panel of a connection.
+        /// </summary>
+        internal static Dictionary<string, string> ReadParameters(IPullSdk sdk, int handle, IEnumerable<string> names)
+        {
+            var result = sdk.GetDeviceParam(handle, 64 * 1024, string.Join(",", names));
             SdkCommon.CheckRet(result.QueryResult);
             return Encoding.UTF8.GetString(result.Buffer).TrimEnd('\0').Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries)
                 .Select(item => item.Split(new[] { '=' }, 2))

@@ -79,11 +79,7 @@ namespace TallaRen.Timex.PullZKPlugin.Device.Commands
 
         protected static Dictionary<string, string> ReadParameters(IPullSdk sdk, int handle, IEnumerable<string> names)
         {
-            var result = sdk.GetDeviceParam(handle, 64 * 1024, string.Join(",", names));
-            SdkCommon.CheckRet(result.QueryResult);
-            return Encoding.UTF8.GetString(result.Buffer).TrimEnd('\0').Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries)
-                .Select(item => item.Split(new[] { '=' }, 2))
-                .ToDictionary(item => item[0], item => item.Length > 1 ? item[1] : string.Empty);
+            return Device.ReadParameters(sdk, handle, names);
         }
 
         protected static byte[] Answer(int ret)
