@@ -6,6 +6,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using DevExpress.Utils;
 
 namespace DevExpress.XtraBars
 {
@@ -93,15 +94,8 @@ namespace DevExpress.XtraBars.Ribbon
         public RibbonPageGroupItemLinkCollection ItemLinks { get; } = new RibbonPageGroupItemLinkCollection();
     }
 
-    public class RibbonPageGroupCollection : Collection<RibbonPageGroup>
+    public class RibbonPageGroupCollection : ItemCollection<RibbonPageGroup>
     {
-        public void AddRange(RibbonPageGroup[] groups)
-        {
-            foreach (var group in groups)
-            {
-                Add(group);
-            }
-        }
     }
 
     public class RibbonPage
@@ -113,26 +107,12 @@ namespace DevExpress.XtraBars.Ribbon
         public RibbonPageGroupCollection Groups { get; } = new RibbonPageGroupCollection();
     }
 
-    public class RibbonPageCollection : Collection<RibbonPage>
+    public class RibbonPageCollection : ItemCollection<RibbonPage>
     {
-        public void AddRange(RibbonPage[] pages)
-        {
-            foreach (var page in pages)
-            {
-                Add(page);
-            }
-        }
     }
 
-    public class RibbonBarItems : Collection<BarItem>
+    public class RibbonBarItems : ItemCollection<BarItem>
     {
-        public void AddRange(BarItem[] items)
-        {
-            foreach (var item in items)
-            {
-                Add(item);
-            }
-        }
     }
 
     /// <summary>

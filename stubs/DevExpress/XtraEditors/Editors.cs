@@ -152,8 +152,6 @@ namespace DevExpress.XtraEditors
     {
         public new RepositoryItemLookUpEdit Properties => (RepositoryItemLookUpEdit)base.Properties;
 
-        public object GetSelectedDataRow() => Properties.FindItem(EditValue);
-
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemLookUpEdit();
 
         protected override Control CreateInnerControl()
@@ -197,8 +195,6 @@ namespace DevExpress.XtraEditors
             get { return EditValue is bool value && value; }
             set { EditValue = value; }
         }
-
-        public CheckState CheckState => EditValue is bool value ? (value ? CheckState.Checked : CheckState.Unchecked) : CheckState.Indeterminate;
 
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemCheckEdit();
 

@@ -116,9 +116,9 @@ namespace DevExpress.XtraLayout
             }
         }
 
-        public LayoutControlGroup Parent { get; internal set; }
+        internal LayoutControlGroup Parent { get; set; }
 
-        public virtual LayoutControl Owner => Parent?.Owner;
+        internal virtual LayoutControl Owner => Parent?.Owner;
 
         public void BeginInit()
         {
@@ -159,23 +159,11 @@ namespace DevExpress.XtraLayout
     {
     }
 
-    public class EmptySpaceItem : BaseLayoutItem
-    {
-    }
-
-    public class LayoutGroupItemCollection : Collection<BaseLayoutItem>
+    public class LayoutGroupItemCollection : ItemCollection<BaseLayoutItem>
     {
         internal LayoutGroupItemCollection(LayoutControlGroup group)
         {
             this.group = group;
-        }
-
-        public void AddRange(BaseLayoutItem[] items)
-        {
-            foreach (var item in items)
-            {
-                Add(item);
-            }
         }
 
         protected override void InsertItem(int index, BaseLayoutItem item)
@@ -200,7 +188,7 @@ namespace DevExpress.XtraLayout
 
         public DefaultBoolean EnableIndentsWithoutBorders { get; set; } = DefaultBoolean.Default;
 
-        public override LayoutControl Owner => owner ?? base.Owner;
+        internal override LayoutControl Owner => owner ?? base.Owner;
 
         internal LayoutControl OwnerControl
         {

@@ -1,6 +1,7 @@
 // Stand-in for DevExpress XtraTreeList: the columns of a tree list, each showing a member (FieldName) of the nodes'
 // data records, edited with its ColumnEdit (a text editor when none is set).
 using System.Collections.ObjectModel;
+using DevExpress.Utils;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid;
 
@@ -55,19 +56,11 @@ namespace DevExpress.XtraTreeList.Columns
         private bool visible;
     }
 
-    public class TreeListColumnCollection : Collection<TreeListColumn>
+    public class TreeListColumnCollection : ItemCollection<TreeListColumn>
     {
         internal TreeListColumnCollection(TreeList treeList)
         {
             this.treeList = treeList;
-        }
-
-        public void AddRange(TreeListColumn[] columns)
-        {
-            foreach (var column in columns)
-            {
-                Add(column);
-            }
         }
 
         protected override void InsertItem(int index, TreeListColumn item)

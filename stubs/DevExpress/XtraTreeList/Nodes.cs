@@ -17,7 +17,7 @@ namespace DevExpress.XtraTreeList.Nodes
             TreeList = treeList;
             ParentNode = parentNode;
             DataRecord = dataRecord;
-            Nodes = new TreeListNodes(this);
+            Nodes = new TreeListNodes();
         }
 
         public TreeList TreeList { get; }
@@ -29,8 +29,6 @@ namespace DevExpress.XtraTreeList.Nodes
         public int Level => ParentNode == null ? 0 : ParentNode.Level + 1;
 
         public bool HasChildren => Nodes.Count > 0;
-
-        public object Tag { get; set; }
 
         public int StateImageIndex { get; set; } = -1;
 
@@ -118,13 +116,6 @@ namespace DevExpress.XtraTreeList.Nodes
 
     public class TreeListNodes : IEnumerable<TreeListNode>
     {
-        internal TreeListNodes(TreeListNode parentNode)
-        {
-            ParentNode = parentNode;
-        }
-
-        public TreeListNode ParentNode { get; }
-
         public int Count => nodes.Count;
 
         public TreeListNode this[int index] => nodes[index];

@@ -6,7 +6,7 @@
 // (BeforeCheckNode may refuse), edits a cell with a double click or F2 (see EditorContainer), and drags nodes with the
 // mouse: BeforeDragNode may refuse, the drag data holds the TreeListNode, the target tree list raises DragEnter,
 // DragOver and DragDrop (it moves no node itself: the handlers do), and the source raises AfterDragNode.
-// DragNodeTo is the same gesture for a test, as the user would make it.
+// DragNodeTo and ClickNodeCheckBox make those gestures for a test, as the user would.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -26,21 +26,11 @@ namespace DevExpress.XtraTreeList
         public TreeList()
         {
             Columns = new TreeListColumnCollection(this);
-            Nodes = new TreeListNodes(null);
+            Nodes = new TreeListNodes();
             NodesIterator = new TreeListNodesIterator(this);
             OptionsView = new TreeListOptionsView(this);
-            grid = new DataGridView
-            {
-                Dock = DockStyle.Fill,
-                ReadOnly = true,
-                AllowUserToAddRows = false,
-                AllowUserToDeleteRows = false,
-                AllowUserToResizeRows = false,
-                RowHeadersVisible = false,
-                SelectionMode = DataGridViewSelectionMode.FullRowSelect,
-                MultiSelect = false,
-                AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill
-            };
+            grid = CreateGrid();
+            grid.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
             grid.CurrentCellChanged += (sender, e) => OnGridCurrentCellChanged();
             grid.CellMouseClick += (sender, e) => OnGridCellMouseClick(e);
             grid.CellDoubleClick += (sender, e) => OnGridCellDoubleClick(e.RowIndex, e.ColumnIndex);
@@ -127,11 +117,7 @@ namespace DevExpress.XtraTreeList
 
         public event CheckNodeEventHandler BeforeCheckNode;
 
-        public event NodeEventHandler AfterCheckNode;
-
         public event BeforeFocusNodeEventHandler BeforeFocusNode;
-
-        public event FocusedNodeChangedEventHandler FocusedNodeChanged;
 
         public void BeginInit()
         {
@@ -271,6 +257,21 @@ namespace DevExpress.XtraTreeList
             return effect;
         }
 
+        /// <summary>
+        /// Clicks a node's check box as the user does: BeforeCheckNode may refuse the new state.
+        /// </summary>
+        public void ClickNodeCheckBox(TreeListNode node)
+        {
+            var args = new CheckNodeEventArgs(node, node.CheckState, node.CheckState == CheckState.Checked ? CheckState.Unchecked : CheckState.Checked);
+            BeforeCheckNode?.Invoke(this, args);
+            if (args.CanCheck)
+            {
+                node.CheckState = args.State;
+            }
+
+            LayoutChanged();
+        }
+
         internal void LayoutChanged()
         {
             if (updateCount == 0)
@@ -408,8 +409,7 @@ namespace DevExpress.XtraTreeList
                 return;
             }
 
-            var old = focusedNode;
-            var before = new BeforeFocusNodeEventArgs(old, node);
+            var before = new BeforeFocusNodeEventArgs(focusedNode, node);
             BeforeFocusNode?.Invoke(this, before);
             if (!before.CanFocus)
             {
@@ -424,7 +424,6 @@ namespace DevExpress.XtraTreeList
             CloseEditor();
             focusedNode = node;
             ShowFocus();
-            FocusedNodeChanged?.Invoke(this, new FocusedNodeChangedEventArgs(old, node));
         }
 
         private void Render()
@@ -563,15 +562,7 @@ namespace DevExpress.XtraTreeList
 
             if (grid.Columns[e.ColumnIndex].Tag == this)
             {
-                var args = new CheckNodeEventArgs(node, node.CheckState, node.CheckState == CheckState.Checked ? CheckState.Unchecked : CheckState.Checked);
-                BeforeCheckNode?.Invoke(this, args);
-                if (args.CanCheck)
-                {
-                    node.CheckState = args.State;
-                    AfterCheckNode?.Invoke(this, new NodeEventArgs(node));
-                }
-
-                LayoutChanged();
+                ClickNodeCheckBox(node);
             }
             else if (grid.Columns[e.ColumnIndex].DisplayIndex == (OptionsView.ShowCheckBoxes ? 1 : 0) && node.HasChildren
                 && e.X < (node.Level + 1) * Indent)

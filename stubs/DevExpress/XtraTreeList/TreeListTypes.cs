@@ -123,8 +123,6 @@ namespace DevExpress.XtraTreeList
         public TreeListNode Node { get; }
     }
 
-    public delegate void NodeEventHandler(object sender, NodeEventArgs e);
-
     public class GetStateImageEventArgs : NodeEventArgs
     {
         public GetStateImageEventArgs(TreeListNode node)
@@ -247,19 +245,6 @@ namespace DevExpress.XtraTreeList
     }
 
     public delegate void BeforeFocusNodeEventHandler(object sender, BeforeFocusNodeEventArgs e);
-
-    public class FocusedNodeChangedEventArgs : NodeEventArgs
-    {
-        public FocusedNodeChangedEventArgs(TreeListNode oldNode, TreeListNode node)
-            : base(node)
-        {
-            OldNode = oldNode;
-        }
-
-        public TreeListNode OldNode { get; }
-    }
-
-    public delegate void FocusedNodeChangedEventHandler(object sender, FocusedNodeChangedEventArgs e);
 
     /// <summary>
     /// A drag of tree list nodes: the node dragged and the node under the drop point.

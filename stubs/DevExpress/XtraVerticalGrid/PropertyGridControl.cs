@@ -46,19 +46,9 @@ namespace DevExpress.XtraVerticalGrid
         public PropertyGridControl()
         {
             Rows = new VGridRows(this, null);
-            grid = new DataGridView
-            {
-                Dock = DockStyle.Fill,
-                ReadOnly = true,
-                AllowUserToAddRows = false,
-                AllowUserToDeleteRows = false,
-                AllowUserToResizeRows = false,
-                RowHeadersVisible = false,
-                ColumnHeadersVisible = false,
-                SelectionMode = DataGridViewSelectionMode.FullRowSelect,
-                MultiSelect = false,
-                ShowCellErrors = true
-            };
+            grid = CreateGrid();
+            grid.ColumnHeadersVisible = false;
+            grid.ShowCellErrors = true;
             grid.Columns.Add(new DataGridViewTextBoxColumn { Width = RowHeaderWidth, SortMode = DataGridViewColumnSortMode.NotSortable });
             grid.Columns.Add(new DataGridViewTextBoxColumn { AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill, SortMode = DataGridViewColumnSortMode.NotSortable });
             grid.CellClick += (sender, e) => OnGridCellClick(e.RowIndex, e.ColumnIndex);

@@ -150,20 +150,12 @@ namespace DevExpress.XtraVerticalGrid.Rows
     {
     }
 
-    public class VGridRows : Collection<BaseRow>
+    public class VGridRows : ItemCollection<BaseRow>
     {
         internal VGridRows(PropertyGridControl grid, BaseRow parentRow)
         {
             this.grid = grid;
             this.parentRow = parentRow;
-        }
-
-        public void AddRange(BaseRow[] rows)
-        {
-            foreach (var row in rows)
-            {
-                Add(row);
-            }
         }
 
         protected override void InsertItem(int index, BaseRow item)

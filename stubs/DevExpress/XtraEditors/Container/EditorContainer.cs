@@ -19,23 +19,11 @@ namespace DevExpress.XtraEditors.Container
 
         public BaseEdit ActiveEditor { get; private set; }
 
-        public object EditingValue
-        {
-            get { return ActiveEditor?.EditValue; }
-            set
-            {
-                if (ActiveEditor != null)
-                {
-                    ActiveEditor.EditValue = value;
-                }
-            }
-        }
+        public object EditingValue => ActiveEditor?.EditValue;
 
         public event CancelEventHandler ShowingEditor;
 
         public event EventHandler ShownEditor;
-
-        public event EventHandler HiddenEditor;
 
         public event BaseContainerValidateEditorEventHandler ValidatingEditor;
 
@@ -137,7 +125,6 @@ namespace DevExpress.XtraEditors.Container
             ActiveEditor = null;
             EditorHost.Controls.Remove(editor);
             editor.Dispose();
-            HiddenEditor?.Invoke(this, EventArgs.Empty);
             RefreshCells();
         }
 
@@ -150,6 +137,24 @@ namespace DevExpress.XtraEditors.Container
         {
             base.OnLeave(e);
             CloseEditor();
+        }
+
+        /// <summary>
+        /// A read-only grid of whole rows, on which the container shows its cells.
+        /// </summary>
+        protected static DataGridView CreateGrid()
+        {
+            return new DataGridView
+            {
+                Dock = DockStyle.Fill,
+                ReadOnly = true,
+                AllowUserToAddRows = false,
+                AllowUserToDeleteRows = false,
+                AllowUserToResizeRows = false,
+                RowHeadersVisible = false,
+                SelectionMode = DataGridViewSelectionMode.FullRowSelect,
+                MultiSelect = false
+            };
         }
 
         /// <summary>

@@ -29,14 +29,6 @@ namespace DevExpress.XtraEditors.Controls
         Buffered
     }
 
-    public enum ExceptionMode
-    {
-        DisplayError,
-        ThrowException,
-        NoAction,
-        Ignore
-    }
-
     public class EditorButton
     {
         public EditorButton()
@@ -52,15 +44,8 @@ namespace DevExpress.XtraEditors.Controls
         public ButtonPredefines Kind { get; set; }
     }
 
-    public class EditorButtonCollection : Collection<EditorButton>
+    public class EditorButtonCollection : ItemCollection<EditorButton>
     {
-        public void AddRange(EditorButton[] buttons)
-        {
-            foreach (var button in buttons)
-            {
-                Add(button);
-            }
-        }
     }
 
     /// <summary>
@@ -91,15 +76,8 @@ namespace DevExpress.XtraEditors.Controls
         public ColumnSortOrder SortOrder { get; set; }
     }
 
-    public class LookUpColumnInfoCollection : Collection<LookUpColumnInfo>
+    public class LookUpColumnInfoCollection : ItemCollection<LookUpColumnInfo>
     {
-        public void AddRange(LookUpColumnInfo[] columns)
-        {
-            foreach (var column in columns)
-            {
-                Add(column);
-            }
-        }
     }
 
     public class RadioGroupItem
@@ -115,19 +93,9 @@ namespace DevExpress.XtraEditors.Controls
         public string Description { get; set; }
     }
 
-    public class RadioGroupItemCollection : Collection<RadioGroupItem>
+    public class RadioGroupItemCollection : ItemCollection<RadioGroupItem>
     {
         public event EventHandler CollectionChanged;
-
-        public void AddRange(RadioGroupItem[] items)
-        {
-            foreach (var item in items)
-            {
-                Items.Add(item);
-            }
-
-            CollectionChanged?.Invoke(this, EventArgs.Empty);
-        }
 
         protected override void InsertItem(int index, RadioGroupItem item)
         {
@@ -206,8 +174,6 @@ namespace DevExpress.XtraEditors.Controls
         public string ErrorText { get; set; }
 
         public object Value { get; }
-
-        public ExceptionMode ExceptionMode { get; set; } = ExceptionMode.DisplayError;
     }
 
     public delegate void InvalidValueExceptionEventHandler(object sender, InvalidValueExceptionEventArgs e);

@@ -116,12 +116,12 @@ namespace DevExpress.XtraEditors.Repository
         /// <summary>
         /// Whether the text may become the editor's value: it must match the mask.
         /// </summary>
-        public virtual bool IsValidText(string text) => Mask.IsMatch(text);
+        internal virtual bool IsValidText(string text) => Mask.IsMatch(text);
 
         /// <summary>
         /// The value of a text that <see cref="IsValidText"/> accepts.
         /// </summary>
-        public virtual object ParseText(string text) => text;
+        internal virtual object ParseText(string text) => text;
     }
 
     public class RepositoryItemButtonEdit : RepositoryItemTextEdit
@@ -190,20 +190,20 @@ namespace DevExpress.XtraEditors.Repository
 
         protected override BaseEdit CreateEditorInstance() => new LookUpEdit();
 
-        public IEnumerable<object> GetItems()
+        internal IEnumerable<object> GetItems()
         {
             var list = dataSource is IListSource source ? source.GetList() : dataSource as IEnumerable;
             return list == null ? new object[0] : (IEnumerable<object>)new List<object>(Cast(list));
         }
 
-        public object GetItemValue(object item) => Member(item, ValueMember);
+        internal object GetItemValue(object item) => Member(item, ValueMember);
 
-        public string GetItemText(object item) => Convert.ToString(Member(item, DisplayMember), CultureInfo.CurrentCulture);
+        internal string GetItemText(object item) => Convert.ToString(Member(item, DisplayMember), CultureInfo.CurrentCulture);
 
         /// <summary>
         /// The item whose value equals the given one (or has the same text, so that a byte and an int agree).
         /// </summary>
-        public object FindItem(object value)
+        internal object FindItem(object value)
         {
             if (value == null)
             {
@@ -258,7 +258,7 @@ namespace DevExpress.XtraEditors.Repository
 
         public bool IsFloatValue { get; set; } = true;
 
-        public override bool IsValidText(string text)
+        internal override bool IsValidText(string text)
         {
             decimal value;
             return string.IsNullOrEmpty(text) || base.IsValidText(text) && decimal.TryParse(text, out value)
@@ -266,7 +266,7 @@ namespace DevExpress.XtraEditors.Repository
                 && (IsFloatValue || decimal.Truncate(value) == value);
         }
 
-        public override object ParseText(string text) => string.IsNullOrEmpty(text) ? (object)null : decimal.Parse(text);
+        internal override object ParseText(string text) => string.IsNullOrEmpty(text) ? (object)null : decimal.Parse(text);
     }
 
     public class RepositoryItemTimeEdit : RepositoryItemButtonEdit
@@ -279,12 +279,12 @@ namespace DevExpress.XtraEditors.Repository
 
         public object NullDate { get; set; }
 
-        public override bool IsValidText(string text)
+        internal override bool IsValidText(string text)
         {
             return string.IsNullOrEmpty(text) || ParseText(text) != null;
         }
 
-        public override object ParseText(string text)
+        internal override object ParseText(string text)
         {
             DateTime value;
             return DateTime.TryParseExact(text, EditFormat.FormatString, CultureInfo.CurrentCulture, DateTimeStyles.None, out value)
@@ -342,14 +342,7 @@ namespace DevExpress.XtraEditors.Repository
         }
     }
 
-    public class RepositoryItemCollection : Collection<RepositoryItem>
+    public class RepositoryItemCollection : ItemCollection<RepositoryItem>
     {
-        public void AddRange(RepositoryItem[] items)
-        {
-            foreach (var item in items)
-            {
-                Add(item);
-            }
-        }
     }
 }
