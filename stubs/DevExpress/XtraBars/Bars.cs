@@ -142,7 +142,6 @@ namespace DevExpress.XtraBars.Ribbon
 
         public void EndInit()
         {
-            ShowItems();
         }
 
         protected override void OnCreateControl()

@@ -125,6 +125,12 @@ namespace DevExpress.XtraEditors
             properties.RaiseEditValueChanged(this);
         }
 
+        protected override void OnGotFocus(EventArgs e)
+        {
+            base.OnGotFocus(e);
+            InnerControl.Focus();
+        }
+
         protected override void OnValidating(CancelEventArgs e)
         {
             base.OnValidating(e);

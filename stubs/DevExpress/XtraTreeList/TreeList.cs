@@ -336,7 +336,7 @@ namespace DevExpress.XtraTreeList
                 focusedNode.SetValue(FocusedColumn, ConvertTo(value, focusedNode.Property(FocusedColumn.FieldName).PropertyType));
                 return true;
             }
-            catch (Exception exception) when (exception is FormatException || exception is InvalidCastException || exception is ArgumentException)
+            catch (Exception)
             {
                 return false;
             }

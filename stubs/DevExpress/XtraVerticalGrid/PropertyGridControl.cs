@@ -201,8 +201,7 @@ namespace DevExpress.XtraVerticalGrid
             {
                 property.SetValue(selectedObject, ConvertTo(value, property.PropertyType));
             }
-            catch (Exception exception) when (exception is FormatException || exception is InvalidCastException
-                || exception is ArgumentException || exception is OverflowException)
+            catch (Exception exception)
             {
                 OnInvalidEditorValue(exception.Message);
                 return false;
