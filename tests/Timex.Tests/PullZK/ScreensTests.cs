@@ -104,7 +104,7 @@ namespace Timex.Tests.PullZK
                 var grid = Descendants<PropertyGridControl>(control).First();
                 grid.FocusedRow = grid.GetRowByFieldName(field);
                 grid.ShowEditor();
-                grid.EditingValue = value;
+                grid.ActiveEditor.EditValue = value;
                 Assert.True(grid.PostEditor());
             }
 
