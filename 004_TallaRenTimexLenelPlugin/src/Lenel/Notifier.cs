@@ -20,8 +20,8 @@ namespace TallaRen.Timex.LenelPlugin.Lenel
         public Notifier(ElementSettings settings)
         {
             // Employee and TimeZone merge several change tables under one type, so a change to a
-            // badge or a user-defined employee row is reported as an employee change keyed by that
-            // table's own key column.
+            // badge or a user-defined employee row is reported as an employee change; a badge's
+            // employee is found through its row.
             queryHolders = new Dictionary<DataType, QueryHolder>
             {
                 {
@@ -30,7 +30,7 @@ namespace TallaRen.Timex.LenelPlugin.Lenel
                         GetDataQuery = lastChangedVersion => string.Join($"{System.Environment.NewLine}UNION{System.Environment.NewLine}",
                             $"SELECT {(int) DataType.Employee}, SYS_CHANGE_VERSION, convert(varchar,ID) FROM CHANGETABLE (CHANGES [dbo].[EMP], {lastChangedVersion}) as change",
                             $"SELECT {(int) DataType.Employee}, SYS_CHANGE_VERSION, convert(varchar,ID) FROM CHANGETABLE (CHANGES [dbo].[UDFEMP], {lastChangedVersion}) as change",
-                            $"SELECT {(int) DataType.Employee}, SYS_CHANGE_VERSION, convert(varchar, BADGEKEY) as ID FROM CHANGETABLE (CHANGES[dbo].[BADGE], {lastChangedVersion}) as change"),
+                            $"SELECT {(int) DataType.Employee}, SYS_CHANGE_VERSION, convert(varchar, BADGE.EMPID) as ID FROM CHANGETABLE (CHANGES[dbo].[BADGE], {lastChangedVersion}) as change JOIN [dbo].[BADGE] on BADGE.BADGEKEY = change.BADGEKEY"),
                         NotificationQuery = string.Join(System.Environment.NewLine,
                             "SELECT [LASTNAME], [FIRSTNAME], [MIDNAME], [SSNO] FROM [dbo].[EMP];",
                             $"SELECT[BDATE], [TITLE], [DEPT], [DIVISION], [{EscapeIdentifier(settings.CompanyFieldName)}] FROM[dbo].[UDFEMP];",

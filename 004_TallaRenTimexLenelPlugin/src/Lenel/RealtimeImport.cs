@@ -294,7 +294,7 @@ namespace TallaRen.Timex.LenelPlugin.Lenel
 
                 // When nothing changed the version is reset to 0, so the next read asks for all
                 // tracked changes since change tracking began.
-                if (changedIds.Values.IsEmpty())
+                if (changedIds.Values.All(item => item.IsEmpty()))
                 {
                     TimexLog.Application.LogWarning($"No changes found!!! LastChangedVersion = {lastChangedVersion}");
                     lastChangedVersion = 0;

@@ -63,6 +63,7 @@ namespace TallaRen.Timex.SDKInternal.Common
         {
             var model = CreateLink<RegistrationPoint>(xpoItem);
             model.Name = xpoItem.Name;
+            model.ExternalSystemID = xpoItem.ExternalSystemID;
             return model;
         }
 

@@ -11,8 +11,42 @@ namespace TallaRen.Timex.Shared.XPO
     public class DepartmentXPO : XPObject
     {
         private CompanyXPO company;
+        private string externalSystemID;
+        private string integrationID;
+        private string name;
+        private DepartmentXPO parent;
 
         public DepartmentXPO(Session session) : base(session) { }
+
+        public string Name
+        {
+            get { return name; }
+            set { SetPropertyValue(nameof(Name), ref name, value); }
+        }
+
+        /// <summary>
+        /// The department this one belongs to; none for a department right under its company.
+        /// </summary>
+        public DepartmentXPO Parent
+        {
+            get { return parent; }
+            set { SetPropertyValue(nameof(Parent), ref parent, value); }
+        }
+
+        /// <summary>
+        /// The system the department was imported from, and its id there.
+        /// </summary>
+        public string ExternalSystemID
+        {
+            get { return externalSystemID; }
+            set { SetPropertyValue(nameof(ExternalSystemID), ref externalSystemID, value); }
+        }
+
+        public string IntegrationID
+        {
+            get { return integrationID; }
+            set { SetPropertyValue(nameof(IntegrationID), ref integrationID, value); }
+        }
 
         public CompanyXPO Company
         {
@@ -34,6 +68,11 @@ namespace TallaRen.Timex.Shared.XPO
         public IEnumerable<EmployerXPO> GetEmployee(IEnumerable<EmployerXPO> employees, bool withCompanyStaff)
         {
             return employees.Where(item => item.Otdel == this || withCompanyStaff && item.Company == this);
+        }
+
+        public override string ToString()
+        {
+            return Name ?? string.Empty;
         }
     }
 }

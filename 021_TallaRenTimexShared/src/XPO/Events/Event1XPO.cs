@@ -10,6 +10,7 @@ namespace TallaRen.Timex.Shared.XPO.Events
     /// </summary>
     public abstract class Event1XPO : XPObject
     {
+        private IntegrationKeyXPO integrationKey;
         private DateTime timeSource;
         private TimeZoneXPO timeZone;
 
@@ -28,6 +29,15 @@ namespace TallaRen.Timex.Shared.XPO.Events
         {
             get { return timeZone; }
             set { SetPropertyValue(nameof(TimeZone), ref timeZone, value); }
+        }
+
+        /// <summary>
+        /// The key of the system that imported the event; none for the product's own events.
+        /// </summary>
+        public IntegrationKeyXPO IntegrationKey
+        {
+            get { return integrationKey; }
+            set { SetPropertyValue(nameof(IntegrationKey), ref integrationKey, value); }
         }
 
         [Association("Event-GlobalLinkActivations")]

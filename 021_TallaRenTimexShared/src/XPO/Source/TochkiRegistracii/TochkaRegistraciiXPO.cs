@@ -12,7 +12,25 @@ namespace TallaRen.Timex.Shared.XPO.Source.TochkiRegistracii
         private RabochayaOblastXPO rabochayaOblastVixoda;
         private RabochayaOblastXPO rabochayaOblastVxoda;
 
+        private string externalSystemID;
+        private string integrationID;
+
         public TochkaRegistraciiXPO(Session session) : base(session) { }
+
+        /// <summary>
+        /// The system the registration point was imported from, and its id there.
+        /// </summary>
+        public string ExternalSystemID
+        {
+            get { return externalSystemID; }
+            set { SetPropertyValue(nameof(ExternalSystemID), ref externalSystemID, value); }
+        }
+
+        public string IntegrationID
+        {
+            get { return integrationID; }
+            set { SetPropertyValue(nameof(IntegrationID), ref integrationID, value); }
+        }
 
         [Association("RabochayaOblast-Vixod")]
         [Obsolete]
