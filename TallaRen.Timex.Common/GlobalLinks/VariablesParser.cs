@@ -12,21 +12,25 @@ namespace TallaRen.Timex.Common.GlobalLinks
     {
         private static readonly Regex Variable = new Regex("%([^%]+)%");
 
-        private readonly JToken result;
+        private readonly string resultData;
 
-        /// <summary>
-        /// Throws when the result is not JSON.
-        /// </summary>
         public VariablesParser(string resultData)
         {
-            this.result = JToken.Parse(resultData);
+            this.resultData = resultData;
         }
 
+        /// <summary>
+        /// No text gives null; a result that is not JSON throws.
+        /// </summary>
         public string Parse(string text)
         {
-            return text == null
-                ? null
-                : Variable.Replace(text, match => (string) this.result.SelectToken(match.Groups[1].Value) ?? string.Empty);
+            if (text == null)
+            {
+                return null;
+            }
+
+            var result = JToken.Parse(this.resultData);
+            return Variable.Replace(text, match => (string)result.SelectToken(match.Groups[1].Value) ?? string.Empty);
         }
     }
 }

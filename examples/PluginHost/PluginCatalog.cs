@@ -44,8 +44,16 @@ namespace PluginHost
         public static IEnumerable<Assembly> LoadAssemblies(IList<string> paths)
         {
             var files = paths.Count > 0
-                ? paths.Select(Path.GetFullPath)
-                : Directory.GetFiles(Path.GetDirectoryName(typeof(PluginCatalog).Assembly.Location), "*.dll");
+                ? paths.Select(Path.GetFullPath).ToList()
+                : Directory.GetFiles(Path.GetDirectoryName(typeof(PluginCatalog).Assembly.Location), "*.dll").ToList();
+            // An assembly a plugin names by its full name only (as the reader of its resources) is looked for beside
+            // the plugins, as the product's host finds it beside itself.
+            var folders = files.Select(Path.GetDirectoryName).Distinct().ToList();
+            AppDomain.CurrentDomain.AssemblyResolve += (sender, e) => folders
+                .Select(folder => Path.Combine(folder, new AssemblyName(e.Name).Name + ".dll"))
+                .Where(File.Exists)
+                .Select(Assembly.LoadFrom)
+                .FirstOrDefault();
             return files.Select(TryLoad).Where(assembly => assembly != null).Distinct().ToList();
         }
 

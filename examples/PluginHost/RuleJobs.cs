@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reactive.Concurrency;
+using System.Threading;
+using System.Windows.Forms;
 using TallaRen.Timex.SDK.GlobalLink;
 using TallaRen.Timex.SDK.GlobalLink.Service;
 
@@ -18,6 +20,8 @@ namespace PluginHost
         {
             if (command == "settings-control")
             {
+                // The settings screen's plugins follow the data model on the UI thread they are made on.
+                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
                 using (var provider = factory.GetUIProvider())
                 {
                     var plugin = provider.Get(type);

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reactive.Linq;
 using System.Threading;
+using System.Windows.Forms;
 using TallaRen.Timex.Common.Others;
 using TallaRen.Timex.SDKService.SDKClasses;
 
@@ -17,6 +18,22 @@ namespace TallaRen.Timex.GlobalLinksPlugin.Common
         public static IObservable<IEnumerable<int>> GetObservableCurrentSyncContext(ENotificationType type)
         {
             return type.GetObserver().ObserveOn(SynchronizationContext.Current);
+        }
+
+        /// <summary>
+        /// A settings form: each row a caption and its editor.
+        /// </summary>
+        public static TableLayoutPanel CreateLayout(params Tuple<string, Control>[] rows)
+        {
+            var layout = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2, RowCount = rows.Length };
+            layout.ColumnStyles.Add(new ColumnStyle(SizeType.AutoSize));
+            layout.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100));
+            rows.ForEach(row =>
+            {
+                layout.Controls.Add(new Label { Text = row.Item1, AutoSize = true, Anchor = AnchorStyles.Left });
+                layout.Controls.Add(row.Item2);
+            });
+            return layout;
         }
 
         /// <summary>

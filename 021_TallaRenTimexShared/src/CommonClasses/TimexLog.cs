@@ -9,7 +9,7 @@ namespace TallaRen.Timex.Shared.CommonClasses
     /// The product's log: SmartInspect sessions writing to one file per process in the user's
     /// application data folder (TallaRen/Timex/&lt;process&gt;.log).
     /// </summary>
-    public static class TimexLog
+    public static partial class TimexLog
     {
         private static readonly Lazy<SmartInspect> Inspector = new Lazy<SmartInspect>(() =>
         {

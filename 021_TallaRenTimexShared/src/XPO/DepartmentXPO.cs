@@ -8,7 +8,7 @@ namespace TallaRen.Timex.Shared.XPO
     /// <summary>
     /// A department; a company is a department too (CompanyXPO).
     /// </summary>
-    public class DepartmentXPO : XPObject
+    public partial class DepartmentXPO : XPObject
     {
         private CompanyXPO company;
         private string externalSystemID;

@@ -7,7 +7,7 @@ namespace TallaRen.Timex.Shared.XPO
     /// <summary>
     /// An area that employees enter and external system objects are placed in.
     /// </summary>
-    public sealed class OblastXPO : XPObject
+    public sealed partial class OblastXPO : XPObject
     {
         private string name;
 

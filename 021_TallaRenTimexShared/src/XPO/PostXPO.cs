@@ -5,7 +5,7 @@ namespace TallaRen.Timex.Shared.XPO
     /// <summary>
     /// An employee's post (job title).
     /// </summary>
-    public sealed class PostXPO : XPObject
+    public sealed partial class PostXPO : XPObject
     {
         private string externalSystemID;
         private string integrationID;

@@ -87,7 +87,7 @@ namespace TallaRen.Timex.GlobalLinksPlugin.OverstayTrigger.UI
         {
             var fulltree = typeof(ResultData)
                 .GetProperties()
-                .IterateTree(item =>
+                .IterateTree<System.Reflection.PropertyInfo, Tuple<ResultDataItemDescription, System.Reflection.PropertyInfo>>(item =>
                 {
                     // A class from another assembly, such as string, is treated as a leaf rather
                     // than expanded.

@@ -7,6 +7,7 @@ namespace TallaRen.Timex.GlobalLinksPlugin.ExternalSystemOperations.ServiceOpera
     using TallaRen.Timex.SDK.GlobalLink;
     using TallaRen.Timex.SDK.GlobalLink.UI;
     using TallaRen.Timex.SDKService.SDKClasses;
+    using EOperationType = TallaRen.Timex.GlobalLinksPlugin.ExternalSystemOperations.ServiceOperations.EOperationType;
 
     using System;
     using System.Collections.Generic;

@@ -1,0 +1,16 @@
+using DevExpress.Xpo;
+
+namespace TallaRen.Timex.Shared.XPO
+{
+    public partial class DepartmentXPO
+    {
+        private string comment;
+
+        [Size(SizeAttribute.Unlimited)]
+        public string Comment
+        {
+            get { return comment; }
+            set { SetPropertyValue(nameof(Comment), ref comment, value); }
+        }
+    }
+}
