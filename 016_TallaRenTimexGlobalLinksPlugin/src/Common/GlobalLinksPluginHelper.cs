@@ -25,14 +25,17 @@ namespace TallaRen.Timex.GlobalLinksPlugin.Common
         /// </summary>
         public static TableLayoutPanel CreateLayout(params Tuple<string, Control>[] rows)
         {
-            var layout = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2, RowCount = rows.Length };
+            // A last empty row takes the room that is left.
+            var layout = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2, RowCount = rows.Length + 1 };
             layout.ColumnStyles.Add(new ColumnStyle(SizeType.AutoSize));
             layout.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100));
             rows.ForEach(row =>
             {
+                layout.RowStyles.Add(new RowStyle(SizeType.AutoSize));
                 layout.Controls.Add(new Label { Text = row.Item1, AutoSize = true, Anchor = AnchorStyles.Left });
                 layout.Controls.Add(row.Item2);
             });
+            layout.RowStyles.Add(new RowStyle(SizeType.Percent, 100));
             return layout;
         }
 

@@ -40,5 +40,7 @@ namespace TallaRen.Timex.Shared.CommonClasses
         public static string Cameras => GetString(nameof(Cameras));
 
         public static string OperationSettings => GetString(nameof(OperationSettings));
+
+        public static string Tip => GetString(nameof(Tip));
     }
 }

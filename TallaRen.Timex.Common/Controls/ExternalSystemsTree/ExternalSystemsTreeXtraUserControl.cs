@@ -6,6 +6,7 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Columns;
 using TallaRen.Timex.Common.Others;
+using TallaRen.Timex.Shared.CommonClasses;
 
 namespace TallaRen.Timex.Common.Controls.ExternalSystemsTree
 {
@@ -16,12 +17,12 @@ namespace TallaRen.Timex.Common.Controls.ExternalSystemsTree
     public sealed class ExternalSystemsTreeXtraUserControl : XtraUserControl
     {
         private readonly TreeList treeList = new TreeList { Dock = DockStyle.Fill, KeyFieldName = nameof(ISystemNode.Id), ParentFieldName = nameof(ISystemNode.ParentId) };
-        private readonly TreeListColumn colName = new TreeListColumn { Name = "colName", FieldName = nameof(ExternalSystemNode.Name), Visible = true };
+        private readonly TreeListColumn colName = new TreeListColumn { Name = "colName", FieldName = nameof(ExternalSystemNode.Name), Caption = ResManager.GetString("Nazvanie"), Visible = true };
         private List<ISystemNode> nodes = new List<ISystemNode>();
 
         public ExternalSystemsTreeXtraUserControl()
         {
-            this.treeList.Columns.AddRange(new[] { this.colName, new TreeListColumn { Name = "colType", FieldName = nameof(ExternalSystemNode.Type), Visible = true } });
+            this.treeList.Columns.AddRange(new[] { this.colName, new TreeListColumn { Name = "colType", FieldName = nameof(ExternalSystemNode.Type), Caption = ResManager.Tip, Visible = true } });
             this.Controls.Add(this.treeList);
         }
 
@@ -38,6 +39,7 @@ namespace TallaRen.Timex.Common.Controls.ExternalSystemsTree
             strategy.SetListStyle(this.treeList, this.colName);
             this.nodes = strategy.CreateNodes().ToList();
             this.treeList.DataSource = this.nodes;
+            this.treeList.ExpandAll();
             this.AfterBuildTree?.Invoke();
         }
 
