@@ -2,6 +2,8 @@ using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraBars;
 using DevExpress.XtraBars.Ribbon;
+using DevExpress.XtraTreeList;
+using TallaRen.Timex.Common.Controls.ExternalSystemsTree;
 using Newtonsoft.Json.Linq;
 using TallaRen.Timex.GlobalLinksPlugin.ExternalSystemOperations.ServiceOperations;
 using TallaRen.Timex.SDK.ExternalSystem;
@@ -53,7 +55,7 @@ namespace Timex.Tests.GlobalLinks
         }
 
         [Fact]
-        public void TreeOffersTheSupportingObjectsToSelectAllAndClearAll()
+        public void TreeOffersTheSupportingObjectsToTickSelectAllAndClearAll()
         {
             using (var provider = new OperationPluginManager().GetUIProvider())
             using (var form = new Form())
@@ -62,11 +64,20 @@ namespace Timex.Tests.GlobalLinks
                 plugin.SetSettings("{\"ExternalSystemOids\":[]}");
                 form.Controls.Add(plugin.GetControl());
                 var buttons = ChangeAccessLevelTests.Controls(form).OfType<RibbonControl>().Single().Items.OfType<BarButtonItem>().ToList();
+                var tree = ChangeAccessLevelTests.Controls(form).OfType<TreeList>().Single();
+                int[] Ticked() => JObject.Parse(plugin.GetSettings())["ExternalSystemOids"].Values<int>().ToArray();
 
-                buttons.Single(item => item.Name == "barButtonItemSelectAll").PerformClick();
-                Assert.Equal(new[] { this.door }, JObject.Parse(plugin.GetSettings())["ExternalSystemOids"].Values<int>());
+                // The panel only leads to the door; it cannot be ticked itself, and the lamp is not offered.
+                Assert.Equal(new[] { "Door" }, tree.Nodes.Single().Nodes.Select(node => ((ExternalSystemNode)tree.GetDataRecordByNode(node)).Name));
+                tree.ClickNodeCheckBox(tree.Nodes.Single());
+                Assert.Empty(Ticked());
+                tree.ClickNodeCheckBox(tree.Nodes.Single().Nodes.Single());
+                Assert.Equal(new[] { this.door }, Ticked());
+                Assert.True(tree.Nodes.Single().Nodes.Single().Checked);
                 buttons.Single(item => item.Name == "barButtonItemClearAll").PerformClick();
-                Assert.Empty(JObject.Parse(plugin.GetSettings())["ExternalSystemOids"]);
+                Assert.Empty(Ticked());
+                buttons.Single(item => item.Name == "barButtonItemSelectAll").PerformClick();
+                Assert.Equal(new[] { this.door }, Ticked());
                 provider.TakeAway(plugin);
             }
         }
