@@ -12,7 +12,7 @@ namespace TallaRen.Timex.PullZKPlugin.Plugin.Elements
     /// A door on the controller. Commands go to the door number held in its settings and first
     /// check the connection.
     /// </summary>
-    internal sealed class AccessPointElement : IElement, IOpenDoor, ICloseDoor, IUnblockDoor
+    internal sealed partial class AccessPointElement : IElement, IOpenDoor, ICloseDoor, IUnblockDoor
     {
         /// <summary>
         /// Lazy, so the device is created on the first command and not when the element is built.

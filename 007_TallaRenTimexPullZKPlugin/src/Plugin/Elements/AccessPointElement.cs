@@ -12,7 +12,7 @@ namespace TallaRen.Timex.PullZKPlugin.Plugin.Elements
     /// <summary>
     /// Access point bound to the device so it can reach the terminal.
     /// </summary>
-    internal class AccessPointElement : T3KElement
+    internal partial class AccessPointElement : T3KElement
     {
         
         /// <summary>

@@ -8,7 +8,7 @@ namespace TallaRen.Timex.PullZKPlugin.Plugin.Elements
     /// <summary>
     /// Door sensor with only the common child settings. It has no commands and no service settings.
     /// </summary>
-    internal sealed class DoorSensorElement : IElement
+    internal sealed partial class DoorSensorElement : IElement
     {
         /// <summary>
         /// Settings are held in memory and exchanged as JSON. Nothing here sends them to the

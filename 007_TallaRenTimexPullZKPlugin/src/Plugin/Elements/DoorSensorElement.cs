@@ -6,7 +6,7 @@ using Newtonsoft.Json;
 
 namespace TallaRen.Timex.PullZKPlugin.Plugin.Elements
 {
-    internal sealed class DoorSensorElement : T3KElement
+    internal sealed partial class DoorSensorElement : T3KElement
     {
         /// <summary>
         /// Built without a device; it has no direct terminal access.

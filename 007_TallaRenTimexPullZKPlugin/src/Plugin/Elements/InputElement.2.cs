@@ -9,7 +9,7 @@ namespace TallaRen.Timex.PullZKPlugin.Plugin.Elements
     /// Controller input with only the common child settings. It has no commands and no service
     /// settings.
     /// </summary>
-    internal sealed class InputElement : IElement
+    internal sealed partial class InputElement : IElement
     {
         /// <summary>
         /// Settings are held in memory and exchanged as JSON. Nothing here sends them to the

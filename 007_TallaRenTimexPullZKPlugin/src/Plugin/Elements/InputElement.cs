@@ -7,7 +7,7 @@ using Newtonsoft.Json;
 
 namespace TallaRen.Timex.PullZKPlugin.Plugin.Elements
 {
-    internal sealed class InputElement : T3KElement
+    internal sealed partial class InputElement : T3KElement
     {
         /// <summary>
         /// Built without a device; it never talks to the terminal itself.

@@ -8,7 +8,7 @@ namespace TallaRen.Timex.PullZKPlugin.Plugin.Elements
     /// <summary>
     /// Door lock with only the common child settings. It has no commands and no service settings.
     /// </summary>
-    internal sealed class LockElement : IElement
+    internal sealed partial class LockElement : IElement
     {
         /// <summary>
         /// Settings are held in memory and exchanged as JSON. Nothing here sends them to the

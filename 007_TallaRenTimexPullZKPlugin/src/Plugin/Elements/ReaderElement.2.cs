@@ -12,7 +12,7 @@ namespace TallaRen.Timex.PullZKPlugin.Plugin.Elements
     /// Reader that takes part in access levels. Its available identification modes come from its
     /// own settings.
     /// </summary>
-    internal sealed class ReaderElement : IElement, IAccessLevelParticipator
+    internal sealed partial class ReaderElement : IElement, IAccessLevelParticipator
     {
         private readonly PullZKPlugin.Plugin.Properties.ReaderProperties properties = new PullZKPlugin.Plugin.Properties.ReaderProperties();
 

@@ -7,7 +7,7 @@ using Newtonsoft.Json;
 
 namespace TallaRen.Timex.PullZKPlugin.Plugin.Elements
 {
-    internal sealed class ReaderElement : T3KElement
+    internal sealed partial class ReaderElement : T3KElement
     {
         /// <summary>
         /// Built without a device; it never talks to the terminal itself.

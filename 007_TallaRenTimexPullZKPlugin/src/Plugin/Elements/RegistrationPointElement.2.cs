@@ -6,7 +6,7 @@ using Newtonsoft.Json;
 namespace TallaRen.Timex.PullZKPlugin.Plugin.Elements
 {
     // ReSharper disable once ClassNeverInstantiated.Global
-    internal sealed class RegistrationPointElement : IElement
+    internal sealed partial class RegistrationPointElement : IElement
     {
         #region Fields
 

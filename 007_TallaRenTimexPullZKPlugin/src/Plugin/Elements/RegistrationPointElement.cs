@@ -6,7 +6,7 @@ using Newtonsoft.Json;
 
 namespace TallaRen.Timex.PullZKPlugin.Plugin.Elements
 {
-    internal sealed class RegistrationPointElement : T3KElement
+    internal sealed partial class RegistrationPointElement : T3KElement
     {
         /// <summary>
         /// Built without a device; it has no own terminal access.
