@@ -65,6 +65,29 @@ namespace Timex.Tests.PullZK
         }
 
         [Fact]
+        public void ChangedVeinTemplatesAreSentAgain()
+        {
+            SetVein("abc");
+            Panel_.Reconfigure(Root, Lifetime);
+            Assert.Equal("abc", Panel.Rows("fvtemplate").Single()["Template"]);
+
+            SetVein("xyz");
+            Root.SynchronizationStatus = ESynchronizationStatus.Synchronized;
+            Panel_.SynchronizeConfiguration(Root, Lifetime);
+
+            Assert.Equal(("1", "xyz"), (Panel.Rows("fvtemplate").Single()["Pin"], Panel.Rows("fvtemplate").Single()["Template"]));
+        }
+
+        private static void SetVein(string template)
+        {
+            using (var uow = new UnitOfWork())
+            {
+                uow.FindObject<EmployerXPO>(new BinaryOperator("Pin", 1)).VeinsTemplates.Single(item => item.Index == 0).Template = template;
+                uow.CommitChanges();
+            }
+        }
+
+        [Fact]
         public void EventsAreStoredAndDeletedFromThePanel()
         {
             Panel_.Reconfigure(Root, Lifetime);
