@@ -28,6 +28,7 @@ System plugin commands (an element is given by its id, element id or name):
   settings-control import <element>        show the import control, print its settings
   elements                                 fill the elements and print the tree
   read-configuration | synchronize-configuration
+  finalize                                 the plugin's last job for the system (before it is removed)
   events <element> [load-to]               collect the stored events up to a time (UTC)
   realtime <element> <seconds>             poll realtime events for that long
   status <element>                         update the status of the element and its children

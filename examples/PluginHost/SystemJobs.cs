@@ -81,6 +81,9 @@ namespace PluginHost
                 case "synchronize-configuration":
                     this.RunInLifecycle((plugin, root, lifetime) => plugin.SynchronizeConfiguration(root, lifetime));
                     return 0;
+                case "finalize":
+                    this.RunInLifecycle((plugin, root, lifetime) => plugin.FinalizePlugin(root));
+                    return 0;
             }
             if (!this.elementJobs.TryGetValue(command, out var job))
                 throw new HostException($"Unknown command '{command}'.{Environment.NewLine}{Program.Usage}");

@@ -3,11 +3,10 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
-using System.Threading;
+using System.Text.RegularExpressions;
 using DevExpress.Xpo;
 using DevExpress.Xpo.DB;
 using Newtonsoft.Json;
-using PluginHost;
 using TallaRen.Timex.LenelPlugin.ExternalSystem;
 using TallaRen.Timex.LenelPlugin.ExternalSystem.Settings;
 using TallaRen.Timex.Shared.XPO;
@@ -16,24 +15,27 @@ using TallaRen.Timex.Shared.XPO.Events.AccessControlEvents.DostupRazreshen;
 using TallaRen.Timex.Shared.XPO.Events.AccessControlEvents.DostupZapreshen;
 using TallaRen.Timex.Shared.XPO.Events.Oblast;
 using TallaRen.Timex.Shared.XPO.Events.WorktimeEvents;
+using TallaRen.Timex.Shared.XPO.ExternalSystems;
 using TallaRen.Timex.Shared.XPO.Source.TochkiRegistracii;
 using Xunit;
+using CommonStatic = TallaRen.Timex.LenelPlugin.Lenel.CommonStatic;
 
 namespace Timex.Tests.Lenel
 {
     /// <summary>
-    /// The manual import of a Lenel system (Element.ImportData) from a Lenel database in a SQLite file:
+    /// The manual import of a Lenel system, run by PluginHost, from a Lenel database in a SQLite file:
     /// the parts its data context reads (posts, registration points, time zones, photos, events).
     /// </summary>
     [Collection("DataStore")]
     public sealed class ManualImportTests : IDisposable
     {
-        private static readonly string SystemId = "lenel-" + Guid.NewGuid();
         private static readonly DateTime Start = new DateTime(2024, 3, 1, 8, 0, 0, DateTimeKind.Utc);
         private readonly LenelDatabase database = new LenelDatabase();
+        private readonly string dataFile = Path.GetTempFileName();
 
         public ManualImportTests()
         {
+            File.Delete(dataFile);
             InMemoryDataStore.Default.Reset();
         }
 
@@ -41,6 +43,7 @@ namespace Timex.Tests.Lenel
         {
             InMemoryDataStore.Default.Reset();
             database.Dispose();
+            File.Delete(dataFile);
         }
 
         [Fact]
@@ -63,31 +66,31 @@ namespace Timex.Tests.Lenel
             foreach (var (serial, reader, employee, type, id) in events)
                 database.Execute("INSERT INTO EVENTS VALUES (1, @p0, @p1, @p2, @p3, @p4, @p5, @p6)", serial, reader, 5000 + serial, employee, type, id, Start.AddMinutes(serial - 100));
             database.Execute("INSERT INTO EVENTS VALUES (2, 106, 1, 1, 7, 0, 0, @p0)", Start);
+            var systemId = Regex.Match(Run("add", "-", "LenelSystems", "Lenel", JsonConvert.SerializeObject(new ElementSettings { EventsPackCount = 2 })), @" id (\S+)").Groups[1].Value;
+            InMemoryDataStore.Default.Open(dataFile);
             using (var uow = new UnitOfWork())
             {
-                new EmployerXPO(uow) { ExternalSystemID = SystemId, IntegrationID = "7", Name = "Anna" };
+                new XPCollection<ExternalSystemPluginXPO>(uow).Single().ConnectionSettings = CommonStatic.EncryptSerializeProperties(database.Properties);
+                new EmployerXPO(uow) { ExternalSystemID = systemId, IntegrationID = "7", Name = "Anna" };
                 var workingArea = new RabochayaOblastXPO(uow);
                 workingArea.OblastiVxoda.Add(new OblastXPO(uow) { Name = "Office" });
 #pragma warning disable 612, 618
-                new TochkaRegistraciiXPO(uow) { ExternalSystemID = SystemId, IntegrationID = "1_1", RabochayaOblastVxoda = workingArea };
+                new TochkaRegistraciiXPO(uow) { ExternalSystemID = systemId, IntegrationID = "1_1", RabochayaOblastVxoda = workingArea };
 #pragma warning restore 612, 618
                 uow.CommitChanges();
             }
 
-            var element = new Element(SystemId, "Lenel", null, database.Properties);
-            element.SetSettings(JsonConvert.SerializeObject(new ElementSettings { EventsPackCount = 2 }));
             var settings = new ImportSettings
             {
                 ImportPosts = true, ImportRegistrationPoints = true, ImportPhotos = true, ImportEvents = true,
                 ImportEventsMode = ImportSettings.EImportEventsMode.BeginDate, ImportEventsFrom = Start
             };
-            var output = new StringWriter();
-            element.ImportData(null, JsonConvert.SerializeObject(settings), new LifetimeInfo(new Canceler(CancellationToken.None, null), output));
+            Assert.Contains("progress 100%" + Environment.NewLine + "Lenel (LenelSystems)", Run("import-data", "Lenel", JsonConvert.SerializeObject(settings)));
 
-            Assert.EndsWith("progress 100%" + Environment.NewLine, output.ToString());
-            Assert.Equal(Start.AddMinutes(3), JsonConvert.DeserializeObject<ServiceSettings>(element.GetServiceSettings()).LastEventTimeUtc);
+            InMemoryDataStore.Default.Open(dataFile);
             using (var uow = new UnitOfWork())
             {
+                Assert.Equal(Start.AddMinutes(3), JsonConvert.DeserializeObject<ServiceSettings>(new XPCollection<ExternalSystemObjectXPO>(uow).Single().ServiceSettings.Settings).LastEventTimeUtc);
                 Assert.Equal(new[] { "Engineer" }, new XPCollection<PostXPO>(uow).Select(item => item.Name));
                 Assert.Equal(new[] { "1_1 Main door", "1_2 Exit" }, new XPCollection<TochkaRegistraciiXPO>(uow).Select(item => item.IntegrationID + " " + item.Name).OrderBy(item => item));
                 var anna = new XPCollection<EmployerXPO>(uow).Single();
@@ -103,7 +106,7 @@ namespace Timex.Tests.Lenel
                 Assert.Null(stored[1].Employer);
                 Assert.IsType<NeverniyUrovenDoostupaEvent1XPO>(stored[2]);
                 Assert.IsType<NevernayaVremennayaZonaEvent1XPO>(stored[3]);
-                Assert.All(stored, item => Assert.Equal(SystemId, item.IntegrationKey.Key));
+                Assert.All(stored, item => Assert.Equal(systemId, item.IntegrationKey.Key));
 
                 var worktime = new XPCollection<WorktimeEvent2XPO>(uow).Single();
                 Assert.Equal((WorktimeEvent2XPO.EEventType.Enter, Start), (worktime.EventType, worktime.TimeUTC));
@@ -113,12 +116,20 @@ namespace Timex.Tests.Lenel
 
             // Again for the new events only: a week back from the last one, each stored once.
             settings.ImportEventsMode = ImportSettings.EImportEventsMode.OnlyNew;
-            element.ImportData(null, JsonConvert.SerializeObject(settings), new LifetimeInfo(new Canceler(CancellationToken.None, null), TextWriter.Null));
+            Run("import-data", "Lenel", JsonConvert.SerializeObject(settings));
+            InMemoryDataStore.Default.Open(dataFile);
             using (var uow = new UnitOfWork())
             {
                 Assert.Equal(new[] { "1_100", "1_101", "1_102", "1_103" }, new XPCollection<AccessControlEvent1XPO>(uow).Select(item => item.ID).OrderBy(item => item));
                 Assert.Single(new XPCollection<WorktimeEvent2XPO>(uow));
             }
+        }
+
+        private string Run(params string[] arguments)
+        {
+            var output = new StringWriter();
+            Assert.Equal(0, PluginHost.Program.Run(new[] { typeof(LenelPlugin).Assembly.Location, dataFile, "Lenel Systems" }.Concat(arguments).ToArray(), output));
+            return output.ToString();
         }
 
         private static byte[] Png()

@@ -27,7 +27,7 @@ namespace TallaRen.Timex.LenelPlugin.ExternalSystem.UI
             AddCheck("Registration points and time zones", nameof(ImportSettings.ImportRegistrationPoints));
             AddCheck("Events", nameof(ImportSettings.ImportEvents));
             AddRow("Events from", new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, DataSource = Enum.GetValues(typeof(ImportSettings.EImportEventsMode)) },
-                "SelectedItem", nameof(ImportSettings.ImportEventsMode));
+                "SelectedValue", nameof(ImportSettings.ImportEventsMode));
             AddRow("Begin date", new DateTimePicker(), "Value", nameof(ImportSettings.ImportEventsFrom));
             AddRow("Last days", new NumericUpDown { Maximum = 3650 }, "Value", nameof(ImportSettings.ImportEventsOverLastDays));
             Controls.Add(layout);

@@ -27,7 +27,7 @@ namespace TallaRen.Timex.LenelPlugin.ExternalSystem.UI
             AddRow("Company field", companyField, "Text", nameof(ElementSettings.CompanyFieldName));
             AddRow("Company name field", companyRemoteField, "Text", nameof(ElementSettings.CompanyRemoteFieldName));
             AddRow("Hierarchy", new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, DataSource = Enum.GetValues(typeof(ElementSettings.EHierarchicalSort)) },
-                "SelectedItem", nameof(ElementSettings.Hierarchy));
+                "SelectedValue", nameof(ElementSettings.Hierarchy));
             AddRow("Dismissed department", new TextBox(), "Text", nameof(ElementSettings.DismissedDepartment));
             AddRow("Default schedule (Oid)", new NumericUpDown { Maximum = int.MaxValue }, "Value", nameof(ElementSettings.DefaultSchedulerOid));
             AddRow("Default working area (Oid)", new NumericUpDown { Maximum = int.MaxValue }, "Value", nameof(ElementSettings.DefaultWorkingAreaOid));
