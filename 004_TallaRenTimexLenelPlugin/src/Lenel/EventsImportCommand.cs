@@ -283,7 +283,7 @@ namespace TallaRen.Timex.LenelPlugin.Lenel
                     setProgress(evsL.Count);
                     canceler.ThrowIfCancellationRequested();
                 });
-            } while (evs.Count == eventsPackCount);
+            } while (evs.Any() && evs.Count == eventsPackCount);
         }
 
         /// <summary>
