@@ -9,7 +9,7 @@ using TallaRen.Timex.Shared.CommonClasses;
 using TallaRen.Timex.Shared.Convertors;
 using TallaRen.Timex.MelradexPlugin.Common;
 using TallaRen.Timex.MelradexPlugin.Plugin.Properties;
-using TallaRen.Timex.MelradexPlugin.Plugin.Properties.ConfigurationProperties;
+using static TallaRen.Timex.MelradexPlugin.Plugin.Properties.ConfigurationProperties;
 using Newtonsoft.Json;
 
 namespace TallaRen.Timex.MelradexPlugin.ConfigurationBuilder

@@ -73,33 +73,33 @@ namespace TallaRen.Timex.MelradexPlugin.ConfigurationBuilder
 
             switch (type)
             {
-                case EType.MelradexOutput:
+                case EType.Output:
                     composite = ConfigurationBuilder.CreateOutput(newNumber, parent);
                     break;
 
-                case EType.MelradexAccessPoint:
+                case EType.AccessPoint:
                     composite = ConfigurationBuilder.CreateAccessPoint(newNumber, parent);
                     break;
 
-                case EType.MelradexInputExitButton:
+                case EType.ExitButton:
                     composite = ConfigurationBuilder.CreateExitButton(newNumber, parent);
                     break;
 
-                case EType.MelradexInputSensor:
+                case EType.DoorSensor:
                     composite = ConfigurationBuilder.CreateDoorSensor(newNumber, parent);
                     break;
 
-                case EType.MelradexInput:
+                case EType.Input:
                     composite = ConfigurationBuilder.CreateInput(newNumber, parent);
                     break;
 
-                case EType.MelradexRegistrationPoint:
+                case EType.RegistrationPoint:
                     // Registration points reuse the parent's number instead of the newly taken
                     // one.
                     composite = ConfigurationBuilder.CreateRegistrationPoint(parent.ElementNumber, parent);
                     break;
 
-                case EType.MelradexReader:
+                case EType.Reader:
                     composite = ConfigurationBuilder.CreateReader(newNumber, parent);
                     break;
 

@@ -118,7 +118,7 @@ namespace TallaRen.Timex.MelradexPlugin.MelradexUploader
 
                 var melradexTimeZone = new DateTimeZone { Number = (byte)numTimeZone };
 
-                timezone.intervalsByDay.ForEach(interval =>
+                MoreEnumerable.ForEach(timezone.intervalsByDay, interval =>
                     {
                         // A day type that is missing from the table throws KeyNotFoundException.
                         var dayIntervalsList = melradexDayIntervalsDict[interval.day](melradexTimeZone);

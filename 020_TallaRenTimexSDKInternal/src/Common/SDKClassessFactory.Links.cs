@@ -20,7 +20,19 @@ namespace TallaRen.Timex.SDKInternal.Common
 
         public static Device CreateDevice(Device1XPO xpoItem) => CreateLink<Device>(xpoItem);
 
-        public static AccessLevel CreateAccessLevel(UrovenDostupaXPO xpoItem) => CreateLink<AccessLevel>(xpoItem);
+        public static AccessLevel CreateAccessLevel(UrovenDostupaXPO xpoItem)
+        {
+            var model = CreateLink<AccessLevel>(xpoItem);
+            model.SubAccessLevels = xpoItem.SubAccessLevels.Select(item => new SubAccessLevel
+            {
+                Oid = SharedStatic.Encode(item.Oid),
+                IsDeleted = item.IsDeleted,
+                SystemObject = item.ExternalSystem == null ? null : new TimexSystem { Oid = SharedStatic.Encode(item.ExternalSystem.Oid), ID = item.ExternalSystem.ID },
+                IdentificationMode = item.IdentificationMode,
+                TimeZone = item.TimeZone == null ? null : CreateLogicalTimeZone(item.TimeZone)
+            }).ToArray();
+            return model;
+        }
 
         public static Company CreateCompany(CompanyXPO xpoItem) => CreateLink<Company>(xpoItem);
 

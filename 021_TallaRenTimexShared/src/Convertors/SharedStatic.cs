@@ -11,6 +11,11 @@ namespace TallaRen.Timex.Shared.Convertors
         public static readonly DateTime MinUnixDateTime = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 
         /// <summary>
+        /// The name of this computer, as the product's services on it are addressed.
+        /// </summary>
+        public static string ComputerName => Environment.MachineName;
+
+        /// <summary>
         /// Address of a WCF service of the product: net.tcp to the host and port, then the
         /// service path, e.g. "net.tcp://server:8000/Timex/Proxy/".
         /// </summary>

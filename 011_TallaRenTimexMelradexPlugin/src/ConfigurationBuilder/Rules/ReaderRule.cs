@@ -1,3 +1,4 @@
+using System.Linq;
 using TallaRen.Timex.SDK.ExternalSystem;
 
 namespace TallaRen.Timex.MelradexPlugin.ConfigurationBuilder.Rules

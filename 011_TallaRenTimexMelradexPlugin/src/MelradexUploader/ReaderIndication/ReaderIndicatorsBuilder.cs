@@ -1,6 +1,6 @@
 using TallaRen.ArmoGet.ArmoLib.LinqEx;
 using TallaRen.GalvoLor.Data;
-using TallaRen.GalvoLor.Data.Event;
+using static TallaRen.GalvoLor.Data.Event;
 using TallaRen.Timex.Shared.CommonClasses;
 using System;
 using System.Collections.Generic;
@@ -67,7 +67,7 @@ namespace TallaRen.Timex.MelradexPlugin.MelradexUploader.ReaderIndication
             {
                 // The mask is read as a binary string, e.g. "1010" gives 10; a bad mask is logged
                 // and raised as ArgumentException.
-                var indicatorMask = config.Mask.SafelyGetValue(mask => Convert.ToUInt32(mask, 2), 0, ex =>
+                var indicatorMask = config.Mask.SafelyGetValue(mask => Convert.ToUInt32(mask, 2), 0u, ex =>
                 {
                     ex.Log();
                     throw new ArgumentException("Wrong reader indicator mask");
@@ -100,10 +100,10 @@ namespace TallaRen.Timex.MelradexPlugin.MelradexUploader.ReaderIndication
             switch (type)
             {
                 case "green":
-                    return ReaderIndicatorType.Green;
+                    return ReaderIndicatorType.GreenLed;
 
                 case "red":
-                    return ReaderIndicatorType.Red;
+                    return ReaderIndicatorType.RedLed;
 
                 case "buzzer":
                     return ReaderIndicatorType.Buzzer;

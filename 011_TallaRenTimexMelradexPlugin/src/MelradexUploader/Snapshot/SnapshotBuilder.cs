@@ -93,7 +93,7 @@ namespace TallaRen.Timex.MelradexPlugin.MelradexUploader.Snapshot
     private static IEnumerable<IGrouping<TimexSystem, SubAccessLevel>> GroupByAccessLevel(IEnumerable<AccessLevel> accessLevels,
                                                                                      IEnumerable<IElementContainer> tree)
     {
-      var readersIds = tree.Where(item => item.Element.Type == EType.Reader).Select(item => item.Id).ToHashSet();
+      var readersIds = new HashSet<string>(tree.Where(item => item.Element.Type == EType.Reader).Select(item => item.Id));
 
       // Only sub access levels bound to a reader that is in the tree are kept, grouped per reader
       // and ordered by the reader's decoded oid so that numbering stays stable.
@@ -191,7 +191,7 @@ namespace TallaRen.Timex.MelradexPlugin.MelradexUploader.Snapshot
 
       this.accessLevelsNumberDictionary = new Dictionary<string, int>();
 
-      empAccessLevels.ForEach(
+      MoreEnumerable.ForEach(empAccessLevels,
         (al, index) =>
           {
             var sals = al.ToList();
@@ -293,14 +293,14 @@ namespace TallaRen.Timex.MelradexPlugin.MelradexUploader.Snapshot
     {
       var readerNumbers = this.snapshot.Get<TallaRen.GalvoLor.Data.ReaderRule>().Select(item => (byte)item.Number);
 
-      global::TallaRen.Timex.MelradexPlugin.Common.Common.GetDoors(tree, this.timeZonesData.TimeZonesDictionary, readerNumbers).ForEach(item => this.snapshot.Add(item));
+      MoreEnumerable.ForEach(global::TallaRen.Timex.MelradexPlugin.Common.Common.GetDoors(tree, this.timeZonesData.TimeZonesDictionary, readerNumbers), item => this.snapshot.Add(item));
     }
 
     private static ZoneAndAccessMode.EAccessMode GetMelradexAccessMode(EIdentificationMode identificationMode)
     {
       switch (identificationMode)
       {
-        case EIdentificationMode.Card: return ZoneAndAccessMode.EAccessMode.CardOnly;
+        case EIdentificationMode.Card: return ZoneAndAccessMode.EAccessMode.Card;
         case EIdentificationMode.CardOrPin: return ZoneAndAccessMode.EAccessMode.CardOrPin;
         // Every mode other than Card and CardOrPin becomes CardAndPin.
         default: return ZoneAndAccessMode.EAccessMode.CardAndPin;

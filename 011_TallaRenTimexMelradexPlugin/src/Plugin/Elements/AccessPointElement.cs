@@ -41,12 +41,12 @@ namespace TallaRen.Timex.MelradexPlugin.Plugin.Elements
         {
             // Every door command targets the configured door number and passes 0 as the last
             // argument.
-            this.galvoLor.ActionDoor(this.properties.Number, EDoorCommand.BlockDoor, 0);
+            this.galvoLor.ActionDoor(this.properties.Number, EDoorCommand.Block, 0);
         }
 
         public void CloseDoor(IElementContainer elementContainer, ILifetimeInfo lifetimeInfo)
         {
-            this.galvoLor.ActionDoor(this.properties.Number, EDoorCommand.CloseDoor, 0);
+            this.galvoLor.ActionDoor(this.properties.Number, EDoorCommand.Close, 0);
         }
 
         public string Id { get; }
@@ -77,12 +77,12 @@ namespace TallaRen.Timex.MelradexPlugin.Plugin.Elements
 
         public void OpenDoor(IElementContainer elementContainer, ILifetimeInfo lifetimeInfo)
         {
-            this.galvoLor.ActionDoor(this.properties.Number, EDoorCommand.OpenDoor, 0);
+            this.galvoLor.ActionDoor(this.properties.Number, EDoorCommand.Open, 0);
         }
 
         public void UnblockDoor(IElementContainer elementContainer, ILifetimeInfo lifetimeInfo)
         {
-            this.galvoLor.ActionDoor(this.properties.Number, EDoorCommand.UnblockDoor, 0);
+            this.galvoLor.ActionDoor(this.properties.Number, EDoorCommand.Unblock, 0);
         }
 
         internal Door GetDoor(IEnumerable<byte> readerRulesNumbers, Dictionary<string, byte> timeZonesDictionary)

@@ -3,7 +3,7 @@ namespace TallaRen.Timex.MelradexPlugin.Plugin.Elements
     using TallaRen.Timex.Common.DBObserver.WSDL;
     using TallaRen.Timex.Common.ExternalSystems;
     using TallaRen.Timex.Common.Others;
-    using TallaRen.Timex.Common.Others.FirmwaresUpdateManager;
+    using static TallaRen.Timex.Common.Others.FirmwaresUpdateManager;
     using TallaRen.Timex.Common.Service;
     using TallaRen.Timex.SDK.ExternalSystem;
     using TallaRen.Timex.SDK.ExternalSystem.Events;

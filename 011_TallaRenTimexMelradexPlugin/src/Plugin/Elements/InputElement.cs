@@ -27,9 +27,9 @@ namespace TallaRen.Timex.MelradexPlugin.Plugin.Elements
             // default later.
             switch (type)
             {
-                case EType.InputPin:
-                case EType.TamperInput:
-                case EType.ArmDisarm:
+                case EType.Input:
+                case EType.ExitButton:
+                case EType.DoorSensor:
                     break;
                 default:
                     throw new ArgumentException();
@@ -47,7 +47,7 @@ namespace TallaRen.Timex.MelradexPlugin.Plugin.Elements
         {
             // Unmasking on activation lets the controller report this input again, using the
             // number loaded from the settings.
-            sdk.ChangeInputState(properties.Number, EInputMode.Unmask);
+            sdk.ChangeInputState(properties.Number, EInputMode.Demask);
         }
 
         #endregion
@@ -101,12 +101,12 @@ namespace TallaRen.Timex.MelradexPlugin.Plugin.Elements
         {
             switch ( type )
             {
-                case EType.InputPin:
-                    return Input.EType.Normal;
-                case EType.TamperInput:
-                    return Input.EType.Tamper;
-                case EType.ArmDisarm:
-                    return Input.EType.ArmDisarm;
+                case EType.Input:
+                    return Input.EType.Alarm;
+                case EType.ExitButton:
+                    return Input.EType.ExitQuery;
+                case EType.DoorSensor:
+                    return Input.EType.DoorSensor;
                 default:
                     throw new ArgumentOutOfRangeException( nameof( type ), type, null );
             }

@@ -30,14 +30,14 @@ namespace TallaRen.Timex.MelradexPlugin.Plugin.Elements
 
         public void TurnOnOutput(IElementContainer elementContainer, ILifetimeInfo lifetimeInfo)
         {
-            // Close switches the output on and Open switches it off; the zero time means no timed
+            // Active switches the output on and Deactive switches it off; the zero time means no timed
             // return.
-            sdk.ChangeRelayState(properties.Number, ERelayCommand.Close, 0);
+            sdk.ChangeRelayState(properties.Number, ERelayCommand.Active, 0);
         }
 
         public void TurnOffOutput(IElementContainer elementContainer, ILifetimeInfo lifetimeInfo)
         {
-            sdk.ChangeRelayState(properties.Number, ERelayCommand.Open, 0);
+            sdk.ChangeRelayState(properties.Number, ERelayCommand.Deactive, 0);
         }
 
         #endregion

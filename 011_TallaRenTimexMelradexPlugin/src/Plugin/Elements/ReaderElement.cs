@@ -66,7 +66,7 @@ namespace TallaRen.Timex.MelradexPlugin.Plugin.Elements
         private static readonly List<EIdentificationMode> AvailableModes = new List<EIdentificationMode>
                                                                            {
                                                                                EIdentificationMode.Card,
-                                                                               EIdentificationMode.CardByPin,
+                                                                               EIdentificationMode.CardOrPin,
                                                                                EIdentificationMode.CardAndPin
                                                                            };
     }

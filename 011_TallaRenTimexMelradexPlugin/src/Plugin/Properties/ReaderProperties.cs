@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using Newtonsoft.Json;
 
 namespace TallaRen.Timex.MelradexPlugin.Plugin.Properties

@@ -72,12 +72,12 @@ namespace TallaRen.Timex.MelradexPlugin.Plugin.UI
         private readonly List<TreeListElement> baseElementsList = new List<TreeListElement>
             {
                 new TreeListElement(EType.Reader),
-                new TreeListElement(EType.PayConsole),
-                new TreeListElement(EType.CashDeskPoint),
-                new TreeListElement(EType.Area),
+                new TreeListElement(EType.RegistrationPoint),
+                new TreeListElement(EType.ExitButton),
+                new TreeListElement(EType.DoorSensor),
                 new TreeListElement(EType.AccessPoint),
-                new TreeListElement(EType.Door),
-                new TreeListElement(EType.Relay)
+                new TreeListElement(EType.Input),
+                new TreeListElement(EType.Output)
             };
         private readonly ConfigurationProperties configurationProperties = new ConfigurationProperties();
         
@@ -242,6 +242,7 @@ namespace TallaRen.Timex.MelradexPlugin.Plugin.UI
             {
                 ElementPanelVisibility = LayoutVisibility.Always;
                 dragDropManager = new SystemDragDropManager(systemTreeList, configurationController);
+                FireSettingsChangedEvent();
                 return;
             }
             ElementPanelVisibility = LayoutVisibility.Never;
@@ -257,6 +258,7 @@ namespace TallaRen.Timex.MelradexPlugin.Plugin.UI
             configurationProperties.Composite = new ConfigurationBuilder.ConfigurationBuilder(configurationProperties.ConfigType, connectionProp).BuildConfiguration();
             configurationController.UpdateNumbers(configurationProperties.Composite);
             BuildTree(configurationProperties.Composite);
+            FireSettingsChangedEvent();
         }
 
         private void systemTreeList_ValidatingEditor(object sender, BaseContainerValidateEditorEventArgs e)

@@ -5,5 +5,9 @@ namespace TallaRen.Timex.SDKService.SDKClasses
     /// </summary>
     public class AccessLevel : SdkObject
     {
+        /// <summary>
+        /// What the access level allows at each system object (a reader of an external system).
+        /// </summary>
+        public SubAccessLevel[] SubAccessLevels { get; set; }
     }
 }

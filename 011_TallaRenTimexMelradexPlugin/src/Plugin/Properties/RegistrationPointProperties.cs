@@ -1,0 +1,35 @@
+using System.ComponentModel;
+using Newtonsoft.Json;
+
+namespace TallaRen.Timex.MelradexPlugin.Plugin.Properties
+{
+    /// <summary>
+    /// The controller event of the reader that makes a worktime mark of the employee.
+    /// </summary>
+    internal enum CountWorktimeEventBy
+    {
+        AccessGrantedEnterOkEvent
+    }
+
+    /// <summary>
+    /// Settings of a reader's registration point.
+    /// </summary>
+    [JsonObject]
+    internal sealed class RegistrationPointProperties : INotifyPropertyChanged
+    {
+        private CountWorktimeEventBy countWorktimeEventBy;
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        public CountWorktimeEventBy CountWorktimeEventBy
+        {
+            get { return countWorktimeEventBy; }
+            set
+            {
+                if (countWorktimeEventBy == value) return;
+                countWorktimeEventBy = value;
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(CountWorktimeEventBy)));
+            }
+        }
+    }
+}
