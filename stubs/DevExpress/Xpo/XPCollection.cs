@@ -155,11 +155,6 @@ namespace DevExpress.Xpo
         }
 
         /// <summary>
-        /// Lets go of the objects read; the collection reads them again when used.
-        /// </summary>
-        public void Dispose() => Unload();
-
-        /// <summary>
         /// Reads the collection again, so objects committed by other sessions show.
         /// </summary>
         public void Reload()
