@@ -29,6 +29,18 @@ namespace TallaRen.ArmoGet.ArmoLib.LinqEx
         }
 
         /// <summary>
+        /// Runs the action on the value unless the value is null.
+        /// </summary>
+        public static void DoIfNotNull<T>(this T value, Action<T> action)
+            where T : class
+        {
+            if (value != null)
+            {
+                action(value);
+            }
+        }
+
+        /// <summary>
         /// The items until the stop condition holds; the condition is asked before every count-th item
         /// (the first included).
         /// </summary>

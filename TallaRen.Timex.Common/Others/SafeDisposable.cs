@@ -5,8 +5,8 @@ namespace TallaRen.Timex.Common.Others
 {
     /// <summary>
     /// Holds an object whose Dispose may throw, such as a WCF client whose channel failed: disposing
-    /// the holder closes it, or aborts a communication object that cannot be closed, and throws
-    /// nothing.
+    /// the holder closes it, or aborts a communication object that cannot be closed, and never
+    /// throws.
     /// </summary>
     public sealed class SafeDisposable<T> : IDisposable
         where T : IDisposable
@@ -26,7 +26,14 @@ namespace TallaRen.Timex.Common.Others
             }
             catch (Exception)
             {
-                (this.Instance as ICommunicationObject)?.Abort();
+                try
+                {
+                    (this.Instance as ICommunicationObject)?.Abort();
+                }
+                catch (Exception)
+                {
+                    // A channel that could not even be made has nothing to abort.
+                }
             }
         }
     }

@@ -36,7 +36,8 @@ namespace TallaRen.Timex.MelradexPlugin.Realtime
         /// the same endpoint and controller number.
         /// </summary>
         /// <param name="statusLifetime">How long a message the controller pushed shows its second
-        /// channel up; the service's device cache keeps that state.</param>
+        /// channel up. That state is kept by the Timex service's device cache, which UpdateStatus asks; no
+        /// such cache is part of the plugin, so it is not used here.</param>
         public void Subscribe(string elementId, RealtimeConnectionProperties properties, TimeSpan statusLifetime)
         {
             lock (subscriptions)

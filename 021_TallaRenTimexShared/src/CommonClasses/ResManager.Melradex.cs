@@ -36,5 +36,9 @@ namespace TallaRen.Timex.Shared.CommonClasses
         public static string KluchSvyazi => GetString(nameof(KluchSvyazi));
 
         public static string InvalidPort => GetString(nameof(InvalidPort));
+
+        public static string InvalidPassword => GetString(nameof(InvalidPassword));
+
+        public static string InvalidValue => GetString(nameof(InvalidValue));
     }
 }

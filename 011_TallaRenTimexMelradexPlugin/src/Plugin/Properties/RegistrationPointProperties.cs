@@ -4,11 +4,13 @@ using Newtonsoft.Json;
 namespace TallaRen.Timex.MelradexPlugin.Plugin.Properties
 {
     /// <summary>
-    /// The controller event of the reader that makes a worktime mark of the employee.
+    /// The controller event of the reader that makes a worktime mark of the employee: an access with the
+    /// passage through the door, or any access granted.
     /// </summary>
     internal enum CountWorktimeEventBy
     {
-        AccessGrantedEnterOkEvent
+        AccessGrantedEnterOkEvent,
+        AccessGrantedEvent
     }
 
     /// <summary>

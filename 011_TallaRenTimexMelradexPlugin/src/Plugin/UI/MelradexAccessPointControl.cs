@@ -317,7 +317,7 @@ namespace TallaRen.Timex.MelradexPlugin.Plugin.UI
 			propertyGridControl1.Dock = DockStyle.Fill;
 			propertyGridControl1.Location = new Point( 0, 0 );
 			propertyGridControl1.Name = "propertyGridControl1";
-			propertyGridControl1.OptionsBehavior.PropertySort = PropertySort.NoSort;
+			propertyGridControl1.OptionsBehavior.PropertySort = DevExpress.XtraVerticalGrid.PropertySort.NoSort;
 			propertyGridControl1.RepositoryItems.AddRange( new RepositoryItem[] { repositoryTimeZone, repositoryItemCheckEdit1, repositoryItemMelradexTimeInt, repositoryItemByte } );
 			propertyGridControl1.Rows.AddRange( new BaseRow[] { categoryCommonSettings, categoryBlockProperties, categoryMonitoringDveri } );
 			propertyGridControl1.Size = new Size( 875, 323 );

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reactive.Linq;
 using System.Windows.Forms;
 using TallaRen.ArmoGet.ArmoLib.LinqEx;
+using TallaRen.Timex.Common.ExternalSystems;
 using TallaRen.Timex.Common.Interfaces;
 using TallaRen.Timex.Common.Others;
 using TallaRen.Timex.SDK.ExternalSystem;

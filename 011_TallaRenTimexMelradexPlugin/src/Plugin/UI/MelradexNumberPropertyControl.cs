@@ -138,7 +138,7 @@ namespace TallaRen.Timex.MelradexPlugin.Plugin.UI
             propertyGridControl.Dock = DockStyle.Fill;
             propertyGridControl.Location = new Point(0, 0);
             propertyGridControl.Name = "propertyGridControl";
-            propertyGridControl.OptionsBehavior.PropertySort = PropertySort.NoSort;
+            propertyGridControl.OptionsBehavior.PropertySort = DevExpress.XtraVerticalGrid.PropertySort.NoSort;
             propertyGridControl.Rows.AddRange(new BaseRow[] { categoryCommonSettings });
             propertyGridControl.Size = new Size(875, 254);
             propertyGridControl.TabIndex = 0;

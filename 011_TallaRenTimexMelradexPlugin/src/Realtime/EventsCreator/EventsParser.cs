@@ -73,11 +73,15 @@ namespace TallaRen.Timex.MelradexPlugin.Realtime.EventsCreator
                 Description = item.CardNumber != 0 ? $"{type}, card {item.CardNumber}" : type.ToString()
             }.SetTZAndTimeInTZ(device.Plugin?.TimeZone, item.Time);
 
-            var registrationPoint = type == ControllerEvent.EEventType.AccessGrantedEnterOk && item.ReaderNumber != null
-                ? FindElement((byte)ControllerEvent.EEventSource.Reader, item.ReaderNumber.Value)?.Children.FirstOrDefault(child => child.Type == EType.RegistrationPoint && !child.IsDeleted)
+            // Only the access events carry the reader.
+            var registrationPoint = item.ReaderNumber == null
+                ? null
+                : FindElement((byte)ControllerEvent.EEventSource.Reader, item.ReaderNumber.Value)?.Children.FirstOrDefault(child => child.Type == EType.RegistrationPoint && !child.IsDeleted);
+            var countBy = registrationPoint == null ? null : Settings<RegistrationPointProperties>(registrationPoint)?.CountWorktimeEventBy;
+            var employee = countBy == CountWorktimeEventBy.AccessGrantedEvent || countBy == CountWorktimeEventBy.AccessGrantedEnterOkEvent && type == ControllerEvent.EEventType.AccessGrantedEnterOk
+                ? uow.FindObject<EmployerXPO>(new BinaryOperator(nameof(EmployerXPO.Pin), item.AccountNumber))
                 : null;
-            var employee = registrationPoint == null ? null : uow.FindObject<EmployerXPO>(new BinaryOperator(nameof(EmployerXPO.Pin), item.AccountNumber));
-            if (employee != null && Settings<RegistrationPointProperties>(registrationPoint)?.CountWorktimeEventBy == CountWorktimeEventBy.AccessGrantedEnterOkEvent)
+            if (employee != null)
             {
                 new WorktimeEvent2XPO(uow) { Employer = employee, Source = registrationPoint, EventType = WorktimeEvent2XPO.EEventType.Timestamp, TimeUTC = timeUtc };
             }
