@@ -8,13 +8,14 @@ namespace TallaRen.Timex.Common.Others
     public static class SchedulerExtensions
     {
         /// <summary>
-        /// Runs the action on the scheduler and waits until it has run; what it throws is thrown here.
+        /// Runs the action on the scheduler's thread and waits until it is done; its exception is
+        /// thrown here. Not to be called from the scheduler's own thread.
         /// </summary>
-        public static void Wait(this IScheduler scheduler, Action action)
+        public static void Wait(this EventLoopScheduler scheduler, Action action)
         {
-            Exception error = null;
             using (var done = new ManualResetEventSlim())
             {
+                ExceptionDispatchInfo error = null;
                 scheduler.Schedule(() =>
                 {
                     try
@@ -23,7 +24,7 @@ namespace TallaRen.Timex.Common.Others
                     }
                     catch (Exception exception)
                     {
-                        error = exception;
+                        error = ExceptionDispatchInfo.Capture(exception);
                     }
                     finally
                     {
@@ -31,11 +32,7 @@ namespace TallaRen.Timex.Common.Others
                     }
                 });
                 done.Wait();
-            }
-
-            if (error != null)
-            {
-                ExceptionDispatchInfo.Capture(error).Throw();
+                error?.Throw();
             }
         }
     }

@@ -153,7 +153,7 @@ namespace Timex.Tests.Melradex
                 var grid = Descendants<PropertyGridControl>(control).First();
                 grid.FocusedRow = grid.GetRowByFieldName(field);
                 grid.ShowEditor();
-                grid.EditingValue = value;
+                grid.ActiveEditor.EditValue = value;
                 Assert.True(grid.PostEditor());
             }
 
