@@ -13,10 +13,3 @@ namespace TallaRen.Timex.Common.Service
     {
     }
 }
-
-namespace TallaRen.Timex.Common.ExternalSystems
-{
-    internal static class NamespaceMarker
-    {
-    }
-}
