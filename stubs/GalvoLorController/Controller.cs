@@ -410,7 +410,7 @@ namespace GalvoLorController
                     doorsOpen.ForEach(reply.Write);
                     break;
                 case FlagDoorMode:
-                    Enumerable.Range(1, Constants.MaxDoorsCount).Select(item => (byte) DoorMode(item)).ForEach(reply.Write);
+                    Enumerable.Range(0, Constants.MaxDoorsCount).Select(item => (byte) DoorMode(item)).ForEach(reply.Write);
                     break;
                 case FlagDoorForced:
                 case FlagDoorLeftOpen:
@@ -433,9 +433,9 @@ namespace GalvoLorController
         private EDoorMode DoorMode(int door)
         {
             var record = tables[Doors].Find(door);
-            if (doorModes[door - 1] != EDoorMode.Normal || !blockUnblockByTimeZone || record == null)
+            if (doorModes[door] != EDoorMode.Normal || !blockUnblockByTimeZone || record == null)
             {
-                return doorModes[door - 1];
+                return doorModes[door];
             }
 
             if (record[17] != 0 && IsTimeZoneActive(record[23]))
@@ -471,12 +471,12 @@ namespace GalvoLorController
 
         private void DoorCommand(EDoorCommand command, byte door, int timeout)
         {
-            if (door < 1 || door > Constants.MaxDoorsCount)
+            if (door >= Constants.MaxDoorsCount)
             {
                 throw new GalvoLorException(EErrors.WrongDoorNumber);
             }
 
-            var index = door - 1;
+            var index = door;
             EEventType type;
             switch (command)
             {
@@ -510,12 +510,12 @@ namespace GalvoLorController
 
         private void RelayCommand(ERelayCommand command, byte relay, int timeout)
         {
-            if (relay < 1 || relay > Constants.MaxRelaysCount)
+            if (relay >= Constants.MaxRelaysCount)
             {
                 throw new GalvoLorException(EErrors.WrongRelayNumber);
             }
 
-            var index = relay - 1;
+            var index = relay;
             EEventType type;
             switch (command)
             {
@@ -543,12 +543,12 @@ namespace GalvoLorController
 
         private void InputCommand(EInputMode mode, byte input)
         {
-            if (input < 1 || input > Constants.MaxInputsCount || mode != EInputMode.Mask && mode != EInputMode.Demask)
+            if (input >= Constants.MaxInputsCount || mode != EInputMode.Mask && mode != EInputMode.Demask)
             {
                 throw new GalvoLorException(EErrors.CommandNotProcessed);
             }
 
-            inputsMasked[input - 1] = mode == EInputMode.Mask;
+            inputsMasked[input] = mode == EInputMode.Mask;
             Raise(mode == EInputMode.Mask ? EEventType.InputMask : EEventType.InputDemask, EEventSource.Input, input);
         }
 

@@ -19,22 +19,22 @@ namespace Timex.Tests.GalvoLor
             using (var controller = Controllers.Start())
             {
                 var sdk = Controllers.Connect(controller);
-                sdk.ActionDoor(2, EDoorCommand.Open);
+                sdk.ActionDoor(1, EDoorCommand.Open);
                 Assert.Equal(new[] { false, true, false }, sdk.CheckOpenDoors().Take(3));
                 var opened = sdk.ReadEvent(-1);
                 Assert.Equal((byte) Event.EEventType.DoorOpenedByCommand, opened.EventParam);
-                Assert.Equal(2, opened.SourceNumber);
+                Assert.Equal(1, opened.SourceNumber);
 
-                sdk.ActionDoor(2, EDoorCommand.Close);
+                sdk.ActionDoor(1, EDoorCommand.Close);
                 Assert.False(sdk.CheckOpenDoors()[1]);
                 Assert.Equal((byte) Event.EEventType.DoorClosedByCommand, sdk.ReadEvent(-1).EventParam);
 
-                sdk.ActionDoor(2, EDoorCommand.Block);
-                sdk.ActionDoor(3, EDoorCommand.Unblock);
+                sdk.ActionDoor(1, EDoorCommand.Block);
+                sdk.ActionDoor(2, EDoorCommand.Unblock);
                 Assert.Equal(new[] { EDoorMode.Normal, EDoorMode.Blocked, EDoorMode.Unblocked }.ToList(), sdk.CheckModeDoors().Take(3).ToList());
 
                 // With a timeout the door closes again by itself.
-                sdk.ActionDoor(4, EDoorCommand.Open, 1);
+                sdk.ActionDoor(3, EDoorCommand.Open, 1);
                 Assert.True(sdk.CheckOpenDoors()[3]);
                 Thread.Sleep(1500);
                 Assert.False(sdk.CheckOpenDoors()[3]);
@@ -53,8 +53,8 @@ namespace Timex.Tests.GalvoLor
                 Assert.Throws<ArgumentException>(() => sdk.ActionDoor(65, EDoorCommand.Open));
                 Assert.Throws<ArgumentException>(() => sdk.ChangeRelayState(65, ERelayCommand.Active));
                 Assert.Throws<ArgumentException>(() => sdk.ChangeInputState(13, EInputMode.Mask));
-                Assert.Equal(EErrors.WrongDoorNumber, Assert.Throws<GalvoLorException>(() => sdk.ActionDoor(0, EDoorCommand.Open)).Error);
-                Assert.Equal(EErrors.WrongRelayNumber, Assert.Throws<GalvoLorException>(() => sdk.ChangeRelayState(0, ERelayCommand.Active)).Error);
+                Assert.Equal(EErrors.WrongDoorNumber, Assert.Throws<GalvoLorException>(() => sdk.ActionDoor(64, EDoorCommand.Open)).Error);
+                Assert.Equal(EErrors.WrongRelayNumber, Assert.Throws<GalvoLorException>(() => sdk.ChangeRelayState(64, ERelayCommand.Active)).Error);
             }
         }
 
@@ -64,14 +64,14 @@ namespace Timex.Tests.GalvoLor
             using (var controller = Controllers.Start())
             {
                 var sdk = Controllers.Connect(controller);
-                sdk.ChangeRelayState(1, ERelayCommand.Active);
-                sdk.ChangeRelayState(3, ERelayCommand.Impulse, 50);
+                sdk.ChangeRelayState(0, ERelayCommand.Active);
+                sdk.ChangeRelayState(2, ERelayCommand.Impulse, 50);
                 Assert.Equal(new[] { true, false, true }, sdk.CheckActivatedRelays().Take(3));
                 Assert.Equal((byte) Event.EEventType.RelayImpulseByCommand, sdk.ReadEvent(-1).EventParam);
 
                 // The impulse releases the relay after 50 x 10 ms.
                 Thread.Sleep(1000);
-                sdk.ChangeRelayState(1, ERelayCommand.Deactive);
+                sdk.ChangeRelayState(0, ERelayCommand.Deactive);
                 Assert.Equal(new[] { false, false, false }, sdk.CheckActivatedRelays().Take(3));
             }
         }
@@ -106,9 +106,9 @@ namespace Timex.Tests.GalvoLor
                     allDay.FridayIntervals, allDay.SaturdayIntervals, allDay.SundayIntervals, allDay.HolidayIntervals
                 }.ToList().ForEach(day => day.Add(1));
                 sdk.AddTimeZone(allDay);
-                sdk.AddDoor(new Door { Number = 1, IsBlockByTimeZone = true, BlockTimeZone = 1 });
-                sdk.AddDoor(new Door { Number = 2, IsUnblockByTimeZone = true, UnblockTimeZone = 1 });
-                sdk.AddDoor(new Door { Number = 3, IsBlockByTimeZone = true, BlockTimeZone = 2 });
+                sdk.AddDoor(new Door { Number = 0, IsBlockByTimeZone = true, BlockTimeZone = 1 });
+                sdk.AddDoor(new Door { Number = 1, IsUnblockByTimeZone = true, UnblockTimeZone = 1 });
+                sdk.AddDoor(new Door { Number = 2, IsBlockByTimeZone = true, BlockTimeZone = 2 });
 
                 sdk.SetBlockUnblockDoorByTimeZone(true);
                 Assert.Equal(new[] { EDoorMode.Blocked, EDoorMode.Unblocked, EDoorMode.Normal }.ToList(), sdk.CheckModeDoors().Take(3).ToList());

@@ -24,7 +24,7 @@ namespace Timex.Tests.GalvoLor
                 sdk.ChangeCryptographyState(ECryptographicState.TurnOn);
 
                 Assert.True(sdk.GetDescriptor().IsCryptOn);
-                sdk.ActionDoor(1, EDoorCommand.Open);
+                sdk.ActionDoor(0, EDoorCommand.Open);
                 Assert.True(sdk.CheckOpenDoors()[0]);
 
                 // Plain requests get no answer now.

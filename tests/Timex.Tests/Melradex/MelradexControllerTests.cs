@@ -60,18 +60,18 @@ namespace Timex.Tests.Melradex
             var controller = Controller;
             var door = ResManager.PunktDostupa + " 1";
             Run("open-door", door);
-            Assert.True(controller.CheckOpenDoors()[0]);
+            Assert.True(controller.CheckOpenDoors()[1]);
             Run("close-door", door);
-            Assert.False(controller.CheckOpenDoors()[0]);
+            Assert.False(controller.CheckOpenDoors()[1]);
             Run("block-door", door);
-            Assert.Equal(EDoorMode.Blocked, controller.CheckModeDoors()[0]);
+            Assert.Equal(EDoorMode.Blocked, controller.CheckModeDoors()[1]);
             Run("unblock-door", door);
-            Assert.Equal(EDoorMode.Unblocked, controller.CheckModeDoors()[0]);
+            Assert.Equal(EDoorMode.Unblocked, controller.CheckModeDoors()[1]);
 
             Run("turn-on-output", "Output");
-            Assert.True(controller.CheckActivatedRelays()[0]);
+            Assert.True(controller.CheckActivatedRelays()[1]);
             Run("turn-off-output", "Output");
-            Assert.False(controller.CheckActivatedRelays()[0]);
+            Assert.False(controller.CheckActivatedRelays()[1]);
             Run("impulse", "Output");
             var impulse = controller.ReadEvent(-1);
             Assert.Equal(((byte) Event.EEventType.RelayImpulseByCommand, 20ul), (impulse.EventParam, impulse.ParamValue));
