@@ -16,6 +16,9 @@ namespace TallaRen.Timex.Common.Others
             using (var done = new ManualResetEventSlim())
             {
                 ExceptionDispatchInfo error = null;
+        /// Runs the action on the scheduler and waits until it has run; what it throws is thrown here.
+        public static void Wait(this IScheduler scheduler, Action action)
+            Exception error = null;
                 scheduler.Schedule(() =>
                 {
                     try
@@ -25,6 +28,7 @@ namespace TallaRen.Timex.Common.Others
                     catch (Exception exception)
                     {
                         error = ExceptionDispatchInfo.Capture(exception);
+                        error = exception;
                     }
                     finally
                     {
@@ -33,6 +37,11 @@ namespace TallaRen.Timex.Common.Others
                 });
                 done.Wait();
                 error?.Throw();
+            }
+
+            if (error != null)
+            {
+                ExceptionDispatchInfo.Capture(error).Throw();
             }
         }
     }
