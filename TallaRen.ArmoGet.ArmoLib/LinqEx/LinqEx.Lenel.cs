@@ -11,15 +11,5 @@ namespace TallaRen.ArmoGet.ArmoLib.LinqEx
         {
             return value.SafelyGetValue(getter, default(TResult));
         }
-
-        /// <summary>
-        /// Runs the action on the value unless it is null.
-        /// </summary>
-        public static void IfNotNull<T>(this T value, Action<T> action)
-            where T : class
-        {
-            if (value != null)
-                action(value);
-        }
     }
 }

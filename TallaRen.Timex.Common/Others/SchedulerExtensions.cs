@@ -8,17 +8,13 @@ namespace TallaRen.Timex.Common.Others
     public static class SchedulerExtensions
     {
         /// <summary>
-        /// Runs the action on the scheduler's thread and waits until it is done; its exception is
-        /// thrown here. Not to be called from the scheduler's own thread.
+        /// Runs the action on the scheduler and waits until it has run; what it throws is thrown here.
         /// </summary>
-        public static void Wait(this EventLoopScheduler scheduler, Action action)
+        public static void Wait(this IScheduler scheduler, Action action)
         {
+            Exception error = null;
             using (var done = new ManualResetEventSlim())
             {
-                ExceptionDispatchInfo error = null;
-        /// Runs the action on the scheduler and waits until it has run; what it throws is thrown here.
-        public static void Wait(this IScheduler scheduler, Action action)
-            Exception error = null;
                 scheduler.Schedule(() =>
                 {
                     try
@@ -27,7 +23,6 @@ namespace TallaRen.Timex.Common.Others
                     }
                     catch (Exception exception)
                     {
-                        error = ExceptionDispatchInfo.Capture(exception);
                         error = exception;
                     }
                     finally
@@ -36,7 +31,6 @@ namespace TallaRen.Timex.Common.Others
                     }
                 });
                 done.Wait();
-                error?.Throw();
             }
 
             if (error != null)

@@ -27,10 +27,6 @@ namespace TallaRen.Timex.Shared.CommonClasses
 
         public static string ValueCantBeEmpty => GetString(nameof(ValueCantBeEmpty));
 
-        public static string DeviceMode => GetString(nameof(DeviceMode));
-
-        public static string Type => GetString(nameof(Type));
-
         public static string HardwareAddress => GetString(nameof(HardwareAddress));
 
         public static string IP => GetString(nameof(IP));
