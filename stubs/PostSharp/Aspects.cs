@@ -1,5 +1,5 @@
 // Stand-in for PostSharp's aspect base types (PostSharp.Aspects). No weaver exists here, so an aspect's
-// OnEntry/OnSuccess are never woven into the methods it marks; the types let the aspects compile.
+// OnEntry/OnSuccess/OnException are never woven into the methods it marks; the types let the aspects compile.
 using System;
 using System.Reflection;
 
@@ -19,6 +19,24 @@ namespace PostSharp.Aspects
         public virtual void OnSuccess(MethodExecutionArgs args)
         {
         }
+
+        /// <summary>
+        /// Runs when the marked method throws; what follows is told by args.FlowBehavior.
+        /// </summary>
+        public virtual void OnException(MethodExecutionArgs args)
+        {
+        }
+    }
+
+    /// <summary>
+    /// What the woven code does after the aspect: rethrow the caught exception, or throw
+    /// args.Exception in its place.
+    /// </summary>
+    public enum FlowBehavior
+    {
+        Default,
+        RethrowException,
+        ThrowException
     }
 
     /// <summary>
@@ -33,6 +51,10 @@ namespace PostSharp.Aspects
         public Arguments Arguments { get; set; }
 
         public object ReturnValue { get; set; }
+
+        public Exception Exception { get; set; }
+
+        public FlowBehavior FlowBehavior { get; set; }
     }
 
     /// <summary>

@@ -32,6 +32,14 @@ namespace PostSharp.Serialization
     }
 
     /// <summary>
+    /// Marks an aspect whose fields the weaver serializes into the woven assembly.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Struct)]
+    public sealed class PSerializableAttribute : Attribute
+    {
+    }
+
+    /// <summary>
     /// Where a serializer writes values.
     /// </summary>
     public interface IArgumentsWriter
