@@ -27,6 +27,8 @@ System plugin commands (an element is given by its id, element id or name):
   settings-control connection [appearance] show the connection control, keep what it gives
   settings-control <element>               show the element's settings control, keep them
   settings-control import <element>        show the import control, print its settings
+  identification-tab <pin> [sensor image ...]  show the employee identification tab for the employee
+                                           (the images are laid on that MSO sensor first), keep the employee
   elements                                 fill the elements and print the tree
   read-configuration | synchronize-configuration
   events <element> [load-to]               collect the stored events up to a time (UTC)

@@ -72,6 +72,9 @@ namespace PluginHost
                 case "settings-control":
                     this.SettingsControl(arguments);
                     return 0;
+                case "identification-tab":
+                    IdentificationTabJob.Run(this.pluginType, arguments, this.output);
+                    return 0;
                 case "elements":
                     this.RunInLifecycle((plugin, root, lifetime) => { });
                     return 0;

@@ -17,6 +17,8 @@ using TallaRen.Timex.SDK.ExternalSystem.UI;
 using TallaRen.Timex.Shared.CommonClasses;
 using TallaRen.Timex.Shared.XPO;
 using TallaRen.Timex.Shared.XPO.Events.AccessControlEvents;
+using DostupRazreshen = TallaRen.Timex.Shared.XPO.Events.AccessControlEvents.DostupRazreshen;
+using DostupZapreshen = TallaRen.Timex.Shared.XPO.Events.AccessControlEvents.DostupZapreshen;
 using TallaRen.Timex.Shared.XPO.ExternalSystems;
 using TallaRen.Timex.Shared.XPO.Operation;
 using Ralsalio.ValsaRen.Maci;
@@ -101,8 +103,8 @@ namespace TallaRen.Timex.SagemPlugin.Sagem.Elements
                     if (!employeesDict.ContainsKey(terminalUser.Id))
                     {
                         var xpoEmployee = uow.ControllerEmployees.Create();
-                        xpoEmployee.Name = terminalUser.Name;
-                        xpoEmployee.LastName = terminalUser.FirstName;
+                        xpoEmployee.Name = terminalUser.FirstName;
+                        xpoEmployee.LastName = terminalUser.Name;
                         CopyProperties(xpoEmployee, terminalUser);
                         // The new employee is added under the Pin that CopyProperties set. A
                         // repeated terminal Id later in the list therefore updates this employee
@@ -216,9 +218,9 @@ namespace TallaRen.Timex.SagemPlugin.Sagem.Elements
                 {
                     batch.ForEach(sagemEvent =>
                     {
-                        // The terminal time is treated as plugin time zone and converted to local
-                        // time.
-                        var eventTime = TimeZoneInfo.ConvertTime(sagemEvent.Time, pluginTimeZone, TimeZoneInfo.Local);
+                        // The terminal time is kept as read: the events record it in the terminal's
+                        // time zone.
+                        var eventTime = sagemEvent.Time;
                         // An unknown TAKey falls back to the first registration point, or to null
                         // when there is none.
                         var regPointIn = regPoints.ContainsKey(sagemEvent.TAKey) ? regPoints[sagemEvent.TAKey] : regPoints.Values.FirstOrDefault();

@@ -8,7 +8,7 @@ namespace TallaRen.Timex.Shared.XPO.Events.AccessControlEvents
     /// Base of the access-control events (access granted or denied at a source): the employee, the
     /// card shown, the event's id in the system it came from and whether it arrived in realtime.
     /// </summary>
-    public abstract class AccessControlEvent1XPO : Event1XPO
+    public abstract partial class AccessControlEvent1XPO : Event1XPO
     {
         private ulong cardNumber;
         private EmployerXPO employer;
