@@ -29,6 +29,8 @@ System plugin commands (an element is given by its id, element id or name):
   settings-control import <element>        show the import control, print its settings
   search [search-settings]                 search for devices (without settings: in the plugin's search control)
   configuration [appearance]               show the configuration control, add the elements it gives
+  identification-tab <pin> [sensor image ...]  show the employee identification tab for the employee
+                                           (the images are laid on that MSO sensor first), keep the employee
   elements                                 fill the elements and print the tree
   read-configuration | synchronize-configuration
   finalize                                 the plugin's last job for the system (before it is removed)
