@@ -16,9 +16,6 @@ namespace TallaRen.Timex.Common.Others
             using (var done = new ManualResetEventSlim())
             {
                 ExceptionDispatchInfo error = null;
-        /// Runs the action on the scheduler and waits until it has run; what it throws is thrown here.
-        public static void Wait(this IScheduler scheduler, Action action)
-            Exception error = null;
                 scheduler.Schedule(() =>
                 {
                     try
@@ -28,7 +25,6 @@ namespace TallaRen.Timex.Common.Others
                     catch (Exception exception)
                     {
                         error = ExceptionDispatchInfo.Capture(exception);
-                        error = exception;
                     }
                     finally
                     {
@@ -37,11 +33,6 @@ namespace TallaRen.Timex.Common.Others
                 });
                 done.Wait();
                 error?.Throw();
-            }
-
-            if (error != null)
-            {
-                ExceptionDispatchInfo.Capture(error).Throw();
             }
         }
     }
