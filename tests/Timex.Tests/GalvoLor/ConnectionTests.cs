@@ -30,7 +30,7 @@ namespace Timex.Tests.GalvoLor
         [Fact]
         public async Task AFailedExchangeIsTriedAgainUntilTheRetriesRunOut()
         {
-            var port = Controllers.FreePort();
+            var port = Ports.Free();
             var sdk = new Sdk { ConnectionProperties = new ConnectionProperties("127.0.0.1", (ushort) port, 0, 1000, 1000, 1000, 200, 2, 2) };
             Assert.ThrowsAny<SocketException>(() => sdk.ReadEventCount());
 

@@ -23,14 +23,5 @@ namespace Timex.Tests.GalvoLor
                 ConnectionProperties = new ConnectionProperties(ip, (ushort) controller.Port, password, 3000, 3000, 3000, 100, 2, 2)
             };
         }
-
-        public static int FreePort()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint) listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
-        }
     }
 }

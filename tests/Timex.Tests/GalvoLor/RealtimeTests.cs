@@ -17,7 +17,7 @@ namespace Timex.Tests.GalvoLor
         [Fact]
         public void PushedEventsReachTheObserverOfTheirController()
         {
-            var port = (ushort) Controllers.FreePort();
+            var port = (ushort) Ports.Free();
             using (var first = Controllers.Start(new ControllerSettings { Number = 1, ServerIp = IPAddress.Loopback, ServerPort = port }))
             using (var second = Controllers.Start(new ControllerSettings { Number = 2, ServerIp = IPAddress.Loopback, ServerPort = port }))
             {

@@ -160,7 +160,7 @@ namespace Timex.Tests.GalvoLor
         public void OversizedRecordsAreRefusedBeforeAnythingIsSent()
         {
             // Nothing listens here: a record that passed the local check would fail on the connection instead.
-            var sdk = new Sdk { ConnectionProperties = new ConnectionProperties("127.0.0.1", (ushort) Controllers.FreePort(), 0, 500, 500, 500, 10, 1, 1) };
+            var sdk = new Sdk { ConnectionProperties = new ConnectionProperties("127.0.0.1", (ushort) Ports.Free(), 0, 500, 500, 500, 10, 1, 1) };
             var zone = new TimeZone { Number = 1 };
             zone.FridayIntervals.AddRange(Enumerable.Range(1, 6).Select(item => (ushort) item));
             var level = new AccessLevel { Number = 1 };

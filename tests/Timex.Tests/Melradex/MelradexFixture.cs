@@ -27,7 +27,7 @@ namespace Timex.Tests.Melradex
     {
         protected readonly ControllerServer Server;
         protected readonly string DataFile = Path.GetTempFileName();
-        protected readonly ushort ServerPort = (ushort) FreePort();
+        protected readonly ushort ServerPort = (ushort) Ports.Free();
 
         protected MelradexFixture(uint firmwareVersion = RelevanceVersionAuditor.RelevantFirmwareVersion)
         {
@@ -91,15 +91,6 @@ namespace Timex.Tests.Melradex
         protected static ExternalSystemObjectXPO Element(UnitOfWork uow, string name)
         {
             return uow.FindObject<ExternalSystemObjectXPO>(new BinaryOperator(nameof(ExternalSystemObjectXPO.Name), name));
-        }
-
-        private static int FreePort()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint) listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
         }
     }
 }

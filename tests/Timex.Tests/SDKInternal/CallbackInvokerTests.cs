@@ -23,7 +23,7 @@ namespace Timex.Tests.SDKInternal
         [Fact]
         public void EachNotificationTypeReachesItsCallbackWithTheIds()
         {
-            var address = new Uri($"http://127.0.0.1:{FreePort()}/ClientCallback");
+            var address = new Uri($"http://127.0.0.1:{Ports.Free()}/ClientCallback");
             var received = new BlockingCollection<Tuple<string, string[]>>();
             var host = new ServiceHost(new CallbackReceiver(received), address);
             host.AddServiceEndpoint(typeof(ICallbackReceiver), new BasicHttpBinding(), string.Empty);
@@ -56,15 +56,6 @@ namespace Timex.Tests.SDKInternal
             var client = new ClientCallbackClient(new BasicHttpBinding(), new EndpointAddress("http://127.0.0.1:1/ClientCallback"));
 
             Assert.Throws<ArgumentException>(() => CallbackInvoker.Invoke(client, (ENotificationType) 1000, new string[0]));
-        }
-
-        internal static int FreePort()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint) listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
         }
 
         /// <summary>

@@ -21,7 +21,7 @@ namespace Timex.Tests.SDKInternal
             // One store per container: the child builds its own, which goes with the child.
             container.RegisterType<CallLog>(new HierarchicalLifetimeManager());
             var parentLog = container.Resolve<CallLog>();
-            var address = new Uri($"http://127.0.0.1:{CallbackInvokerTests.FreePort()}/Echo");
+            var address = new Uri($"http://127.0.0.1:{Ports.Free()}/Echo");
 
             var host = new UnityServiceHost(container, typeof(EchoService), address);
             host.AddServiceEndpoint(typeof(IEcho), new BasicHttpBinding(), string.Empty);

@@ -51,10 +51,7 @@ namespace Timex.Tests.Satel
         [Fact]
         public void RefusesAnAddressWhereNoPanelAnswers()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            panel.Port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
+            panel.Port = Ports.Free();
             Assert.False(panel.CheckConnection());
             Assert.False(panel.IsConnected);
             Assert.Throws<ConnectionException>(() => panel.ReadDeviceType());

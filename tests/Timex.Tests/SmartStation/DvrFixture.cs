@@ -21,11 +21,7 @@ namespace Timex.Tests.SmartStation
         protected DvrFixture()
         {
             InMemoryDataStore.Default.Reset();
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            Server = new DvrServer(port);
+            Server = new DvrServer(Ports.Free());
         }
 
         protected string ConnectionSettings => $"{{\"Host\":\"127.0.0.1\",\"Port\":{Server.Port},\"RtmpPort\":1935}}";
