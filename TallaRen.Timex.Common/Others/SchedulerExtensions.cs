@@ -8,14 +8,13 @@ namespace TallaRen.Timex.Common.Others
     public static class SchedulerExtensions
     {
         /// <summary>
-        /// Runs the action on the scheduler's thread and waits until it is done; its exception is
-        /// thrown here. Not to be called from the scheduler's own thread.
+        /// Runs the action on the scheduler and waits until it has run; what it throws is thrown here.
         /// </summary>
-        public static void Wait(this EventLoopScheduler scheduler, Action action)
+        public static void Wait(this IScheduler scheduler, Action action)
         {
+            Exception error = null;
             using (var done = new ManualResetEventSlim())
             {
-                ExceptionDispatchInfo error = null;
                 scheduler.Schedule(() =>
                 {
                     try
@@ -24,7 +23,7 @@ namespace TallaRen.Timex.Common.Others
                     }
                     catch (Exception exception)
                     {
-                        error = ExceptionDispatchInfo.Capture(exception);
+                        error = exception;
                     }
                     finally
                     {
@@ -32,7 +31,11 @@ namespace TallaRen.Timex.Common.Others
                     }
                 });
                 done.Wait();
-                error?.Throw();
+            }
+
+            if (error != null)
+            {
+                ExceptionDispatchInfo.Capture(error).Throw();
             }
         }
     }
