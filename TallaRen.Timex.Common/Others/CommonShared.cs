@@ -2,7 +2,7 @@ using System;
 
 namespace TallaRen.Timex.Common.Others
 {
-    public static class CommonShared
+    public static partial class CommonShared
     {
         /// <summary>
         /// The server's time in UTC, as the unit of work's store gives it.

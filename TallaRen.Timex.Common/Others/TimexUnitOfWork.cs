@@ -22,7 +22,7 @@ namespace TallaRen.Timex.Common.Others
     /// each commit stamps the changed objects with the server's time and notifies the observers of their kinds.
     /// An audit unit of work also writes who changed what to the log.
     /// </summary>
-    public class TimexUnitOfWork : UnitOfWork
+    public partial class TimexUnitOfWork : UnitOfWork
     {
         private readonly Dictionary<Type, object> controllers = new Dictionary<Type, object>();
 
@@ -49,7 +49,7 @@ namespace TallaRen.Timex.Common.Others
 
         public FiltersController ControllerFilters => this.Controller(uow => new FiltersController(uow));
 
-        public XpoController<RoleXPO> ControllerRoles => this.Controller<RoleXPO>();
+        public RolesController ControllerRoles => this.Controller(uow => new RolesController(uow));
 
         public XpoController<RazreshenieXPO> ControllerRazresheniy => this.Controller<RazreshenieXPO>();
 

@@ -8,7 +8,7 @@ namespace TallaRen.Timex.Shared.CommonClasses
     /// progress, and the comments and errors told of on the way. Each entry also goes to the
     /// application's log unless SkipLogToFile is set.
     /// </summary>
-    public sealed class LoggerManager : ILogging
+    public sealed partial class LoggerManager : ILogging
     {
         private readonly List<string> comments = new List<string>();
         private readonly List<string> errorComments = new List<string>();
@@ -90,6 +90,7 @@ namespace TallaRen.Timex.Shared.CommonClasses
             if (operations.Count > 0)
             {
                 operations.Peek().StepsDone += steps;
+                OnProgress(operations.Peek().Description, operations.Peek().StepsDone, operations.Peek().StepsCount);
             }
         }
 
@@ -106,6 +107,7 @@ namespace TallaRen.Timex.Shared.CommonClasses
 
         private void Write(string message)
         {
+            Logged?.Invoke(message);
             if (!SkipLogToFile)
             {
                 TimexLog.Application.LogMessage(message);

@@ -3,7 +3,7 @@ using System.Globalization;
 
 namespace TallaRen.Timex.Shared.Convertors
 {
-    public static class SharedStatic
+    public static partial class SharedStatic
     {
         /// <summary>
         /// The start of Unix time, the earliest event time a service reads from.

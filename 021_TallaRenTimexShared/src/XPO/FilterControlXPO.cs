@@ -6,7 +6,7 @@ namespace TallaRen.Timex.Shared.XPO
     /// A saved filter of reports, event views and rules. The employees and the areas it selects are each given
     /// by a criteria text on their class (as "[Otdel.Name] = 'Sales'"); a filter without one selects none.
     /// </summary>
-    public sealed class FilterControlXPO : XPObject
+    public sealed partial class FilterControlXPO : XPObject
     {
         private string employeesCriteria;
         private string areasCriteria;

@@ -5,7 +5,7 @@ namespace TallaRen.Timex.Shared.XPO
     /// <summary>
     /// A shift.
     /// </summary>
-    public sealed class SmenaXPO : XPObject
+    public sealed partial class SmenaXPO : XPObject
     {
         public SmenaXPO(Session session) : base(session) { }
     }

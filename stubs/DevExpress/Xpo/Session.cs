@@ -77,6 +77,8 @@ namespace DevExpress.Xpo
         public SelectedData ExecuteQuery(string sql) =>
             throw new SqlExecutionErrorException(sql, "The in-memory XPO store runs no SQL statements.");
 
+        public SelectedData ExecuteQuery(string sql, string[] parameterNames, object[] parameterValues) => ExecuteQuery(sql);
+
         /// <summary>
         /// Marks the object deleted (it stays in the store, seen only with SelectDeleted), deletes what it
         /// owns through [Aggregated] members and unlinks it from its associations.

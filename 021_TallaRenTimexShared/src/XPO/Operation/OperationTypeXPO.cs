@@ -7,7 +7,7 @@ namespace TallaRen.Timex.Shared.XPO.Operation
     /// <summary>
     /// A kind of operation; external system objects and devices list the kinds they support.
     /// </summary>
-    public sealed class OperationTypeXPO : XPObject
+    public sealed partial class OperationTypeXPO : XPObject
     {
         private ETypes type;
 

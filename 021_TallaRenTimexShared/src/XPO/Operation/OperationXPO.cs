@@ -10,7 +10,7 @@ namespace TallaRen.Timex.Shared.XPO.Operation
     /// An operation queued for a source (a device or an external system object); ChangingTime is when its state
     /// last changed.
     /// </summary>
-    public sealed class OperationXPO : XPObject
+    public sealed partial class OperationXPO : XPObject
     {
         private DateTime changingTime;
         private ExternalSystemObjectXPO externalSystemObject;

@@ -15,6 +15,8 @@ namespace TallaRen.Timex.Shared.XPO.Source.Devices
             Inbio,
             nBio,
             Iface,
+            // The patch deletes its type and devices.
+            [Obsolete]
             GetInUSBDevice
         }
 

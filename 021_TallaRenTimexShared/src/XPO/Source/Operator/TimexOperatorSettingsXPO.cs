@@ -6,7 +6,7 @@ namespace TallaRen.Timex.Shared.XPO.Source.Operator
     /// <summary>
     /// The settings of an operator.
     /// </summary>
-    public sealed class TimexOperatorSettingsXPO : XPObject
+    public sealed partial class TimexOperatorSettingsXPO : XPObject
     {
         public TimexOperatorSettingsXPO(Session session) : base(session) { }
 
