@@ -11,6 +11,7 @@ using Ralsalio.ValsaRen.Maci;
 using Newtonsoft.Json;
 using TallaRen.ArmoGet.ArmoLib.LinqEx;
 using TallaRen.Timex.Common.Database;
+using TallaRen.Timex.Common.Hash;
 using TallaRen.Timex.Common.Monitoring.Templates;
 using TallaRen.Timex.Common.Others;
 using TallaRen.Timex.Common.Others.OperationsWithExecuteOnService;
@@ -34,6 +35,7 @@ using TallaRen.Timex.Shared.XPO.Source.Devices;
 using TallaRen.Timex.Shared.XPO.Source.Operator;
 using MaciDataFormatType = Ralsalio.ValsaRen.Maci.BioDataFormat;
 using DeviceTypeInfo1XPO = TallaRen.Timex.Shared.XPO.Source.Devices.DeviceTypeInfo1XPO;
+using ExternalSystem = TallaRen.Timex.SDK.ExternalSystem;
 
 namespace TallaRen.Timex.Patch
 {
@@ -131,7 +133,7 @@ namespace TallaRen.Timex.Patch
             {
                 item.ServiceSharedSettings = UpdateSettings(item.ServiceSharedSettings);
                 item.UISharedSettings = UpdateSettings(item.UISharedSettings);
-            }, new BinaryOperator(pluginProp, "8fe9426a-37dc-4313-9249-6751681d5250"), true, 100, false);
+            }, new BinaryOperator(pluginProp, "8fe9426a-37dc-4313-9249-6751681d5250"), true, 100);
         }
 
         /// <summary>
