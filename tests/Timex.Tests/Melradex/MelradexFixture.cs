@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Net;
 using System.Net.Sockets;
 using DevExpress.Data.Filtering;
@@ -83,7 +84,12 @@ namespace Timex.Tests.Melradex
         {
             var output = new StringWriter();
             var args = new[] { typeof(MelradexPlugin).Assembly.Location, DataFile, MelradexPlugin.DeviceName }.Concat(command).ToArray();
-            var code = Program.Run(args, output);
+            // Mono's WCF leaves the transaction scope of the net.pipe channel that the status job opens on the
+            // thread that opened it, so each run gets a thread of its own and no later test inherits the scope.
+            var code = 0;
+            var run = new Thread(() => code = Program.Run(args, output));
+            run.Start();
+            run.Join();
             var text = string.Join("\n", output.ToString().Split('\n').Where(line => !line.StartsWith("Отсылаю") && !line.StartsWith("Принимаю")));
             return code == 0 ? text : throw new InvalidOperationException(text);
         }
