@@ -11,6 +11,7 @@ using TallaRen.Timex.Shared.CommonClasses;
 using TallaRen.Timex.Shared.Interfaces;
 using TallaRen.Timex.Shared.XPO;
 using TallaRen.Timex.Shared.XPO.Categories;
+using TallaRen.Timex.Shared.XPO.Events;
 using TallaRen.Timex.Shared.XPO.ExternalSystems;
 using TallaRen.Timex.Shared.XPO.Operation;
 using TallaRen.Timex.Shared.XPO.Source.TochkiRegistracii;
@@ -24,6 +25,8 @@ namespace TallaRen.Timex.Common.Others
     /// </summary>
     public partial class TimexUnitOfWork : UnitOfWork
     {
+        private static readonly object ConstraintLock = new object();
+
         private readonly Dictionary<Type, object> controllers = new Dictionary<Type, object>();
 
         /// <summary>
@@ -95,11 +98,23 @@ namespace TallaRen.Timex.Common.Others
         }
 
         /// <summary>
-        /// Commits the changes, each changed object stamped with the server's time.
+        /// Commits the changes as the events' unique constraint lets them: a new event that is stored already
+        /// (the same UniqueKey), or twice among the new ones, is left out, and the rest is stored.
         /// </summary>
         public void CommitChangesWithConstraint()
         {
-            this.CommitChanges();
+            lock (ConstraintLock)
+            {
+                var events = this.GetObjectsToSave().OfType<Event1XPO>().Where(this.IsNewObject).ToList();
+                if (events.Count != 0)
+                {
+                    var times = events.Select(item => (object) item.TimeUTCV).Distinct().ToList();
+                    var keys = new HashSet<string>(new XPCollection<Event1XPO>(this, new InOperator("TimeUTC", times)).Select(item => item.UniqueKey));
+                    events.Where(item => !keys.Add(item.UniqueKey)).ToList().ForEach(this.Delete);
+                }
+
+                this.CommitChanges();
+            }
         }
 
         public override void CommitTransaction()

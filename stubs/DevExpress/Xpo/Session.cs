@@ -72,6 +72,11 @@ namespace DevExpress.Xpo
         public ICollection GetObjectsToSave() => toSave.ToList();
 
         /// <summary>
+        /// Whether the object was made in this session and is not in the store yet.
+        /// </summary>
+        public bool IsNewObject(object theObject) => theObject is XPBaseObject item && newObjects.Contains(item);
+
+        /// <summary>
         /// The in-memory store has no SQL engine, so any statement is refused.
         /// </summary>
         public SelectedData ExecuteQuery(string sql) =>

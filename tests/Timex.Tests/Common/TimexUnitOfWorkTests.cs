@@ -1,12 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using DevExpress.Xpo;
 using DevExpress.Xpo.DB;
 using TallaRen.Timex.Common.Others;
 using TallaRen.Timex.SDKInternal.Common;
 using TallaRen.Timex.SDKService.SDKClasses;
 using TallaRen.Timex.Shared.Convertors;
 using TallaRen.Timex.Shared.XPO;
+using TallaRen.Timex.Shared.XPO.Events;
+using TallaRen.Timex.Shared.XPO.ExternalSystems;
 using Xunit;
 
 namespace Timex.Tests.Common
@@ -50,6 +53,35 @@ namespace Timex.Tests.Common
                     other.CommitChangesWithConstraint();
                     Assert.Equal(employee.Oid, notified.Last().Single());
                 }
+            }
+        }
+
+        [Fact]
+        public void CommitWithConstraintLeavesOutTheEventsStoredAlreadyAndStoresTheRest()
+        {
+            var time = new DateTime(2030, 1, 2, 3, 4, 5, DateTimeKind.Utc);
+            using (var uow = new TimexUnitOfWork())
+            {
+                new ExternalSystemEventXPO(uow) { Source = new ExternalSystemObjectXPO(uow) { ID = "door" }, ID = "1", TimeUTC = time };
+                uow.CommitChangesWithConstraint();
+            }
+
+            using (var uow = new TimexUnitOfWork())
+            {
+                var door = uow.ControllerExternalSystemObjects.Collection.Single();
+                new ExternalSystemEventXPO(uow) { Source = door, ID = "1", TimeUTC = time };
+                new ExternalSystemEventXPO(uow) { Source = door, ID = "2", TimeUTC = time };
+                new ExternalSystemEventXPO(uow) { Source = door, ID = "2", TimeUTC = time };
+                new ExternalSystemEventXPO(uow) { Source = door, ID = "1", TimeUTC = time.AddSeconds(1) };
+                uow.ControllerEmployees.Create().Name = "Anna";
+                uow.CommitChangesWithConstraint();
+            }
+
+            using (var uow = new TimexUnitOfWork())
+            {
+                Assert.Equal(new[] { "1 03:04:05", "2 03:04:05", "1 03:04:06" },
+                    new XPCollection<ExternalSystemEventXPO>(uow).OrderBy(item => item.Oid).Select(item => $"{item.ID} {item.TimeUTC:HH:mm:ss}"));
+                Assert.Equal("Anna", uow.ControllerEmployees.Collection.Single().Name);
             }
         }
 

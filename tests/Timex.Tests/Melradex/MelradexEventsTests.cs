@@ -57,6 +57,18 @@ namespace Timex.Tests.Melradex
         }
 
         [Fact]
+        public void EventsPushedWhileTheLogIsCollectedAreStoredOnce()
+        {
+            AddPreset(ConfigurationProperties.EConfigType.OneDoor, true);
+            var controller = Controller;
+            Enumerable.Range(0, 20).ToList().ForEach(_ => controller.ActionDoor(1, EDoorCommand.Block));
+
+            Run("events", "ST-NC441");
+
+            Assert.Equal(Enumerable.Range(1, 20).Select(number => $"ST-NC441 ExternalSystemEvent {number}"), StoredEvents());
+        }
+
+        [Fact]
         public void AnAccessAtAReaderMakesAWorktimeMarkOfTheEmployeeAtItsRegistrationPoint()
         {
             AddPreset(ConfigurationProperties.EConfigType.OneDoor);

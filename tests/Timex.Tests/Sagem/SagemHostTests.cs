@@ -144,21 +144,21 @@ namespace Timex.Tests.Sagem
 
             Assert.Equal("Departure: Ivanov, realtime", Passes());
             Run("events", "Terminal");
-            Assert.Equal("Arrival, Departure: Ivanov, collected", Passes());
+            Assert.Equal("Arrival, Departure: Ivanov, Ivanov, collected", Passes());
             Assert.Empty(Terminal.Log);
         }
 
         /// <summary>
-        /// The keys of the worktime marks, the employees let in and whether the last pass came in
-        /// realtime.
+        /// The keys of the worktime marks and the employees let in, each as often as stored, and whether
+        /// the last pass came in realtime.
         /// </summary>
         private static string Passes()
         {
             using (var uow = new UnitOfWork())
             {
                 var passes = new XPCollection<DostupRazreshenEvent1XPO>(uow).OrderBy(item => item.Oid).ToList();
-                return string.Join(", ", new XPCollection<WorktimeEvent2XPO>(uow).Select(item => item.Source.Name).Distinct().OrderBy(name => name)) +
-                       $": {string.Join(", ", passes.Select(item => item.Employer.LastName).Distinct())}, {(passes.Last().IsRealtime ? "realtime" : "collected")}";
+                return string.Join(", ", new XPCollection<WorktimeEvent2XPO>(uow).Select(item => item.Source.Name).OrderBy(name => name)) +
+                       $": {string.Join(", ", passes.Select(item => item.Employer.LastName))}, {(passes.Last().IsRealtime ? "realtime" : "collected")}";
             }
         }
 

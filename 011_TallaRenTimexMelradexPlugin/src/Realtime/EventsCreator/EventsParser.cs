@@ -21,7 +21,7 @@ namespace TallaRen.Timex.MelradexPlugin.Realtime.EventsCreator
     /// the event names, else the controller), in the plugin's time zone. An access through a reader
     /// whose registration point counts that event also makes a worktime mark of the employee whose
     /// PIN is the account number. An event stored before (pushed and later read from the log) is
-    /// stored once.
+    /// left out by the commit.
     /// </summary>
     internal sealed class EventsParser
     {
@@ -47,11 +47,11 @@ namespace TallaRen.Timex.MelradexPlugin.Realtime.EventsCreator
                 Store(item);
                 if (isRealtime)
                 {
-                    uow.CommitChanges();
+                    uow.CommitChangesWithConstraint();
                 }
             }
 
-            uow.CommitChanges();
+            uow.CommitChangesWithConstraint();
         }
 
         private void Store(ControllerEvent item)
@@ -59,17 +59,11 @@ namespace TallaRen.Timex.MelradexPlugin.Realtime.EventsCreator
             var type = (ControllerEvent.EEventType)item.EventParam;
             var source = FindElement(item.Source, item.SourceNumber) ?? device;
             var timeUtc = TimeZoneInfo.ConvertTimeToUtc(DateTime.SpecifyKind(item.Time, DateTimeKind.Unspecified), timeZone);
-            var id = item.Number.ToString();
-            if (uow.FindObject<ExternalSystemEventXPO>(CriteriaOperator.Parse("Source = ? AND ID = ? AND TimeUTC = ?", source, id, timeUtc)) != null)
-            {
-                return;
-            }
-
             new ExternalSystemEventXPO(uow)
             {
                 Source = source,
                 Type = Translate(type),
-                ID = id,
+                ID = item.Number.ToString(),
                 Description = item.CardNumber != 0 ? $"{type}, card {item.CardNumber}" : type.ToString()
             }.SetTZAndTimeInTZ(device.Plugin?.TimeZone, item.Time);
 

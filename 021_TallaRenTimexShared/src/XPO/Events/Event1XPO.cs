@@ -57,9 +57,9 @@ namespace TallaRen.Timex.Shared.XPO.Events
         public virtual EmployerXPO EmployerV => null;
 
         /// <summary>
-        /// Tells one event from another: its class, source and UTC time.
+        /// Tells one event from another: its class, source, employee and UTC time.
         /// </summary>
-        public virtual string UniqueKey => $"{GetType().Name}_{SourceV?.Oid}_{TimeUTCV.Ticks}";
+        public virtual string UniqueKey => $"{GetType().Name}_{SourceV?.Oid}_{EmployerV?.Oid}_{TimeUTCV.Ticks}";
 
         /// <summary>
         /// Stores the UTC time of the subclass (property TimeUTC): a local time is converted, any

@@ -66,6 +66,8 @@ namespace TallaRen.Timex.Shared.XPO.Events.AccessControlEvents
 
         public override EmployerXPO EmployerV => Employer;
 
+        public override string UniqueKey => $"{base.UniqueKey}_{CardNumber}_{ID}_{Ident}";
+
         public AccessControlEvent1XPO SetTZAndTimeInTZ(TimeZoneXPO tz, DateTime timeInTZ)
         {
             SetTZAndTimeInTZ(ref timeUTC, tz, timeInTZ);
