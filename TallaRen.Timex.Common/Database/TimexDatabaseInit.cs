@@ -1,4 +1,5 @@
-using System.Data.SqlClient;
+using DevExpress.Xpo;
+using DevExpress.Xpo.DB;
 
 namespace TallaRen.Timex.Common.Database
 {
@@ -10,15 +11,12 @@ namespace TallaRen.Timex.Common.Database
         public ConnectionProperties ConnectionProperty { get; set; }
 
         /// <summary>
-        /// Opens the database of the connection, which throws when it does not answer. The objects of the data
-        /// model are then read and written through the XPO stand-in's store, which keeps them in this process.
+        /// Points XPO's data layer at the database of the connection, so the objects of the data model are read and
+        /// written there. The XPO stand-in has no SQL engine and refuses it.
         /// </summary>
         public void InitSqlDatabase()
         {
-            using (var connection = new SqlConnection(this.ConnectionProperty.SqlProperties.ConnectionString))
-            {
-                connection.Open();
-            }
+            XpoDefault.DataLayer = XpoDefault.GetDataLayer(this.ConnectionProperty.SqlProperties.ConnectionString, AutoCreateOption.None);
         }
     }
 }

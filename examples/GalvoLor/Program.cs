@@ -27,7 +27,7 @@ namespace GalvoLor
                               $"firmware {descriptor.FirmwareVersion}, relevant: {sdk.IsRelevanceVersion}");
             Console.WriteLine($"Clock: {sdk.GetTime():yyyy-MM-dd HH:mm:ss}, events in the log: {sdk.ReadEventCount()}");
             sdk.ActionDoor(1, EDoorCommand.Open, 5);
-            Console.WriteLine($"Door 1 open: {sdk.CheckOpenDoors()[0]}");
+            Console.WriteLine($"Door 1 open: {sdk.CheckOpenDoors()[1]}");
             Console.WriteLine($"Last event: {sdk.ReadEvent(-1)}");
             return 0;
         }

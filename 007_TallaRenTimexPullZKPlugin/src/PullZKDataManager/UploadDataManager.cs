@@ -63,11 +63,18 @@ namespace TallaRen.Timex.PullZKPlugin.PullZKDataManager
         public HashSet<Userauthorize> UsersAuthorize { get; }
 
         /// <summary>
-        /// The zone's interval of each day type that has both ends; other days stay closed.
+        /// The Always zone open all day on every day type and the Never zone closed; any other zone's
+        /// interval of each day type that has both ends, other days closed.
         /// </summary>
         private static ZkTecoDevice.TimeZone CreateTimeZone(int id, LogicalTimeZone timeZone)
         {
             var ret = new ZkTecoDevice.TimeZone { ID = id };
+            if (timeZone.TimeZoneType != EDefaultTimeZoneType.None)
+            {
+                ret.Ends = ret.Ends.Select(item => timeZone.TimeZoneType == EDefaultTimeZoneType.Always ? new TimeSpan(23, 59, 0) : item).ToArray();
+                return ret;
+            }
+
             (timeZone.Days ?? new LogicalTimeZoneDay[0]).Where(day => day.Start.HasValue && day.End.HasValue).ForEach(day =>
             {
                 ret.Starts[Convert.ToInt32(day.DayType)] = TimeSpan.FromMilliseconds(day.Start.Value);

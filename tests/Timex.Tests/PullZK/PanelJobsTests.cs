@@ -48,6 +48,9 @@ namespace Timex.Tests.PullZK
             var right = Panel.Rows("userauthorize").Single();
             Assert.Equal(("1", "1"), (right["Pin"], right["AuthorizeDoorId"]));
             Assert.Equal(2, Panel.Rows("timezone").Count);
+            // Always (1) open all day on every day type, Never (0) closed.
+            var zones = Panel.Rows("timezone").ToDictionary(row => row["TimezoneId"], row => string.Join(",", row.Where(item => item.Key.EndsWith("Time1")).Select(item => item.Value).Distinct()));
+            Assert.Equal(("2359", "0"), (zones["1"], zones["0"]));
             Assert.Equal("5", Panel["Door1Drivertime"]);
             Assert.Equal("4", Panel["Door1VerifyType"]);
 

@@ -29,8 +29,8 @@ namespace TallaRen.Timex.PullZKPlugin.Plugin.Elements
         private readonly SdkRepository<SDKService.SDKClasses.LogicalTimeZone> repositoryTimeZones;
 
         /// <summary>
-        /// Device timestamp of the newest record passed on by GetRealtimeEvents, so the same record
-        /// is never parsed twice while this instance lives.
+        /// Device timestamp of the newest record passed on by GetRealtimeEvents. The panel logs whole
+        /// seconds, so the records of that second are passed on again; EventsParser skips those stored.
         /// </summary>
         private int lastEvTime = 0;
 
@@ -177,7 +177,7 @@ namespace TallaRen.Timex.PullZKPlugin.Plugin.Elements
 
                 // Converted record times are compared to UtcNow, so ConvertTime is expected to
                 // return UTC.
-                List<PullZKPlugin.Device.Device.Record> records = this.device.Value.GetRecords().Where(record => PullZKPlugin.Device.Device.ConvertTime(record.Time_second) > importEventsFrom && record.Time_second > this.lastEvTime).ToList();
+                List<PullZKPlugin.Device.Device.Record> records = this.device.Value.GetRecords().Where(record => PullZKPlugin.Device.Device.ConvertTime(record.Time_second) > importEventsFrom && record.Time_second >= this.lastEvTime).ToList();
 
                 if (records.IsEmpty())
                 {
