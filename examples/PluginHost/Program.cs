@@ -24,6 +24,7 @@ namespace PluginHost
 System plugin commands (an element is given by its id, element id or name):
   add <parent|-> <type> <name> [settings]  add an element (the system's root first, with -)
   test-connection [connection-settings]    store the settings if given, then test them
+  time-zone <zone-id>                      keep the system's time zone (without one: the computer's)
   settings-control connection [appearance] show the connection control, keep what it gives
   settings-control <element>               show the element's settings control, keep them
   settings-control import <element>        show the import control, print its settings

@@ -11,9 +11,9 @@ using TallaRen.Timex.SDK.ExternalSystem.Interfaces;
 namespace PluginHost
 {
     /// <summary>
-    /// The jobs of a system plugin. Every job but add and the controls runs in the plugin's life
-    /// cycle: connection settings, time zone, FillElements, OnStart, the job, OnStop; then what
-    /// the elements hold is stored in the data file.
+    /// The jobs of a system plugin. Every job but add, time-zone and the controls runs in the
+    /// plugin's life cycle: connection settings, the system's time zone, FillElements, OnStart, the
+    /// job, OnStop; then what the elements hold is stored in the data file.
     /// </summary>
     internal sealed class SystemJobs
     {
@@ -29,7 +29,7 @@ namespace PluginHost
             this.output = output;
             this.elementJobs = new Dictionary<string, Action<ElementContainer, IList<string>, LifetimeInfo>>
             {
-                ["events"] = (c, a, l) => this.output.WriteLine($"{As<ICollectEvents>(c).GetEvents(c, a.Count > 0 ? DateTime.Parse(a[0], CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal) : DateTime.UtcNow, TimeZoneInfo.Local, l).Count()} events returned"),
+                ["events"] = (c, a, l) => this.output.WriteLine($"{As<ICollectEvents>(c).GetEvents(c, a.Count > 0 ? DateTime.Parse(a[0], CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal) : DateTime.UtcNow, this.store.TimeZone, l).Count()} events returned"),
                 ["realtime"] = (c, a, l) => this.Realtime(As<IRealtime>(c), c, l.Canceler),
                 ["status"] = (c, a, l) => As<IStatusWithChildren>(c).UpdateStatus(c, l.Canceler),
                 ["restart"] = (c, a, l) => As<IRestart>(c).Restart(c, l),
@@ -62,6 +62,12 @@ namespace PluginHost
             {
                 case "add":
                     this.Add(arguments);
+                    return 0;
+                case "time-zone":
+                    this.store.TimeZone = TimeZoneInfo.FindSystemTimeZoneById(Argument(arguments, 0, "time zone"));
+                    // Read back before it is kept: a zone that its serialized form does not give back is refused.
+                    this.output.WriteLine($"Time zone {this.store.TimeZone.Id} kept.");
+                    this.store.Save();
                     return 0;
                 case "test-connection":
                     if (arguments.Count > 0)
@@ -122,6 +128,8 @@ namespace PluginHost
                 {
                     var appearance = arguments.Count > 1 ? (EAppearanceType)Enum.Parse(typeof(EAppearanceType), arguments[1], true) : EAppearanceType.Default;
                     var control = plugin.GetConnectionSettingsControl(appearance) ?? throw new HostException("The plugin has no connection settings control.");
+                    if (this.store.System.ConnectionSettings != null)
+                        control.SetSettings(this.store.System.ConnectionSettings);
                     Program.ShowInWindow(control, "Connection");
                     // A control that edits the plugin's own settings object gives nothing back;
                     // the plugin then holds what the user entered.
@@ -178,7 +186,7 @@ namespace PluginHost
                 this.store.System.ConnectionSettings = plugin.GetConnectionSettings();
                 if (root != null)
                 {
-                    root.SelfWithChildren().Cast<ElementContainer>().ToList().ForEach(item => item.TakeSettingsFromElement());
+                    root.SelfWithChildren().Cast<ElementContainer>().ToList().ForEach(item => item.TakeSettingsFromElement(this.store.OperationTypes));
                     this.PrintTree(root, string.Empty);
                 }
                 this.store.Save();
@@ -190,7 +198,7 @@ namespace PluginHost
             var plugin = (IPlugin)Activator.CreateInstance(this.pluginType, true);
             if (this.store.System.ConnectionSettings != null)
                 plugin.SetConnectionSettings(this.store.System.ConnectionSettings);
-            plugin.SetTimeZone(TimeZoneInfo.Local);
+            plugin.SetTimeZone(this.store.TimeZone);
             return plugin;
         }
 
@@ -215,7 +223,7 @@ namespace PluginHost
             {
                 while (!canceler.IsCancellationRequested)
                 {
-                    this.output.WriteLine($"{DateTime.Now:HH:mm:ss} {element.GetRealtimeEvents(container, TimeZoneInfo.Local, canceler).Count()} events");
+                    this.output.WriteLine($"{DateTime.Now:HH:mm:ss} {element.GetRealtimeEvents(container, this.store.TimeZone, canceler).Count()} events");
                     canceler.ThrowIfCancellationRequested(1000);
                 }
             }

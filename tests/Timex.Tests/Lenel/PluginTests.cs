@@ -69,6 +69,35 @@ namespace Timex.Tests.Lenel
         }
 
         [Fact]
+        public void TheConnectionScreenOpensWithTheStoredConnectionAndKeepsItWhenClosed()
+        {
+            Run("add", "-", "LenelSystems", "Lenel 1");
+            InMemoryDataStore.Default.Open(dataFile);
+            using (var uow = new UnitOfWork())
+            {
+                new XPCollection<ExternalSystemPluginXPO>(uow).Single().ConnectionSettings = CommonStatic.EncryptSerializeProperties(Unreachable);
+                uow.CommitChanges();
+            }
+            string shown = null;
+            EventHandler close = null;
+            close = (sender, e) =>
+            {
+                Application.Idle -= close;
+                var form = Application.OpenForms.Cast<Form>().Single();
+                shown = form.Controls.Find("sqlSettXtraUserControl1", true).Single().Controls[0].Controls.OfType<TextBox>().First().Text;
+                form.Close();
+            };
+            Application.Idle += close;
+
+            Assert.Equal(0, Run("settings-control", "connection").Item1);
+
+            Assert.Equal("127.0.0.1,1", shown);
+            InMemoryDataStore.Default.Open(dataFile);
+            using (var uow = new UnitOfWork())
+                Assert.Equal(("127.0.0.1,1", "AccessControl", "sa"), Properties(new XPCollection<ExternalSystemPluginXPO>(uow).Single().ConnectionSettings));
+        }
+
+        [Fact]
         public void AServerThatDoesNotAnswerFailsTheTestAndTheConfigurationRead()
         {
             Run("add", "-", "LenelSystems", "Lenel 1", JsonConvert.SerializeObject(new ElementSettings { CompanyFieldName = "LOCATION" }));

@@ -4,8 +4,10 @@ using System.Linq;
 using DevExpress.Xpo;
 using DevExpress.Xpo.DB;
 using PluginHost;
+using TallaRen.Timex.GlobalLinksPlugin.ExternalSystemOperations.ServiceOperations;
 using TallaRen.Timex.SDK.ExternalSystem;
 using TallaRen.Timex.Shared.XPO.ExternalSystems;
+using TallaRen.Timex.Shared.XPO.Operation;
 using Xunit;
 
 namespace Timex.Tests.SDK
@@ -76,6 +78,22 @@ namespace Timex.Tests.SDK
             Assert.Equal("2", this.System().Root.Children.Single().ServiceSettings.Settings);
             Assert.Contains("Door 1 (AccessPoint) has no ICloseDoor.", this.Run("close-door", "Door 1").output);
             Assert.Contains("No element 'Door 9'.", this.Run("open-door", "Door 9").output);
+        }
+
+        [Fact]
+        public void AnOperationOfTheRuleEngineOnADoorItAddedIsQueued()
+        {
+            this.Run("add", "-", "AccessControlPanel", "Panel");
+            this.Run("add", "Panel", "AccessPoint", "Door 1");
+            this.Run("elements");
+            var door = this.System().Root.Children.Single();
+            Assert.Equal(OperationTypeXPO.ETypes.OperationOpenDoor, door.SupportedCommands.Single().Type);
+
+            var output = new StringWriter();
+            var code = Program.Run(new[] { typeof(OperationPluginManager).Assembly.Location, this.dataFile, "OperationOpenDoor", "execute", $"{{\"ExternalSystemOids\":[{door.Oid}]}}" }, output);
+
+            Assert.Equal(0, code);
+            Assert.Equal("OperationOpenDoor Door 1", new XPCollection<OperationXPO>(new UnitOfWork()).Select(item => $"{item.Type.Type} {item.Source.Name}").Single());
         }
 
         [Fact]

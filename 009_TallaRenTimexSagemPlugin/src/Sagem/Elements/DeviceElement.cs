@@ -130,9 +130,9 @@ namespace TallaRen.Timex.SagemPlugin.Sagem.Elements
             CheckMemoryCache();
             // Reading starts 1000 ms before the last check so events logged near the boundary are
             // not missed. Overlapping events are read again.
-            CreateEvents(elementContainer, pluginTimeZone, (DateTime)MemoryCache.Default.Get(lastEventCheckId) - TimeSpan.FromMilliseconds(RealtimeDelayMs), true);
+            CreateEvents(elementContainer, pluginTimeZone, TimeZoneInfo.ConvertTime((DateTime)MemoryCache.Default.Get(lastEventCheckId), pluginTimeZone) - TimeSpan.FromMilliseconds(RealtimeDelayMs), true);
             // The check time is taken after CreateEvents returns.
-            MemoryCache.Default.Set(lastEventCheckId, DateTime.Now, DateTimeOffset.Now + TimeSpan.FromSeconds(MaxRealtimeDelaySec));
+            MemoryCache.Default.Set(lastEventCheckId, DateTime.UtcNow, DateTimeOffset.Now + TimeSpan.FromSeconds(MaxRealtimeDelaySec));
             MemoryCache.Default.Add(elementContainer.Id, string.Empty, DateTimeOffset.Now + TimeSpan.FromMilliseconds(RealtimeDelayMs));
             return Enumerable.Empty<Event>();
         }
@@ -174,13 +174,13 @@ namespace TallaRen.Timex.SagemPlugin.Sagem.Elements
             lastEventCheckId = id;
             // Add does not overwrite an existing entry, so an unexpired earlier check time is
             // kept.
-            MemoryCache.Default.Add(lastEventCheckId, DateTime.Now, DateTimeOffset.Now + TimeSpan.FromSeconds(MaxRealtimeDelaySec));
+            MemoryCache.Default.Add(lastEventCheckId, DateTime.UtcNow, DateTimeOffset.Now + TimeSpan.FromSeconds(MaxRealtimeDelaySec));
         }
 
         private void CheckMemoryCache()
         {
             if (!MemoryCache.Default.Contains(lastEventCheckId))
-                MemoryCache.Default.Add(lastEventCheckId, DateTime.Now, DateTimeOffset.Now + TimeSpan.FromSeconds(MaxRealtimeDelaySec));
+                MemoryCache.Default.Add(lastEventCheckId, DateTime.UtcNow, DateTimeOffset.Now + TimeSpan.FromSeconds(MaxRealtimeDelaySec));
         }
 
         private static void CopyProperties(EmployerXPO employee, User user)
@@ -213,8 +213,9 @@ namespace TallaRen.Timex.SagemPlugin.Sagem.Elements
                 var employees = uow.ControllerEmployees.Collection.ToDictionary(item => item.Pin.ToString());
                 var terminalTimeZone = extSysObj.Plugin.TimeZone;
                 // Each batch of 300 events is committed separately, so a failure leaves earlier
-                // batches saved.
-                sdkSagemGet().GetEvents(timeFrom, DateTime.Now).Batch(BatchSize).ForEach(batch =>
+                // batches saved. The terminal's clock keeps the plugin's time zone (SyncDataTime), and
+                // so do the times it is read between; the last check is kept in UTC.
+                sdkSagemGet().GetEvents(timeFrom, TimeZoneInfo.ConvertTime(DateTime.UtcNow, pluginTimeZone)).Batch(BatchSize).ForEach(batch =>
                 {
                     batch.ForEach(sagemEvent =>
                     {
