@@ -1,14 +1,17 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Drawing;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
+using DevExpress.Xpo;
+using TallaRen.Timex.Shared.Interfaces;
 
 namespace TallaRen.Timex.Common.Others
 {
-    public static partial class CommonStatic
+    public static class CommonStatic
     {
         /// <summary>
         /// SQL Server's error number for a transaction chosen as a deadlock victim.
@@ -62,6 +65,34 @@ namespace TallaRen.Timex.Common.Others
             using (var md5 = MD5.Create())
             {
                 return string.Concat(md5.ComputeHash(Encoding.UTF8.GetBytes(text)).Select(item => item.ToString("x2")));
+            }
+        }
+
+        /// <summary>
+        /// A sequence of the one item.
+        /// </summary>
+        public static IEnumerable<T> ToIEnumerable<T>(T item)
+        {
+            yield return item;
+        }
+
+        /// <summary>
+        /// Stamps with the server's time every synchronised record (IUpdatable) whose TimeForUpdate was never
+        /// set, as in a column the patch has just added, so that synchronisation reads a time for each.
+        /// </summary>
+        public static void SetNullUpdateProperties(TimexUnitOfWork uow)
+        {
+            var now = uow.GetServerUTC();
+            var classes = typeof(IUpdatable).Assembly.GetTypes()
+                .Select(type => type.GetProperty("TimeForUpdate", typeof(DateTime)))
+                .Where(property => property != null && property.CanWrite && typeof(XPObject).IsAssignableFrom(property.DeclaringType)
+                                   && typeof(IUpdatable).IsAssignableFrom(property.DeclaringType) && !property.DeclaringType.IsAbstract);
+            foreach (var property in classes)
+            {
+                foreach (var item in ((IEnumerable) Activator.CreateInstance(typeof(XPCollection<>).MakeGenericType(property.DeclaringType), uow)).Cast<object>().Where(item => (DateTime) property.GetValue(item) == default(DateTime)))
+                {
+                    property.SetValue(item, now);
+                }
             }
         }
 

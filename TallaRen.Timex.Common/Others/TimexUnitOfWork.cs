@@ -14,6 +14,7 @@ using TallaRen.Timex.Shared.XPO.Categories;
 using TallaRen.Timex.Shared.XPO.Events;
 using TallaRen.Timex.Shared.XPO.ExternalSystems;
 using TallaRen.Timex.Shared.XPO.Operation;
+using TallaRen.Timex.Shared.XPO.Source.Operator;
 using TallaRen.Timex.Shared.XPO.Source.TochkiRegistracii;
 
 namespace TallaRen.Timex.Common.Others
@@ -23,7 +24,7 @@ namespace TallaRen.Timex.Common.Others
     /// each commit stamps the changed objects with the server's time and notifies the observers of their kinds.
     /// An audit unit of work also writes who changed what to the log.
     /// </summary>
-    public partial class TimexUnitOfWork : UnitOfWork
+    public class TimexUnitOfWork : UnitOfWork
     {
         private static readonly object ConstraintLock = new object();
 
@@ -53,6 +54,8 @@ namespace TallaRen.Timex.Common.Others
         public FiltersController ControllerFilters => this.Controller(uow => new FiltersController(uow));
 
         public RolesController ControllerRoles => this.Controller(uow => new RolesController(uow));
+
+        public XpoController<TimexOperator2XPO> ControllerOperators => this.Controller<TimexOperator2XPO>();
 
         public XpoController<RazreshenieXPO> ControllerRazresheniy => this.Controller<RazreshenieXPO>();
 
@@ -157,6 +160,22 @@ namespace TallaRen.Timex.Common.Others
             }
 
             return values;
+        }
+
+        /// <summary>
+        /// The database's encrypted id (DatabaseVersionXPO), or null when it has none.
+        /// </summary>
+        public string GetDatabaseId()
+        {
+            return this.FindObject<DatabaseVersionXPO>(null)?.DatabaseId;
+        }
+
+        /// <summary>
+        /// The stored event type of that ID, or null.
+        /// </summary>
+        public EventTypeXPO GetEventTypeByID(string id)
+        {
+            return this.FindObject<EventTypeXPO>(PersistentCriteriaEvaluationBehavior.InTransaction, new BinaryOperator(nameof(EventTypeXPO.ID), id));
         }
 
         private XpoController<T> Controller<T>()

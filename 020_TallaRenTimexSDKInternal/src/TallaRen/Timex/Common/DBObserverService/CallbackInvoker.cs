@@ -59,8 +59,8 @@ namespace TallaRen.Timex.Common.DBObserverService
                 case ENotificationType.Areas:
                     callbackClient.OnAreas(ids);
                     return;
-                // Arm types do not follow the name-to-method pattern: ArmAccepted goes to
-                // OnArmEvents and ArmNotAccepted goes to OnArmFailedEvents.
+                // Arm types: ArmEvents (accepted) goes to OnArmEvents and ArmFailedEvents (not
+                // accepted) goes to OnArmFailedEvents.
                 case ENotificationType.ArmEvents:
                     callbackClient.OnArmEvents(ids);
                     return;
@@ -73,8 +73,8 @@ namespace TallaRen.Timex.Common.DBObserverService
                 case ENotificationType.AttackRestoredEvents:
                     callbackClient.OnAttackRestoredEvents(ids);
                     return;
-                // Audit login and logout types drop the "User" part of the type name in the
-                // callback name (OnAuditLogInEvents, OnAuditLogOutEvents).
+                // Audit login and logout types are named as their callbacks (OnAuditLogInEvents,
+                // OnAuditLogOutEvents).
                 case ENotificationType.AuditLogInEvents:
                     callbackClient.OnAuditLogInEvents(ids);
                     return;
@@ -102,16 +102,15 @@ namespace TallaRen.Timex.Common.DBObserverService
                 case ENotificationType.BurglaryEvents:
                     callbackClient.OnBurglaryEvents(ids);
                     return;
-                // The enum member is spelled BurgleryRestored while the callback is
-                // OnBurglaryRestoredEvents; both names must stay as they are to match the enum and
-                // the generated client.
+                // BurglaryRestoredEvents goes to OnBurglaryRestoredEvents; the name must stay as it
+                // is to match the generated client.
                 case ENotificationType.BurglaryRestoredEvents:
                     callbackClient.OnBurglaryRestoredEvents(ids);
                     return;
                 case ENotificationType.BypassEvents:
                     callbackClient.OnBypassEvents(ids);
                     return;
-                // CheckPoints goes to OnCheckPointEvents, not an OnCheckPoints method, unlike
+                // CheckPointEvents goes to OnCheckPointEvents, an events callback, unlike
                 // BaseCheckPoints just above.
                 case ENotificationType.CheckPointEvents:
                     callbackClient.OnCheckPointEvents(ids);
@@ -146,8 +145,8 @@ namespace TallaRen.Timex.Common.DBObserverService
                 case ENotificationType.DevicesForService:
                     callbackClient.OnDevicesForService(ids);
                     return;
-                // The enum uses "Ui" while the client method uses "UI"; the same holds for
-                // OperationsForUi below.
+                // The enum and the client method both use "UI"; the same holds for
+                // OperationsForUI below.
                 case ENotificationType.DevicesForUI:
                     callbackClient.OnDevicesForUI(ids);
                     return;
@@ -256,8 +255,7 @@ namespace TallaRen.Timex.Common.DBObserverService
                 case ENotificationType.Events:
                     callbackClient.OnEvents(ids);
                     return;
-                // ExitButtonPressed goes to OnExitButtonEvents, not a method named after the full
-                // type.
+                // ExitButtonEvents (the button pressed) goes to OnExitButtonEvents.
                 case ENotificationType.ExitButtonEvents:
                     callbackClient.OnExitButtonEvents(ids);
                     return;
@@ -393,8 +391,7 @@ namespace TallaRen.Timex.Common.DBObserverService
                 case ENotificationType.ReadingDelayEvents:
                     callbackClient.OnReadingDelayEvents(ids);
                     return;
-                // DeviceInitialized is routed to OnReadyDeviceEvents; the names differ, so search
-                // by the case label rather than the method name when tracing this event.
+                // ReadyDeviceEvents (a device initialized) is routed to OnReadyDeviceEvents.
                 case ENotificationType.ReadyDeviceEvents:
                     callbackClient.OnReadyDeviceEvents(ids);
                     return;
