@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using TallaRen.Timex.Shared.Interfaces;
 
@@ -8,7 +9,7 @@ namespace TallaRen.Timex.Shared.CommonClasses
     /// progress, and the comments and errors told of on the way. Each entry also goes to the
     /// application's log unless SkipLogToFile is set.
     /// </summary>
-    public sealed partial class LoggerManager : ILogging
+    public sealed class LoggerManager : ILogging
     {
         private readonly List<string> comments = new List<string>();
         private readonly List<string> errorComments = new List<string>();
@@ -34,6 +35,12 @@ namespace TallaRen.Timex.Shared.CommonClasses
         {
             get { return errorComments; }
         }
+
+        /// <summary>
+        /// Each entry as it is logged, and the progress of the current operation ("description: done из count")
+        /// each time it moves, for a program that shows them.
+        /// </summary>
+        public event Action<string> Logged;
 
         public void LogTaskStart(string caption, string taskID)
         {
@@ -112,6 +119,11 @@ namespace TallaRen.Timex.Shared.CommonClasses
             {
                 TimexLog.Application.LogMessage(message);
             }
+        }
+
+        private void OnProgress(string description, int stepsDone, int stepsCount)
+        {
+            Logged?.Invoke(string.Format("{0}: {1} из {2}", description, stepsDone, stepsCount));
         }
 
         private sealed class Operation

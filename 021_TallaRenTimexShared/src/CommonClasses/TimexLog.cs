@@ -9,7 +9,7 @@ namespace TallaRen.Timex.Shared.CommonClasses
     /// The product's log: SmartInspect sessions writing to one file per process in the user's
     /// application data folder (TallaRen/Timex/&lt;process&gt;.log).
     /// </summary>
-    public static partial class TimexLog
+    public static class TimexLog
     {
         private static readonly Lazy<SmartInspect> Inspector = new Lazy<SmartInspect>(() =>
         {
@@ -20,9 +20,24 @@ namespace TallaRen.Timex.Shared.CommonClasses
 
         private static readonly Lazy<Session> ApplicationSession = new Lazy<Session>(() => Inspector.Value.AddSession("Application"));
 
+        private static readonly Lazy<Session> UserSession = new Lazy<Session>(() => Inspector.Value.AddSession("User"));
+
         /// <summary>
         /// Messages of the program itself.
         /// </summary>
         public static Session Application => ApplicationSession.Value;
+
+        /// <summary>
+        /// What the user does in the program's screens.
+        /// </summary>
+        public static Session User => UserSession.Value;
+
+        /// <summary>
+        /// Writes an action (a screen and what was done there, as "Screen\Button_Click") to the session.
+        /// </summary>
+        public static void LogOperation(Session session, string operation)
+        {
+            session.LogMessage("{0}", operation);
+        }
     }
 }

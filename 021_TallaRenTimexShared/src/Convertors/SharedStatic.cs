@@ -1,9 +1,10 @@
 using System;
 using System.Globalization;
+using DevExpress.Data.Filtering;
 
 namespace TallaRen.Timex.Shared.Convertors
 {
-    public static partial class SharedStatic
+    public static class SharedStatic
     {
         /// <summary>
         /// The start of Unix time, the earliest event time a service reads from.
@@ -38,6 +39,14 @@ namespace TallaRen.Timex.Shared.Convertors
         public static string WcfConnectionString(string address, int port, string path)
         {
             return $"net.tcp://{address}:{port}/{path}";
+        }
+
+        /// <summary>
+        /// The objects not deleted (XPO's deletion mark, GCRecord, not set).
+        /// </summary>
+        public static CriteriaOperator IsNotDeletedCriteria()
+        {
+            return CriteriaOperator.Parse("GCRecord is null");
         }
     }
 }

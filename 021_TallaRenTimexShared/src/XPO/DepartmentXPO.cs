@@ -8,8 +8,9 @@ namespace TallaRen.Timex.Shared.XPO
     /// <summary>
     /// A department; a company is a department too (CompanyXPO).
     /// </summary>
-    public partial class DepartmentXPO : XPObject
+    public class DepartmentXPO : XPObject
     {
+        private string comment;
         private CompanyXPO company;
         private string externalSystemID;
         private string integrationID;
@@ -52,6 +53,13 @@ namespace TallaRen.Timex.Shared.XPO
         {
             get { return company; }
             set { SetPropertyValue(nameof(Company), ref company, value); }
+        }
+
+        [Size(SizeAttribute.Unlimited)]
+        public string Comment
+        {
+            get { return comment; }
+            set { SetPropertyValue(nameof(Comment), ref comment, value); }
         }
 
         [Association("Categories-Departments")]

@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using DevExpress.Xpo;
 using TallaRen.Timex.Shared.XPO.ExternalSystems;
 
@@ -7,8 +8,10 @@ namespace TallaRen.Timex.Shared.XPO
     /// <summary>
     /// An area that employees enter and external system objects are placed in.
     /// </summary>
-    public sealed partial class OblastXPO : XPObject
+    public sealed class OblastXPO : XPObject
     {
+        private string comment;
+        private Color cvet;
         private string name;
 
         public OblastXPO(Session session) : base(session) { }
@@ -17,6 +20,22 @@ namespace TallaRen.Timex.Shared.XPO
         {
             get { return name; }
             set { SetPropertyValue(nameof(Name), ref name, value); }
+        }
+
+        [Size(SizeAttribute.Unlimited)]
+        public string Comment
+        {
+            get { return comment; }
+            set { SetPropertyValue(nameof(Comment), ref comment, value); }
+        }
+
+        /// <summary>
+        /// The colour the area is drawn in.
+        /// </summary>
+        public Color Cvet
+        {
+            get { return cvet; }
+            set { SetPropertyValue(nameof(Cvet), ref cvet, value); }
         }
 
         [Association("Area-SystemObjects")]

@@ -5,8 +5,9 @@ namespace TallaRen.Timex.Shared.XPO
     /// <summary>
     /// An employee's post (job title).
     /// </summary>
-    public sealed partial class PostXPO : XPObject
+    public sealed class PostXPO : XPObject
     {
+        private string comment;
         private string externalSystemID;
         private string integrationID;
         private string name;
@@ -32,6 +33,13 @@ namespace TallaRen.Timex.Shared.XPO
         {
             get { return integrationID; }
             set { SetPropertyValue(nameof(IntegrationID), ref integrationID, value); }
+        }
+
+        [Size(SizeAttribute.Unlimited)]
+        public string Comment
+        {
+            get { return comment; }
+            set { SetPropertyValue(nameof(Comment), ref comment, value); }
         }
 
         public override string ToString()

@@ -7,7 +7,7 @@ namespace TallaRen.Timex.Shared.XPO.Operation
     /// <summary>
     /// A kind of operation; external system objects and devices list the kinds they support.
     /// </summary>
-    public sealed partial class OperationTypeXPO : XPObject
+    public sealed class OperationTypeXPO : XPObject
     {
         private ETypes type;
 
@@ -29,6 +29,12 @@ namespace TallaRen.Timex.Shared.XPO.Operation
         public XPCollection<Device1XPO> Devices
         {
             get { return GetCollection<Device1XPO>(nameof(Devices)); }
+        }
+
+        [Association("OperationType-ScoreboardCells")]
+        public XPCollection<ScoreboardCellSettingsXPO> ScoreboardCells
+        {
+            get { return GetCollection<ScoreboardCellSettingsXPO>(nameof(ScoreboardCells)); }
         }
 
         /// <summary>

@@ -1,4 +1,5 @@
 using System;
+using DevExpress.Data.Filtering;
 using DevExpress.Xpo;
 using TallaRen.Timex.Shared.XPO.ExternalSystems;
 using TallaRen.Timex.Shared.XPO.Source;
@@ -10,7 +11,7 @@ namespace TallaRen.Timex.Shared.XPO.Operation
     /// An operation queued for a source (a device or an external system object); ChangingTime is when its state
     /// last changed.
     /// </summary>
-    public sealed partial class OperationXPO : XPObject
+    public sealed class OperationXPO : XPObject
     {
         private DateTime changingTime;
         private ExternalSystemObjectXPO externalSystemObject;
@@ -18,6 +19,7 @@ namespace TallaRen.Timex.Shared.XPO.Operation
         private SourceXPO source;
         private TimexOperator2XPO @operator;
         private string parameter;
+        private OperationStatusXPO status;
 
         public OperationXPO(Session session) : base(session) { }
 
@@ -64,6 +66,24 @@ namespace TallaRen.Timex.Shared.XPO.Operation
         {
             get { return parameter; }
             set { SetPropertyValue(nameof(Parameter), ref parameter, value); }
+        }
+
+        public OperationStatusXPO Status
+        {
+            get { return status; }
+            set { SetPropertyValue(nameof(Status), ref status, value); }
+        }
+
+        /// <summary>
+        /// Moves the operation to the state (its record of the store, added when the store has none) and stamps
+        /// the change.
+        /// </summary>
+        public void SetStatus(OperationStatusXPO.EStatus newStatus)
+        {
+            Status = Session.FindObject<OperationStatusXPO>(PersistentCriteriaEvaluationBehavior.InTransaction,
+                         new BinaryOperator(nameof(OperationStatusXPO.Status), newStatus))
+                     ?? new OperationStatusXPO(Session) { Status = newStatus };
+            ChangingTime = DateTime.UtcNow;
         }
     }
 }

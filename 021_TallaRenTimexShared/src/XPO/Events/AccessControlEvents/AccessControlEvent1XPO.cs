@@ -8,12 +8,14 @@ namespace TallaRen.Timex.Shared.XPO.Events.AccessControlEvents
     /// Base of the access-control events (access granted or denied at a source): the employee, the
     /// card shown, the event's id in the system it came from and whether it arrived in realtime.
     /// </summary>
-    public abstract partial class AccessControlEvent1XPO : Event1XPO
+    public abstract class AccessControlEvent1XPO : Event1XPO
     {
         private ulong cardNumber;
         private EmployerXPO employer;
         private string id;
+        private AuthType ident;
         private bool isRealtime;
+        private bool isTimeValid;
         private SourceXPO source;
         private DateTime timeUTC;
 
@@ -56,6 +58,24 @@ namespace TallaRen.Timex.Shared.XPO.Events.AccessControlEvents
         {
             get { return timeUTC; }
             set { SetPropertyTimeUTC(ref timeUTC, value); }
+        }
+
+        /// <summary>
+        /// How the person identified.
+        /// </summary>
+        public AuthType Ident
+        {
+            get { return ident; }
+            set { SetPropertyValue(nameof(Ident), ref ident, value); }
+        }
+
+        /// <summary>
+        /// Whether the time comes from a clock the source keeps right.
+        /// </summary>
+        public bool IsTimeValid
+        {
+            get { return isTimeValid; }
+            set { SetPropertyValue(nameof(IsTimeValid), ref isTimeValid, value); }
         }
 
         public override SourceXPO SourceV => Source;
