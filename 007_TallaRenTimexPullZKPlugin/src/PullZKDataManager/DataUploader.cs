@@ -439,13 +439,20 @@ namespace TallaRen.Timex.PullZKPlugin.PullZKDataManager
         }
 
         /// <summary>
-        /// Only days that have both a start and an end are filled; other days keep the defaults of
+        /// The Always zone is open all day on every day type and the Never zone closed. Of any other
+        /// zone only days that have both a start and an end are filled; other days keep the defaults of
         /// the device time zone. Day values are milliseconds from the start of the day, so 32400000
         /// gives 09:00.
         /// </summary>
-        private static ZkTecoDevice.TimeZone CreateZKVremennieZonaExtracted(int id, LogicalTimeZone timeZone)
+        internal static ZkTecoDevice.TimeZone CreateZKVremennieZonaExtracted(int id, LogicalTimeZone timeZone)
         {
             var ret = new ZkTecoDevice.TimeZone {ID = id};
+            if (timeZone.TimeZoneType != EDefaultTimeZoneType.None)
+            {
+                ret.Ends = ret.Ends.Select(item => timeZone.TimeZoneType == EDefaultTimeZoneType.Always ? new TimeSpan(23, 59, 0) : item).ToArray();
+                return ret;
+            }
+
             timeZone.Days.Where(day => day.Start.HasValue && day.End.HasValue).ForEach(day =>
             {
                 // DayType is used as the index into the Starts and Ends arrays.

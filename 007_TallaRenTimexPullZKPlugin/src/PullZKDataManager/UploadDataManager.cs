@@ -26,7 +26,7 @@ namespace TallaRen.Timex.PullZKPlugin.PullZKDataManager
         {
             var zoneIds = sdk.GetData((service, session) => service.GetPackLogicalTimeZones(session, 0, 0, null))
                 .OrderBy(item => item.Oid).Select((item, index) => new { item, id = item.Oid == vzNever.Oid ? 0 : index + 1 }).ToList();
-            this.TimeZones = zoneIds.Where(item => !item.item.IsDeleted).Select(item => CreateTimeZone(item.id, item.item).ToString()).ToList();
+            this.TimeZones = zoneIds.Where(item => !item.item.IsDeleted).Select(item => DataUploader.CreateZKVremennieZonaExtracted(item.id, item.item).ToString()).ToList();
             canceler.ThrowIfCancellationRequested();
 
             var now = sdk.GetData((service, session) => service.GetServerTimeUTC(session));
@@ -61,26 +61,5 @@ namespace TallaRen.Timex.PullZKPlugin.PullZKDataManager
         public List<Employee> Employees { get; }
 
         public HashSet<Userauthorize> UsersAuthorize { get; }
-
-        /// <summary>
-        /// The Always zone open all day on every day type and the Never zone closed; any other zone's
-        /// interval of each day type that has both ends, other days closed.
-        /// </summary>
-        private static ZkTecoDevice.TimeZone CreateTimeZone(int id, LogicalTimeZone timeZone)
-        {
-            var ret = new ZkTecoDevice.TimeZone { ID = id };
-            if (timeZone.TimeZoneType != EDefaultTimeZoneType.None)
-            {
-                ret.Ends = ret.Ends.Select(item => timeZone.TimeZoneType == EDefaultTimeZoneType.Always ? new TimeSpan(23, 59, 0) : item).ToArray();
-                return ret;
-            }
-
-            (timeZone.Days ?? new LogicalTimeZoneDay[0]).Where(day => day.Start.HasValue && day.End.HasValue).ForEach(day =>
-            {
-                ret.Starts[Convert.ToInt32(day.DayType)] = TimeSpan.FromMilliseconds(day.Start.Value);
-                ret.Ends[Convert.ToInt32(day.DayType)] = TimeSpan.FromMilliseconds(day.End.Value);
-            });
-            return ret;
-        }
     }
 }
