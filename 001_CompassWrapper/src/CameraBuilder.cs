@@ -30,6 +30,14 @@ namespace CompassWrapper
         
 
         /// <summary>
+        /// The builder keeps the ORB handle until it is disposed; no native object exists yet.
+        /// </summary>
+        public CameraBuilder(ORBHandle orb)
+        {
+            orb_ = orb;
+        }
+
+        /// <summary>
         /// The ORB handle is closed even when no native object exists.
         /// </summary>
         private unsafe void
