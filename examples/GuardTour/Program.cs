@@ -30,7 +30,8 @@ namespace GuardTour
             reader.Records.AddRange(args.Skip(2));
             reader.Attached = true;
 
-            var deviceId = number.ToString();
+            // 003 gives the last six digits of the terminal number as the reader's id.
+            var deviceId = (number % 1000000).ToString();
             using (var facade = new GuardTourSdkFacade(new[] { EConnectionType.V4 }, 16))
             {
                 if (!SpinWait.SpinUntil(() => facade.IsConnected(deviceId), TimeSpan.FromSeconds(20)))

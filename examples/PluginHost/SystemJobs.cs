@@ -183,7 +183,9 @@ namespace PluginHost
                 {
                     Console.CancelKeyPress -= onCancel;
                 }
-                this.store.System.ConnectionSettings = plugin.GetConnectionSettings();
+                // A system with no connection settings yet keeps none, so that its connection control shows its defaults.
+                if (this.store.System.ConnectionSettings != null)
+                    this.store.System.ConnectionSettings = plugin.GetConnectionSettings();
                 if (root != null)
                 {
                     root.SelfWithChildren().Cast<ElementContainer>().ToList().ForEach(item => item.TakeSettingsFromElement(this.store.OperationTypes));

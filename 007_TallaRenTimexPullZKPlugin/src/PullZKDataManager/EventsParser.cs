@@ -53,8 +53,11 @@ namespace TallaRen.Timex.PullZKPlugin.PullZKDataManager
                         ? EEventType.DoorWasOpened
                         : record.EventType == RemoteOpenEventType ? EEventType.NonAlarmCommandDone : EEventType.ExternalSystemEvent;
                     var time = ZkTecoDevice.ConvertTime(record.Time_second);
+                    var description = $"Door {record.DoorID}: event {record.EventType}, PIN {record.Pin}, card {record.Cardno}, verified by {record.Verified}";
+                    // A record is stored once: the description tells records apart by the card too (unknown cards all have PIN 0).
                     if (source != null && new XPCollection<ExternalSystemEventXPO>(uow, CriteriaOperator.And(new BinaryOperator("Source", source),
-                            new BinaryOperator("TimeUTC", time), new BinaryOperator("ID", record.Pin.ToString()), new BinaryOperator("Type", type))).Count == 0)
+                            new BinaryOperator("TimeUTC", time), new BinaryOperator("ID", record.Pin.ToString()), new BinaryOperator("Type", type),
+                            new BinaryOperator("Description", description))).Count == 0)
                     {
                         new ExternalSystemEventXPO(uow)
                         {
@@ -62,7 +65,7 @@ namespace TallaRen.Timex.PullZKPlugin.PullZKDataManager
                             TimeUTC = time,
                             Type = type,
                             ID = record.Pin.ToString(),
-                            Description = $"Door {record.DoorID}: event {record.EventType}, PIN {record.Pin}, card {record.Cardno}, verified by {record.Verified}"
+                            Description = description
                         };
                     }
 

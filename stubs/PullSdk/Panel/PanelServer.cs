@@ -124,16 +124,17 @@ namespace PullPanel
 
         /// <summary>
         /// A card presented at a door's reader: the user with that card passes (event 0) when one
-        /// of their door rights covers the door, else the panel denies (event 27).
+        /// of their door rights covers the door, else the panel denies (event 27). It is logged at the
+        /// given time (UTC, by default now) on the panel's clock.
         /// </summary>
-        public void Swipe(string card, int door)
+        public void Swipe(string card, int door, DateTime? at = null)
         {
             lock (this.sync)
             {
                 var user = this.tables["user"].FirstOrDefault(row => row.TryGetValue("CardNo", out var value) && value == card);
                 var pin = user?["Pin"] ?? "0";
                 var allowed = user != null && this.tables["userauthorize"].Any(row => row["Pin"] == pin && (Number(row, "AuthorizeDoorId") & (1 << (door - 1))) != 0);
-                this.Log(pin, card, door, allowed ? 0 : 27, 4);
+                this.Log(pin, card, door, allowed ? 0 : 27, 4, at);
             }
         }
 
@@ -347,12 +348,12 @@ namespace PullPanel
             return this.tables[table].Where(row => Fits(row, condition)).ToList();
         }
 
-        private void Log(string pin, string card, int door, int eventType, int verified)
+        private void Log(string pin, string card, int door, int eventType, int verified, DateTime? at = null)
         {
             this.tables["transaction"].Add(new Dictionary<string, string>
             {
                 ["Cardno"] = card, ["Pin"] = pin, ["Verified"] = verified.ToString(), ["DoorID"] = door.ToString(),
-                ["EventType"] = eventType.ToString(), ["InOutState"] = "0", ["Time_second"] = Encode(DateTime.UtcNow + this.clockOffset).ToString()
+                ["EventType"] = eventType.ToString(), ["InOutState"] = "0", ["Time_second"] = Encode((at ?? DateTime.UtcNow) + this.clockOffset).ToString()
             });
         }
 

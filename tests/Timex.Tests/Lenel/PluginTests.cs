@@ -69,29 +69,19 @@ namespace Timex.Tests.Lenel
         }
 
         [Fact]
-        public void TheConnectionScreenOpensWithTheStoredConnectionAndKeepsItWhenClosed()
+        public void TheConnectionScreenOpensWithItsDefaultsOrTheStoredConnectionAndKeepsItWhenClosed()
         {
             Run("add", "-", "LenelSystems", "Lenel 1");
+            Assert.Equal(0, Run("synchronize-configuration").Item1);
+            Assert.Equal(("(local)", "AccessControl"), ShowConnectionScreen());
+
             InMemoryDataStore.Default.Open(dataFile);
             using (var uow = new UnitOfWork())
             {
                 new XPCollection<ExternalSystemPluginXPO>(uow).Single().ConnectionSettings = CommonStatic.EncryptSerializeProperties(Unreachable);
                 uow.CommitChanges();
             }
-            string shown = null;
-            EventHandler close = null;
-            close = (sender, e) =>
-            {
-                Application.Idle -= close;
-                var form = Application.OpenForms.Cast<Form>().Single();
-                shown = form.Controls.Find("sqlSettXtraUserControl1", true).Single().Controls[0].Controls.OfType<TextBox>().First().Text;
-                form.Close();
-            };
-            Application.Idle += close;
-
-            Assert.Equal(0, Run("settings-control", "connection").Item1);
-
-            Assert.Equal("127.0.0.1,1", shown);
+            Assert.Equal(("127.0.0.1,1", "AccessControl"), ShowConnectionScreen());
             InMemoryDataStore.Default.Open(dataFile);
             using (var uow = new UnitOfWork())
                 Assert.Equal(("127.0.0.1,1", "AccessControl", "sa"), Properties(new XPCollection<ExternalSystemPluginXPO>(uow).Single().ConnectionSettings));
@@ -171,6 +161,26 @@ namespace Timex.Tests.Lenel
             InMemoryDataStore.Default.Open(dataFile);
             using (var uow = new UnitOfWork())
                 Assert.Equal(new[] { "Other door" }, new XPCollection<TochkaRegistraciiXPO>(uow).Select(item => item.Name));
+        }
+
+        /// <summary>
+        /// Runs the connection screen, closes it once shown and gives the server and database it showed.
+        /// </summary>
+        private (string, string) ShowConnectionScreen()
+        {
+            (string, string) shown = (null, null);
+            EventHandler close = null;
+            close = (sender, e) =>
+            {
+                Application.Idle -= close;
+                var form = Application.OpenForms.Cast<Form>().Single();
+                var fields = form.Controls.Find("sqlSettXtraUserControl1", true).Single().Controls[0].Controls.OfType<TextBox>().ToList();
+                shown = (fields[0].Text, fields[1].Text);
+                form.Close();
+            };
+            Application.Idle += close;
+            Assert.Equal(0, Run("settings-control", "connection").Item1);
+            return shown;
         }
 
         private static (string, string, string) Properties(string settings)

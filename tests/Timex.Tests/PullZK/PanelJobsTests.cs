@@ -123,6 +123,21 @@ namespace Timex.Tests.PullZK
         }
 
         [Fact]
+        public void UnknownCardsOfOneSecondAreEachStoredOnceByRealtimeAndEvents()
+        {
+            Root.Element.SetSettings("{\"IsMonitoringEnabled\":true}");
+            var second = System.DateTime.UtcNow;
+            Panel.Swipe("901", 1, second);
+            Panel_.GetRealtimeEvents(Root, System.TimeZoneInfo.Utc, Lifetime);
+            Panel.Swipe("902", 1, second);
+            Panel_.GetRealtimeEvents(Root, System.TimeZoneInfo.Utc, Lifetime);
+            Assert.Equal(2, new XPCollection<ExternalSystemEventXPO>(new UnitOfWork()).Count);
+
+            Panel_.GetEvents(Root, System.DateTime.UtcNow, System.TimeZoneInfo.Utc, Lifetime).ToList();
+            Assert.Equal(2, new XPCollection<ExternalSystemEventXPO>(new UnitOfWork()).Count);
+        }
+
+        [Fact]
         public void DoorsOpenCloseAndUnblock()
         {
             var door = (TallaRen.Timex.SDK.ExternalSystem.InteractionInterfaces.IOpenDoor)Door.Element;
