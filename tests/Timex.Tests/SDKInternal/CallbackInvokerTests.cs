@@ -18,6 +18,7 @@ namespace Timex.Tests.SDKInternal
     /// Notifications pushed through the callback proxy to a client endpoint on 127.0.0.1, as the notification
     /// service does.
     /// </summary>
+    [Collection("ServiceHosts")]
     public class CallbackInvokerTests
     {
         [Fact]
@@ -27,7 +28,7 @@ namespace Timex.Tests.SDKInternal
             var received = new BlockingCollection<Tuple<string, string[]>>();
             var host = new ServiceHost(new CallbackReceiver(received), address);
             host.AddServiceEndpoint(typeof(ICallbackReceiver), new BasicHttpBinding(), string.Empty);
-            host.Open();
+            Hosts.Open(host);
             try
             {
                 var client = new ClientCallbackClient(new BasicHttpBinding(), new EndpointAddress(address));

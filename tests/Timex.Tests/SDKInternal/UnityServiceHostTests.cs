@@ -12,6 +12,7 @@ namespace Timex.Tests.SDKInternal
     /// <summary>
     /// A WCF service on 127.0.0.1 whose instances the host resolves from its child Unity container.
     /// </summary>
+    [Collection("ServiceHosts")]
     public class UnityServiceHostTests
     {
         [Fact]
@@ -25,7 +26,7 @@ namespace Timex.Tests.SDKInternal
 
             var host = new UnityServiceHost(container, typeof(EchoService), address);
             host.AddServiceEndpoint(typeof(IEcho), new BasicHttpBinding(), string.Empty);
-            host.Open();
+            Hosts.Open(host);
             CallLog childLog;
             try
             {

@@ -24,8 +24,11 @@ namespace Timex.Tests.Sagem
             Terminal.Present("7", 1);
             Assert.Equal(0, Run("events", "Terminal").code);
 
+            // The terminal's clock is set in whole seconds, so it runs up to a second behind (and the time the setting
+            // took), and it logs whole seconds: the pass is stored at most two seconds before the second it was made in.
+            var second = time.AddTicks(-(time.Ticks % TimeSpan.TicksPerSecond));
             using (var uow = new UnitOfWork())
-                Assert.InRange(new XPCollection<DostupRazreshenEvent1XPO>(uow).Single().TimeUTC, time.AddSeconds(-1), DateTime.UtcNow);
+                Assert.InRange(new XPCollection<DostupRazreshenEvent1XPO>(uow).Single().TimeUTC, second.AddSeconds(-2), DateTime.UtcNow);
         }
     }
 }
