@@ -137,10 +137,12 @@ namespace Timex.Tests.Sagem
             Terminal.Present("7", 1);
             Terminal.ClockOffset = TimeSpan.Zero;
 
-            var realtime = Task.Run(() => Run("realtime", "Terminal", "3"));
-            Thread.Sleep(1500);
+            // The pass is made once realtime has read the terminal, whatever its start took.
+            var output = new PollWriter();
+            var realtime = Task.Run(() => Run(output, "realtime", "Terminal", "5"));
+            Assert.True(output.Polled.Wait(TimeSpan.FromSeconds(30)), output.ToString());
             Terminal.Present("7", 2);
-            realtime.Wait();
+            Assert.Equal(0, realtime.Result.code);
 
             Assert.Equal("Departure: Ivanov, realtime", Passes());
             Run("events", "Terminal");
@@ -159,6 +161,21 @@ namespace Timex.Tests.Sagem
                 var passes = new XPCollection<DostupRazreshenEvent1XPO>(uow).OrderBy(item => item.Oid).ToList();
                 return string.Join(", ", new XPCollection<WorktimeEvent2XPO>(uow).Select(item => item.Source.Name).OrderBy(name => name)) +
                        $": {string.Join(", ", passes.Select(item => item.Employer.LastName))}, {(passes.Last().IsRealtime ? "realtime" : "collected")}";
+            }
+        }
+
+        /// <summary>
+        /// The output of a realtime job, which tells when the job has read the terminal once.
+        /// </summary>
+        private sealed class PollWriter : System.IO.StringWriter
+        {
+            public ManualResetEventSlim Polled { get; } = new ManualResetEventSlim();
+
+            public override void WriteLine(string value)
+            {
+                base.WriteLine(value);
+                if (value.EndsWith(" events"))
+                    Polled.Set();
             }
         }
 

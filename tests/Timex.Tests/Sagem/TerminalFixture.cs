@@ -43,9 +43,10 @@ namespace Timex.Tests.Sagem
             File.Delete(dataFile);
         }
 
-        protected (int code, string output) Run(params string[] command)
+        protected (int code, string output) Run(params string[] command) => Run(new StringWriter(), command);
+
+        protected (int code, string output) Run(StringWriter output, params string[] command)
         {
-            var output = new StringWriter();
             var args = new[] { typeof(SagemPlugin).Assembly.Location, dataFile, SagemPlugin.PluginName }.Concat(command).ToArray();
             return (Program.Run(args, output), output.ToString());
         }
