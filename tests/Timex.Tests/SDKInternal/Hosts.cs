@@ -10,7 +10,7 @@ namespace Timex.Tests.SDKInternal
     {
         /// <summary>
         /// Opens the host on a thread of its own: Mono's ServiceHost.Open leaves a transaction scope on the thread
-        /// that opens it (Close completes it, nothing disposes it), and a later test on the same pool thread would
+        /// that opens it (Close completes it, nothing disposes it), and a later test on the same thread would
         /// find that completed scope as its ambient transaction.
         /// </summary>
         public static void Open(ServiceHostBase host)
