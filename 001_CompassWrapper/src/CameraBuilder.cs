@@ -46,6 +46,7 @@ namespace CompassWrapper
             var pimpl = pimpl_;
             if (pimpl != null)
             {
+                pimpl_ = null;
                 Module1.rp(pimpl);
                 Module1.delete((void*) pimpl);
             }
