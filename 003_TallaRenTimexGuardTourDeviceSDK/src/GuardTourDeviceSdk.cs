@@ -18,9 +18,9 @@ namespace TallaRen.Timex.GuardTourDeviceSDK
         protected const string NewLine = "\r\n";
 
         /// <summary>
-        /// This allows at most 8 decimal digits for a device ID.
+        /// This allows at most 6 decimal digits for a device ID.
         /// </summary>
-        private const int MaxId = 99999999;
+        private const int MaxId = 999999;
 
         private const int MinId = 1;
 
@@ -71,9 +71,9 @@ namespace TallaRen.Timex.GuardTourDeviceSDK
                 System.Threading.Thread.Sleep(10); // Wait until ID is set
             }
             // Only the last six characters are used as the ID. A reply shorter than six
-            // characters, including an empty reply after all five attempts, makes Substring throw
-            // ArgumentOutOfRangeException.
-            var strId = termNo.Substring(termNo.Length - 6);
+            // characters is used whole, and an empty reply after all five attempts is rejected
+            // by CheckAndConvertReturnValue.
+            var strId = termNo.Length < 6 ? termNo : termNo.Substring(termNo.Length - 6);
             return CheckAndConvertReturnValue(strId);
         }
 
@@ -84,7 +84,7 @@ namespace TallaRen.Timex.GuardTourDeviceSDK
         /// <exception cref="DeviceOperationFailedException">The operation with the device failed.</exception>
         public override void SetId(int id)
         {
-            // An ID outside 1 to 99999999 is rejected before the model flags are changed. The
+            // An ID outside 1 to 999999 is rejected before the model flags are changed. The
             // exception carries no message.
             if (id < MinId || id > MaxId)
                 throw new ArgumentException();

@@ -58,6 +58,7 @@ namespace Timex.Tests.GuardTourDeviceSDK
             Assert.Equal("1", reader.Parameters[(int)EGuardTourDeviceCommand.V4Model]);
 
             Assert.Throws<ArgumentException>(() => sdk.SetId(0));
+            Assert.Throws<ArgumentException>(() => sdk.SetId(1000000));
             Assert.Throws<ArgumentException>(() => sdk.SetId(100000000));
             Assert.Equal("00654321", reader.Termno);
 
