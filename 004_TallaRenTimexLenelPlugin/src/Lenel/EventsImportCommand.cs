@@ -142,34 +142,41 @@ namespace TallaRen.Timex.LenelPlugin.Lenel
                     Scheduler.Schedule(scheduler, () => ImportAction(scheduler, cancellationToken, importEventsFrom, timexUnitOfWork,
                         lenelRealtimeCacheKey, integrKey, lastEvents));
 
-                reader.CheckConnection();
-                regPointsManager.GetAllRegPointIds()
-                    .Batch(1000)
-                    .ForEach(item1 =>
-                    {
-                        if (cancellationToken.IsCancellationRequested)
-                            return;
+                try
+                {
+                    reader.CheckConnection();
+                    regPointsManager.GetAllRegPointIds()
+                        .Batch(1000)
+                        .ForEach(item1 =>
+                        {
+                            if (cancellationToken.IsCancellationRequested)
+                                return;
 
-                        var events = reader.GetEvents(eventsPackCount, importEventsFrom, item1);
+                            var events = reader.GetEvents(eventsPackCount, importEventsFrom, item1);
 
-                        // Skips the pack when every returned event was already recorded in the
-                        // cache on an earlier pass, which happens when the start time is pinned to
-                        // the last event time and the reader returns those same events again.
-                        if (!events.Any() || events.All(item => MemoryCache.Default.Contains(string.Concat(lenelRealtimeCacheKey, item.SERIALNUM))))
-                            return;
-                        events.Batch(500)
-                            .ForEach(evs =>
-                            {
-                                if (cancellationToken.IsCancellationRequested)
-                                    return;
+                            // Skips the pack when every returned event was already recorded in the
+                            // cache on an earlier pass, which happens when the start time is pinned to
+                            // the last event time and the reader returns those same events again.
+                            if (!events.Any() || events.All(item => MemoryCache.Default.Contains(string.Concat(lenelRealtimeCacheKey, item.SERIALNUM))))
+                                return;
+                            events.Batch(500)
+                                .ForEach(evs =>
+                                {
+                                    if (cancellationToken.IsCancellationRequested)
+                                        return;
 
-                                CommonStatic.CreateEvents(timexUnitOfWork, evs, empManager, regPointsManager, tzManager, integrKey, true);
-                            });
-                        // Only events sharing the newest timestamp in the pack are remembered; the
-                        // next pass starts at that timestamp, so these are the ones that can be
-                        // returned a second time.
-                        lastEvents.AddRange(events.Where(item => item.EVENT_TIME_UTC == events.Last().EVENT_TIME_UTC));
-                    });
+                                    CommonStatic.CreateEvents(timexUnitOfWork, evs, empManager, regPointsManager, tzManager, integrKey, true);
+                                });
+                            // Only events sharing the newest timestamp in the pack are remembered; the
+                            // next pass starts at that timestamp, so these are the ones that can be
+                            // returned a second time.
+                            lastEvents.AddRange(events.Where(item => item.EVENT_TIME_UTC == events.Last().EVENT_TIME_UTC));
+                        });
+                }
+                catch (Exception ex)
+                {
+                    ex.Log();
+                }
                 var dt = DateTime.UtcNow;
                 dt = dt.AddMinutes(-1);
                 var maxDt = dt.Ticks;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Threading;
 using PluginHost;
@@ -39,6 +40,22 @@ namespace Timex.Tests.Lenel
             new RealtimeImport().Start(Unreachable.ConnectionString + ";Connect Timeout=1", "lenel-3", new ElementSettings(), new Canceler(CancellationToken.None, TimeSpan.FromSeconds(1)));
 
             Assert.InRange(watch.Elapsed, TimeSpan.FromSeconds(1), TimeSpan.FromSeconds(20));
+        }
+
+        [Fact]
+        public void EventsImportWithoutItsServerGoesOnUntilCancelled()
+        {
+            var escaped = new List<object>();
+            UnhandledExceptionEventHandler onUnhandled = (sender, e) => escaped.Add(e.ExceptionObject);
+            AppDomain.CurrentDomain.UnhandledException += onUnhandled;
+            var watch = Stopwatch.StartNew();
+
+            Assert.Throws<OperationCanceledException>(() => new EventsImportCommand(Unreachable.ConnectionString + ";Connect Timeout=1", "lenel-3")
+                .ImportRealtimeEvents(new ElementSettings(), new Canceler(CancellationToken.None, TimeSpan.FromSeconds(2))));
+
+            AppDomain.CurrentDomain.UnhandledException -= onUnhandled;
+            Assert.InRange(watch.Elapsed, TimeSpan.FromSeconds(2), TimeSpan.FromSeconds(20));
+            Assert.DoesNotContain(escaped, item => item.ToString().Contains(nameof(EventsImportCommand)));
         }
 
         [Fact]
