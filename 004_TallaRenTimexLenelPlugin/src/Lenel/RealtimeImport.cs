@@ -234,11 +234,18 @@ namespace TallaRen.Timex.LenelPlugin.Lenel
 
         private void OnChange(object sender, SqlNotificationEventArgs e)
         {
-            // Only inserts and updates trigger a read; other info values, including errors and
-            // subscription failures, are only logged, but the subscription is still renewed.
+            // Only inserts and updates trigger a read; errors and subscription failures cancel the
+            // import through the token, other info values are only logged and the subscription is
+            // renewed.
             if (e.Info.IsAny(SqlNotificationInfo.Insert, SqlNotificationInfo.Update))
             {
                 scheduler.Schedule(() => { ReadData(); });
+            }
+            else if (e.Type == SqlNotificationType.Subscribe || e.Info == SqlNotificationInfo.Error)
+            {
+                TimexLog.Application.LogWarning($"Notification failed: Info={e.Info} Source={e.Source} Type={e.Type}");
+                scheduler.Wait(() => cancellationTokenSource.Cancel());
+                return;
             }
             else
             {
@@ -268,36 +275,38 @@ namespace TallaRen.Timex.LenelPlugin.Lenel
                 Notification = null
             };
 
-            command.Connection.Open();
             try
             {
+                command.Connection.Open();
                 var dataReader = command.ExecuteReader(CommandBehavior.CloseConnection);
 
                 // Every DataType gets a set up front, so GetIds never misses a key; the sets also
                 // remove ids repeated across the UNION members.
                 var changedIds = Enum.GetValues(typeof(DataType)).OfType<DataType>().ToDictionary(item => (int)item, value => new HashSet<string>());
 
+                long newVersion = lastChangedVersion;
                 while (dataReader.Read())
                 {
                     var type = dataReader.GetFieldValue<int>(0);
                     long version = dataReader.GetFieldValue<long>(1);
                     // Keeps the maximum instead of the last row, because rows from the UNION are
                     // not ordered by version.
-                    if (version > lastChangedVersion)
+                    if (version > newVersion)
                     {
-                        lastChangedVersion = version;
+                        newVersion = version;
                     }
                     var id = dataReader.GetFieldValue<string>(2);
 
                     changedIds[type].Add(id);
                 }
+                dataReader.Dispose();
 
                 // When nothing changed the version is reset to 0, so the next read asks for all
                 // tracked changes since change tracking began.
                 if (changedIds.Values.All(item => item.IsEmpty()))
                 {
                     TimexLog.Application.LogWarning($"No changes found!!! LastChangedVersion = {lastChangedVersion}");
-                    lastChangedVersion = 0;
+                    newVersion = 0;
                 }
 
                 // Departments referenced by changed employees are imported before the employees so
@@ -323,13 +332,19 @@ namespace TallaRen.Timex.LenelPlugin.Lenel
                 CommonStatic.UpdatePhotos(timexUnitOfWork, empManager, importSettings, reader.GetPhotos(GetIds(changedIds, DataType.Image)), cacheDatabase);
 
                 // The version is saved only after every import step succeeds; an exception skips
-                // this line, so the cached version is not advanced. The in-memory value has
-                // already moved forward, though.
+                // this line, so the cached version is not advanced. The in-memory value is
+                // advanced together with it.
+                lastChangedVersion = newVersion;
                 cacheDatabase.Put(lastChangedVersionKey, lastChangedVersion.ToString());
             }
             catch (Exception exception)
             {
                 exception.Log();
+            }
+            finally
+            {
+                command.Dispose();
+                connection.Dispose();
             }
         }
     }
