@@ -135,6 +135,7 @@ namespace TallaRen.Timex.PullZKPlugin.Plugin.UI
             // rule as SetWoFailedIDAndSiteCodeRepState.
             this.repositoryItemCheckEditSiteCodeUI.CheckStateChanged += (s, e) =>
             {
+                this.propertyGridControlProps.PostEditor();
                 if (this.properties != null)
                 {
                     this.editorRowTsWiegandExitObjectCode.Properties.ReadOnly = !this.properties.IsWOSiteCode;
@@ -143,6 +144,7 @@ namespace TallaRen.Timex.PullZKPlugin.Plugin.UI
             // Error code is editable only while the failed-ID flag is set.
             this.repositoryItemCheckEditCheckWOFailedIDUI.CheckStateChanged += (s, e) =>
             {
+                this.propertyGridControlProps.PostEditor();
                 if (this.properties != null)
                 {
                     this.editorRowTsWiegandExitErrorCode.Properties.ReadOnly = !this.properties.IsWOFailedID;
