@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Linq;
 using System.Net;
+using System.Net.Sockets;
 using System.Threading;
 using GalvoLorController;
 using TallaRen.GalvoLor.Data;
@@ -46,6 +47,63 @@ namespace Timex.Tests.GalvoLor
                     Assert.Equal((2u, (byte) Event.EEventType.DoorClosedByCommand), (closed.ControllerNumber, closed.EventParam));
                     Assert.Empty(events1);
                 }
+            }
+        }
+
+        [Fact]
+        public void AStreamSubscribedAgainListensAgainAndAWrongPacketEndsItWithAnError()
+        {
+            var port = (ushort) Ports.Free();
+            using (var controller = Controllers.Start(new ControllerSettings { Number = 1, ServerIp = IPAddress.Loopback, ServerPort = port }))
+            {
+                var sdk = Controllers.Connect(controller);
+                sdk.RealtimeConnectionProperties.ServerIp = IPAddress.Loopback;
+                sdk.RealtimeConnectionProperties.ServerPort = port;
+                sdk.RealtimeConnectionProperties.ControllerNumber = 1;
+                var stream = sdk.RealtimeEventsObserver;
+                var events = new BlockingCollection<Event>();
+                using (stream.Subscribe(events.Add))
+                {
+                    sdk.ActionDoor(3, EDoorCommand.Open);
+                    Assert.True(events.TryTake(out _, TimeSpan.FromSeconds(10)));
+                }
+
+                // The first listener has let the port go before the stream is subscribed again.
+                Assert.True(SpinWait.SpinUntil(() => IsFree(port), TimeSpan.FromSeconds(10)));
+                var error = new ManualResetEventSlim();
+                using (stream.Subscribe(events.Add, exception => error.Set()))
+                {
+                    sdk.ActionDoor(3, EDoorCommand.Close);
+                    Assert.True(events.TryTake(out var closed, TimeSpan.FromSeconds(10)));
+                    Assert.Equal((byte) Event.EEventType.DoorClosedByCommand, closed.EventParam);
+
+                    using (var client = new TcpClient())
+                    {
+                        client.Connect(IPAddress.Loopback, port);
+                        client.GetStream().Write(new byte[72], 0, 72);
+                    }
+
+                    Assert.True(error.Wait(TimeSpan.FromSeconds(10)));
+                }
+            }
+        }
+
+        private static bool IsFree(int port)
+        {
+            var listener = new TcpListener(IPAddress.Loopback, port);
+            listener.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
+            try
+            {
+                listener.Start();
+                return true;
+            }
+            catch (SocketException)
+            {
+                return false;
+            }
+            finally
+            {
+                listener.Stop();
             }
         }
     }

@@ -23,7 +23,7 @@ namespace TallaRen.GalvoLor.Communication.Realtime
         private readonly Session? logSession;
         private readonly Action onCompleteAction;
         private readonly RealtimeConnectionProperties settings;
-        private readonly CancellationTokenSource tokenSource;
+        private CancellationTokenSource tokenSource;
 
         private readonly Subject<Event> subject = new Subject<Event>();
 
@@ -53,19 +53,25 @@ namespace TallaRen.GalvoLor.Communication.Realtime
 
         private void Start()
         {
+            if (tokenSource.IsCancellationRequested)
+            {
+                tokenSource = new CancellationTokenSource();
+            }
+
+            var token = tokenSource.Token;
             Task.Factory.StartNew(() =>
                     {
-                        Listen(tokenSource.Token);
+                        Listen(token);
                     },
-                    tokenSource.Token, TaskCreationOptions.LongRunning, TaskScheduler.Default)
+                    token, TaskCreationOptions.LongRunning, TaskScheduler.Default)
                 .ContinueWith(item =>
                 {
-                    // A faulted loop is only logged; subscribers receive no OnError and the stream
-                    // simply goes quiet.
+                    // A faulted loop is logged and reported to subscribers through OnError.
                     if (item.IsFaulted)
                     {
                         Console.WriteLine(item.Exception);
                         logSession?.LogException(item.Exception!);
+                        subject.OnError(item.Exception!);
                     }
                 });
         }
