@@ -151,8 +151,8 @@ namespace TallaRen.GalvoLor.Data {
             }
 
             set {
-                // Assigning null stores 0, which reads back as reader 0, not null.
-                this.Reserved1 = value ?? 0;
+                // Assigning null stores 255, which reads back as null.
+                this.Reserved1 = value ?? 255;
             }
         }
 
