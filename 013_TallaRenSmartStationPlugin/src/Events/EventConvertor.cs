@@ -75,7 +75,7 @@ namespace TallaRen.SmartStationPlugin.Events
             double ms;
             // Text that is not a number yields the epoch itself instead of throwing. "1500" gives
             // 1970-01-01 00:00:01.5 UTC.
-            if (!Double.TryParse(ts, out ms))
+            if (!Double.TryParse(ts, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out ms))
                 return StartUnixEpoch;
             var timeSpan = TimeSpan.FromMilliseconds(ms);
             return StartUnixEpoch + timeSpan;

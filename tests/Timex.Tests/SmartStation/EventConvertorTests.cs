@@ -1,5 +1,7 @@
 using System;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using TallaRen.SmartStationPlugin.Events;
 using TallaRen.Timex.SDK.ExternalSystem;
 using Xunit;
@@ -30,6 +32,17 @@ namespace Timex.Tests.SmartStation
             Assert.Equal("1709296215250", EventConvertor.ConvertToTimestamp(time));
             Assert.Equal(time, EventConvertor.ConvertFromTimestamp("1709296215250"));
             Assert.Equal(new DateTime(1970, 1, 1), EventConvertor.ConvertFromTimestamp("yesterday"));
+
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Assert.Equal(time, EventConvertor.ConvertFromTimestamp("1709296215250.25"));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
     }
 }
