@@ -63,7 +63,7 @@ namespace TallaRen.Timex.GlobalLinksPlugin.ExternalSystemOperations.ServiceOpera
                 .FilterUnnecessaryBrunches(item => item.Children,
                     item =>
                         item.SupportedCommands.Any(command => command.Type == this.operationType) ||
-                        (ReferenceEquals(item.Plugin.Root, item) && this.operationType == OperationTypeXPO.ETypes.None)) //agregat nodes
+                        (ReferenceEquals(item.Plugin.Root, item) && this.operationType == OperationTypeXPO.ETypes.Root)) //agregat nodes
                 .Select(item => new ExternalSystemNode(item));
 
         }
