@@ -20,7 +20,7 @@ namespace TallaRen.Timex.Shared.CommonClasses
             if (arg is TimeSpan)
                 arg = ((TimeSpan)arg).TotalMinutes.ToString(CultureInfo.InvariantCulture);
 
-            return arg.ToString();
+            return arg == null ? string.Empty : arg.ToString();
             }
 
         public object GetFormat(Type type)
