@@ -14,7 +14,7 @@ namespace TallaRen.Timex.Shared.XPO
 
         #region Fields
 
-        private string description;
+        private string comment;
         private string name;
         private TimexOperatorSettingsXPO timexOperatorSettings;
         private bool satellite;
@@ -30,7 +30,7 @@ namespace TallaRen.Timex.Shared.XPO
         #region Properties
 
         [DXDisplayName(typeof(CategoryXPO), "Timex", "Comment"), DbType("NTEXT")]
-        public string Comment { get { return description; } set { SetPropertyValue(nameof(Comment), ref description, value); } }
+        public string Comment { get { return comment; } set { SetPropertyValue(nameof(Comment), ref comment, value); } }
         [Association("Categories-Departments")]
         public XPCollection<DepartmentXPO> Departments { get { return GetCollection<DepartmentXPO>(nameof(Departments)); } }
         [Association("Categories-Emploee")]

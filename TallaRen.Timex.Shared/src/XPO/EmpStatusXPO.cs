@@ -15,7 +15,7 @@ namespace TallaRen.Timex.Shared.XPO
     {
         #region Fields
 
-        private bool isCardTimeValid;
+        private bool srokDeistviiaKartiIstek;
         private bool srokDeistviiaKartiIstekaet;
         private TipKorrektirovkiXPO tipKorrektirovki;
         private readonly XPDelayedProperty timeForUpdate = new XPDelayedProperty();
@@ -64,15 +64,13 @@ namespace TallaRen.Timex.Shared.XPO
         [DXDisplayName(typeof(EmpStatusXPO), "Timex", "SrokDeistviiaKartiIstek")]
         public bool SrokDeistviiaKartiIstek
         {
-            // Backed by the field isCardTimeValid despite the property meaning expired; both names
-            // refer to the same value.
-            get { return isCardTimeValid; }
+            get { return srokDeistviiaKartiIstek; }
             set
             {
-                if (isCardTimeValid == value)
+                if (srokDeistviiaKartiIstek == value)
                     return;
 
-                SetPropertyValue(nameof(SrokDeistviiaKartiIstek), ref isCardTimeValid, value);
+                SetPropertyValue(nameof(SrokDeistviiaKartiIstek), ref srokDeistviiaKartiIstek, value);
                 Updated = true;
             }
         }

@@ -26,7 +26,7 @@ namespace TallaRen.Timex.Shared.XPO
     {
         public RabochayaOblastXPO(Session session) : base(session) {}
 
-        string description;
+        string comment;
 
         [DXDisplayName(typeof(RabochayaOblastXPO), "Timex", 		"Comment")]
         [DbType("NTEXT")]
@@ -34,13 +34,13 @@ namespace TallaRen.Timex.Shared.XPO
         [Audit(AuditAttribute.EChangedValuesBehavior.Display)]
         public string Comment
         {
-            get { return description; }
+            get { return comment; }
             set
             {
                 // The early return skips SetPropertyValue when the value is unchanged, so
                 // assigning the same value neither marks the object dirty nor raises Updated.
-                if (description == value) return;
-                SetPropertyValue(nameof(Comment), ref description, value);
+                if (comment == value) return;
+                SetPropertyValue(nameof(Comment), ref comment, value);
                 Updated = true;
             }
         }
