@@ -82,7 +82,7 @@ namespace TallaRen.Timex.Shared.CommonClasses
         /// </summary>
         public static bool IsBigCard(ulong card)
             {
-            const uint maxSmallIdValue = 4294967295; //FFFFFFFF -> 32-bit
+            const uint maxSmallIdValue = uint.MaxValue; //FFFFFFFF -> 32-bit
             return card > maxSmallIdValue;
             }
 
