@@ -7,14 +7,14 @@ using DevExpress.Xpo;
 
 namespace TallaRen.Timex.Shared.XPO.Events
 {
-    [SDKMultipleEventType(@"#FFFFC0", EEventType.ControllerPanelStatusEvent, @"DeviceInputEventXPO")]
-    [SDKMultipleEventType(@"#C0FFC0", EEventType.ControllerPanelStatusEvent_Good, @"DeviceInputEventXPO")]
-    [SDKMultipleEventType(@"#FFFFC0", EEventType.ControllerPanelStatusSignal, @"DeviceInputEventXPO")]
-    [SDKMultipleEventType(@"#C0FFC0", EEventType.ControllerPanelStatusSignal_Good, @"DeviceInputEventXPO")]
-    [SDKMultipleEventType(@"#FFFFFFF", EEventType.UnrecognizedEvent, @"DeviceInputEventXPO")]
-    [SDKMultipleEventType(@"#FFFFFFF", EEventType.NonAlarmCommandReceived, @"DeviceInputEventXPO")]
-    [SDKMultipleEventType(@"#FFFFFFF", EEventType.NonAlarmCommandDone, @"DeviceInputEventXPO")]
-    [SDKMultipleEventType(@"#FFFFFFF", EEventType.InterfaceConnected, @"DeviceInputEventXPO")]
+    [SDKMultipleEventType(SDKEventTypeAttribute.Warning, EEventType.ControllerPanelStatusEvent, @"DeviceInputEventXPO")]
+    [SDKMultipleEventType(SDKEventTypeAttribute.Green, EEventType.ControllerPanelStatusEvent_Good, @"DeviceInputEventXPO")]
+    [SDKMultipleEventType(SDKEventTypeAttribute.Warning, EEventType.ControllerPanelStatusSignal, @"DeviceInputEventXPO")]
+    [SDKMultipleEventType(SDKEventTypeAttribute.Green, EEventType.ControllerPanelStatusSignal_Good, @"DeviceInputEventXPO")]
+    [SDKMultipleEventType(SDKEventTypeAttribute.Common, EEventType.UnrecognizedEvent, @"DeviceInputEventXPO")]
+    [SDKMultipleEventType(SDKEventTypeAttribute.Common, EEventType.NonAlarmCommandReceived, @"DeviceInputEventXPO")]
+    [SDKMultipleEventType(SDKEventTypeAttribute.Common, EEventType.NonAlarmCommandDone, @"DeviceInputEventXPO")]
+    [SDKMultipleEventType(SDKEventTypeAttribute.Common, EEventType.InterfaceConnected, @"DeviceInputEventXPO")]
     [Notification(typeof(MultipleNotificationProvider))]
     public sealed class DeviceInputEventXPO : Event1XPO
     {

@@ -11,10 +11,10 @@ namespace TallaRen.Timex.Shared.XPO.Events
   /// No Notification attribute here, unlike the other event classes. The last argument must match
   /// this class name, since it becomes the table name in the generated query.
   /// </summary>
-  [SDKMultipleEventType("#FFFFFFF", EEventType.SpecialOutputActivate, "DeviceOutputEventXPO")]
-  [SDKMultipleEventType("#FFFFFFF", EEventType.ExternalOutputActivate, "DeviceOutputEventXPO")]
-  [SDKMultipleEventType("#FFFFFFF", EEventType.SpecialOutputDeactivate, "DeviceOutputEventXPO")]
-  [SDKMultipleEventType("#FFFFFFF", EEventType.ExternalOutputDeactivate, "DeviceOutputEventXPO")]
+  [SDKMultipleEventType(SDKEventTypeAttribute.Common, EEventType.SpecialOutputActivate, "DeviceOutputEventXPO")]
+  [SDKMultipleEventType(SDKEventTypeAttribute.Common, EEventType.ExternalOutputActivate, "DeviceOutputEventXPO")]
+  [SDKMultipleEventType(SDKEventTypeAttribute.Common, EEventType.SpecialOutputDeactivate, "DeviceOutputEventXPO")]
+  [SDKMultipleEventType(SDKEventTypeAttribute.Common, EEventType.ExternalOutputDeactivate, "DeviceOutputEventXPO")]
   public sealed class DeviceOutputEventXPO : Event1XPO
   {
     #region private

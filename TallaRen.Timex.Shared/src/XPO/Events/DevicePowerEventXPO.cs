@@ -13,10 +13,10 @@ namespace TallaRen.Timex.Shared.XPO.Events
   /// name used in the generated OID query, which must match this class name.
   /// </summary>
   [Notification(typeof(MultipleNotificationProvider))]
-  [SDKMultipleEventType("#FFC0C0", EEventType.DevicePowerDown, "DevicePowerEventXPO")]
-  [SDKMultipleEventType("#C0FFC0", EEventType.DevicePowerUp, "DevicePowerEventXPO")]
-  [SDKMultipleEventType("#C0FFC0", EEventType.DevicePowerBackInNormal, "DevicePowerEventXPO")]
-  [SDKMultipleEventType("#C0FFC0", EEventType.DevicePowerConnectionEstablished, "DevicePowerEventXPO")]
+  [SDKMultipleEventType(SDKEventTypeAttribute.Alarm, EEventType.DevicePowerDown, "DevicePowerEventXPO")]
+  [SDKMultipleEventType(SDKEventTypeAttribute.Green, EEventType.DevicePowerUp, "DevicePowerEventXPO")]
+  [SDKMultipleEventType(SDKEventTypeAttribute.Green, EEventType.DevicePowerBackInNormal, "DevicePowerEventXPO")]
+  [SDKMultipleEventType(SDKEventTypeAttribute.Green, EEventType.DevicePowerConnectionEstablished, "DevicePowerEventXPO")]
   public sealed class DevicePowerEventXPO : Event1XPO
   {
     #region private

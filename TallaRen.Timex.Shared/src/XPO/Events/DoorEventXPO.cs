@@ -13,14 +13,14 @@ namespace TallaRen.Timex.Shared.XPO.Events
   /// the OID query to this class name.
   /// </summary>
   [Notification(typeof(MultipleNotificationProvider))]
-  [SDKMultipleEventType("#FFFFFFF", EEventType.DoorWasOpened, "DoorEventXPO")]
-  [SDKMultipleEventType("#FFFFFFF", EEventType.DWMDoorDigitalEventOpened, "DoorEventXPO")]
-  [SDKMultipleEventType("#FFFFFFF", EEventType.DWMDoorEventOpenedByTimer, "DoorEventXPO")]
-  [SDKMultipleEventType("#FFFFFFF", EEventType.DWMDoorEventLeftOpen, "DoorEventXPO")]
-  [SDKMultipleEventType("#FFFFFFF", EEventType.DWMDoorEventBackToNormal, "DoorEventXPO")]
-  [SDKMultipleEventType("#FFFFFFF", EEventType.DoorLeftOpen, "DoorEventXPO")]
-  [SDKMultipleEventType("#FFFFFFF", EEventType.DoorLockUnlockedAndScheduleIsOver, "DoorEventXPO")]
-  [SDKMultipleEventType("#FFFFFFF", EEventType.DoorLockLockedAndScheduleIsOver, "DoorEventXPO")]
+  [SDKMultipleEventType(SDKEventTypeAttribute.Common, EEventType.DoorWasOpened, "DoorEventXPO")]
+  [SDKMultipleEventType(SDKEventTypeAttribute.Common, EEventType.DWMDoorDigitalEventOpened, "DoorEventXPO")]
+  [SDKMultipleEventType(SDKEventTypeAttribute.Common, EEventType.DWMDoorEventOpenedByTimer, "DoorEventXPO")]
+  [SDKMultipleEventType(SDKEventTypeAttribute.Common, EEventType.DWMDoorEventLeftOpen, "DoorEventXPO")]
+  [SDKMultipleEventType(SDKEventTypeAttribute.Common, EEventType.DWMDoorEventBackToNormal, "DoorEventXPO")]
+  [SDKMultipleEventType(SDKEventTypeAttribute.Common, EEventType.DoorLeftOpen, "DoorEventXPO")]
+  [SDKMultipleEventType(SDKEventTypeAttribute.Common, EEventType.DoorLockUnlockedAndScheduleIsOver, "DoorEventXPO")]
+  [SDKMultipleEventType(SDKEventTypeAttribute.Common, EEventType.DoorLockLockedAndScheduleIsOver, "DoorEventXPO")]
   public sealed class DoorEventXPO : Event1XPO
   {
     #region private

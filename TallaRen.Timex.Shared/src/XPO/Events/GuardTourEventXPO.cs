@@ -13,11 +13,11 @@ using DevExpress.Xpo;
 namespace TallaRen.Timex.Shared.XPO.Events
 {
   [Notification(typeof(MultipleNotificationProvider))]
-  [SDKMultipleEventType("#FFFFFFF", EEventType.GT_Started, "GuardTourEventXPO")]
-  [SDKMultipleEventType("#FFFFFFF", EEventType.GT_EndedOK, "GuardTourEventXPO")]
-  [SDKMultipleEventType("#FFFFFFF", EEventType.GT_EndedEarly, "GuardTourEventXPO")]
-  [SDKMultipleEventType("#FFFFFFF", EEventType.GT_EndedLate, "GuardTourEventXPO")]
-  [SDKMultipleEventType("#FFFFFFF", EEventType.GT_AlarmOccurred, "GuardTourEventXPO")]
+  [SDKMultipleEventType(SDKEventTypeAttribute.Common, EEventType.GT_Started, "GuardTourEventXPO")]
+  [SDKMultipleEventType(SDKEventTypeAttribute.Common, EEventType.GT_EndedOK, "GuardTourEventXPO")]
+  [SDKMultipleEventType(SDKEventTypeAttribute.Common, EEventType.GT_EndedEarly, "GuardTourEventXPO")]
+  [SDKMultipleEventType(SDKEventTypeAttribute.Common, EEventType.GT_EndedLate, "GuardTourEventXPO")]
+  [SDKMultipleEventType(SDKEventTypeAttribute.Common, EEventType.GT_AlarmOccurred, "GuardTourEventXPO")]
   [SDKMultipleEventType("#FFFFC0", EEventType.GT_CheckPointOK, "GuardTourEventXPO")]
   [SDKMultipleEventType("#FFFFC0", EEventType.GT_CheckPointSkipped, "GuardTourEventXPO")]
   [SDKMultipleEventType("#FFFFC0", EEventType.GT_CheckPointBung, "GuardTourEventXPO")]
