@@ -113,7 +113,7 @@ namespace TallaRen.Timex.Shared.XPO.Events
           case EEventType.GT_Started:
             // The label depends on whether the source is a checkpoint or a guard-tour device.
             return
-              $"{((object) Source is SourceCheckPointXPO ? ResManager.PunktDostupa : ResManager.GuardTourDevice)}: {(object) this.Description}";
+              $"{(Source is SourceCheckPointXPO ? ResManager.PunktDostupa : ResManager.GuardTourDevice)}: {this.Description}";
           default:
             return Description;
         }
