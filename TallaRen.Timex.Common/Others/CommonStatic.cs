@@ -83,11 +83,11 @@ namespace TallaRen.Timex.Common.Others
         public static void SetNullUpdateProperties(TimexUnitOfWork uow)
         {
             var now = uow.GetServerUTC();
-            var classes = typeof(IUpdatable).Assembly.GetTypes()
+            var properties = typeof(IUpdatable).Assembly.GetTypes()
                 .Select(type => type.GetProperty("TimeForUpdate", typeof(DateTime)))
                 .Where(property => property != null && property.CanWrite && typeof(XPObject).IsAssignableFrom(property.DeclaringType)
                                    && typeof(IUpdatable).IsAssignableFrom(property.DeclaringType) && !property.DeclaringType.IsAbstract);
-            foreach (var property in classes)
+            foreach (var property in properties)
             {
                 foreach (var item in ((IEnumerable) Activator.CreateInstance(typeof(XPCollection<>).MakeGenericType(property.DeclaringType), uow)).Cast<object>().Where(item => (DateTime) property.GetValue(item) == default(DateTime)))
                 {
