@@ -143,8 +143,7 @@ namespace TallaRen.Timex.Common.Others
         public List<T> GetByIds<T>(IEnumerable<int> ids, bool selectDeleted = true)
             where T : XPObject
         {
-            var list = ids.Distinct().ToList();
-            return new XPCollection<T>(this, new InOperator("Oid", list)) { SelectDeleted = selectDeleted }.ToList();
+            return new XPCollection<T>(this, new InOperator("Oid", ids.Distinct().ToList())) { SelectDeleted = selectDeleted }.ToList();
         }
 
         /// <summary>
