@@ -120,7 +120,7 @@ namespace TallaRen.Timex.SDKInternal.ZKSofware
             // Unsaved fingerprints in the unit of work are checked first, because the stored query
             // below cannot see them.
             List<FingerPrintXPO> changedData =
-                ((Session)this.uow).GetObjectsToSave().OfType<FingerPrintXPO>().ToList();
+                this.uow.GetObjectsToSave().OfType<FingerPrintXPO>().ToList();
 
             EmployerXPO duplicate = this.CheckFingerPrintOnDuplicate(
                                         changedData.Where(item => item.IsFingerPrint).ToDictionary(item => item, item => item.FingerWablon), 
@@ -136,7 +136,7 @@ namespace TallaRen.Timex.SDKInternal.ZKSofware
                             .Select(
                                 prints =>
                                 ( 
-                                 (ObjectDictionary<object>)this.uow.LoadDelayedProperty(
+                                 this.uow.LoadDelayedProperty(
                                     prints.ToList(), 
                                     typeof(FingerPrintXPO), 
                                     "FingerWablon")).ToDictionary(
