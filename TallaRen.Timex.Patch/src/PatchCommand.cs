@@ -97,8 +97,7 @@ namespace TallaRen.Timex.Patch
         private void InnerExecute()
         {
             RunScript();
-            var tdbInit = new TimexDatabaseInit { ConnectionProperty = connProp };
-            tdbInit.InitSqlDatabase();
+            new TimexDatabaseInit { ConnectionProperty = connProp }.InitSqlDatabase();
             TimexDatabase.UpdateSchema();
 
             uow = new TimexUnitOfWork();
@@ -793,9 +792,8 @@ GO
         private void ClearOperationAssociation(OperationTypeXPO.ETypes operationEType)
         {
             var criteria = new BinaryOperator(ExpressionHelper.GetPropertyPath<OperationTypeXPO>(item => item.Type), operationEType);
-            var operationType = new XPCollection<OperationTypeXPO>(uow) { Criteria = criteria };
             // SingleOrDefault throws if more than one row has this type.
-            var obsoleteOperationType = operationType.ToList().SingleOrDefault();
+            var obsoleteOperationType = new XPCollection<OperationTypeXPO>(uow) { Criteria = criteria }.ToList().SingleOrDefault();
             if(obsoleteOperationType==null)
                 return;
             var externalSystems = new XPCollection<ExternalSystemObjectXPO>(uow) { Criteria = new ContainsOperator(ExpressionHelper.GetPropertyPath<ExternalSystemObjectXPO>(item => item.SupportedCommands), criteria) };
