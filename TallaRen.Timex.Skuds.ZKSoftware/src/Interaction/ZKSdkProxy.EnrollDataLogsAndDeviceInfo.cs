@@ -300,8 +300,7 @@ namespace TallaRen.Timex.Skuds.ZKSoftware.Interaction
             // No ref parameters are involved, so the lambda captures dwMachineNumber directly and
             // no copies are needed. This call is meant to load users into memory before
             // GetAllUserID is called.
-            var ret = this.strategy.Execute(() => this.remoteSdk.ReadAllUserID(dwMachineNumber), "ReadAllUserID");
-            return ret;
+            return this.strategy.Execute(() => this.remoteSdk.ReadAllUserID(dwMachineNumber), "ReadAllUserID");
         }
 
         /// <summary>
@@ -364,8 +363,7 @@ namespace TallaRen.Timex.Skuds.ZKSoftware.Interaction
         {
             // No ref parameters are involved here, so the call is forwarded with only the strategy
             // wrapped around it.
-            var ret = this.strategy.Execute(() => this.remoteSdk.ClearKeeperData(dwMachineNumber), "ClearKeeperData");
-            return ret;
+            return this.strategy.Execute(() => this.remoteSdk.ClearKeeperData(dwMachineNumber), "ClearKeeperData");
         }
 
         /// <summary>
@@ -378,8 +376,7 @@ namespace TallaRen.Timex.Skuds.ZKSoftware.Interaction
         {
             // The strategy's result type follows the delegate's, so this returns an int and not a
             // bool.
-            var ret = this.strategy.Execute(() => this.remoteSdk.GetBackupNumber(dwMachineNumber), "GetBackupNumber");
-            return ret;
+            return this.strategy.Execute(() => this.remoteSdk.GetBackupNumber(dwMachineNumber), "GetBackupNumber");
         }
 
         /// <summary>

@@ -332,8 +332,7 @@ namespace TallaRen.Timex.Skuds.ZKSoftware.Interaction.ZKSoftwareTerminal
 
         private static string ToHHmm(long milliseconds)
         {
-            var time = TimeSpan.FromMilliseconds(Math.Min(milliseconds, (long)TimeSpan.FromDays(1).TotalMilliseconds - 1));
-            return time.ToString("hhmm");
+            return TimeSpan.FromMilliseconds(Math.Min(milliseconds, (long)TimeSpan.FromDays(1).TotalMilliseconds - 1)).ToString("hhmm");
         }
 
         private List<T> ChangesOfUsersOnTerminal<T>(IDictionary<string, T> onTerminal, IEnumerable<T> wanted, Func<T, int> pin)
