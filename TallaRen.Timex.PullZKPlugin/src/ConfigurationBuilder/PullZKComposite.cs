@@ -107,8 +107,7 @@ namespace TallaRen.Timex.PullZKPlugin.ConfigurationBuilder
             {
                 // Recursive: the whole subtree is copied, and each copy is attached to the new
                 // parent.
-                var cc = CreateComposite(item);
-                elementContainer.AddChild(cc);
+                elementContainer.AddChild(CreateComposite(item));
             });
             return elementContainer;
         }

@@ -116,9 +116,7 @@ namespace TallaRen.Timex.PullZKPlugin.Device
             var cmdBase = cmd as CommandBase;
             try
             {
-                var result = cmd.ProcessData();
-
-                return this.IsErrorCommand(result);
+                return this.IsErrorCommand(cmd.ProcessData());
             }
             catch(Exception ex)
             {
@@ -241,8 +239,7 @@ namespace TallaRen.Timex.PullZKPlugin.Device
         /// </summary>
         public void UploadAdminUser(AdminUserData adminUser)
         {
-            var cmd = new SetAdminPasswordCommand(this.ip, this.port, adminUser.Password);
-            ProcessData(cmd);
+            ProcessData(new SetAdminPasswordCommand(this.ip, this.port, adminUser.Password));
             this.userPasswordsUploadedCount++;
             DisplayUploadingMessage();
         }
@@ -369,8 +366,7 @@ namespace TallaRen.Timex.PullZKPlugin.Device
         {
             // Example: after 3 password and 10 card uploads, reads "user password (3) cardID
             // (10)".
-            var message = string.Format($"user password ({this.userPasswordsUploadedCount}) cardID ({this.userCardNumberUploaded})");
-            this.uploadContext.SetMessage(message);
+            this.uploadContext.SetMessage(string.Format($"user password ({this.userPasswordsUploadedCount}) cardID ({this.userCardNumberUploaded})"));
         }
     }
 }

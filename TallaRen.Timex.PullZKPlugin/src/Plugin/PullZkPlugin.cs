@@ -92,8 +92,7 @@ namespace TallaRen.Timex.PullZKPlugin.Plugin
         /// </summary>
         public ConfigurationContainer GetConfiguration(string settings)
         {
-            var properties = JsonConvert.DeserializeObject<PullZKConfigurationProperties>(settings);
-            return properties.Composite;
+            return JsonConvert.DeserializeObject<PullZKConfigurationProperties>(settings).Composite;
         }
 
         public void Dispose()
@@ -174,8 +173,7 @@ namespace TallaRen.Timex.PullZKPlugin.Plugin
         {
             // Comparison is on exact JSON text, so identical values in different key order or
             // spacing still trigger a reconnect object rebuild.
-            var oldJsonSettings = JsonConvert.SerializeObject(this.connectionProperties);
-            if (settings==oldJsonSettings) return;
+            if (settings==JsonConvert.SerializeObject(this.connectionProperties)) return;
 
             // PopulateObject only overwrites properties present in the JSON; missing ones keep
             // their previous values.
@@ -220,8 +218,7 @@ namespace TallaRen.Timex.PullZKPlugin.Plugin
 
         public string Search(string searchSettings, ICanceler canceler)
         {
-            var result = Device.Device.SearchDevice(searchSettings);
-            return JsonConvert.SerializeObject(result);
+            return JsonConvert.SerializeObject(Device.Device.SearchDevice(searchSettings));
         }
 
         public SearchingControl GetSearchingControl()

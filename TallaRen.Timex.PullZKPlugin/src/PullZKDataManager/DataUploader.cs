@@ -1290,8 +1290,7 @@ namespace TallaRen.Timex.PullZKPlugin.PullZKDataManager
         {
             using (var sdk = new SdkWrapper())
             {
-                var tz = CreatePullZKVremennieZoni(sdk, new[] { vzNever.Oid, vzAlways.Oid }).Values;
-                nativeTerminal.Device.AddTimeZones(tz);
+                nativeTerminal.Device.AddTimeZones(CreatePullZKVremennieZoni(sdk, new[] { vzNever.Oid, vzAlways.Oid }).Values);
             }
         }
     }
