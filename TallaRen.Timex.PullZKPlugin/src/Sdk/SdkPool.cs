@@ -164,7 +164,7 @@ namespace TallaRen.Timex.PullZKPlugin.Sdk
                    {
                        Counter = 1,
                        SdkInstance = sdkInstance,
-                       Target = treadSafe ? new ThreadSafeSdkProxy(sdkInstance.Target, RecreateSdkInstance) : (IPullSdk)new UnsafeSdkProxy(sdkInstance.Target, RecreateSdkInstance)
+                       Target = treadSafe ? new ThreadSafeSdkProxy(sdkInstance.Target, RecreateSdkInstance) : new UnsafeSdkProxy(sdkInstance.Target, RecreateSdkInstance)
                    };
         }
 
