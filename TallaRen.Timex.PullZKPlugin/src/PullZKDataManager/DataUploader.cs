@@ -579,7 +579,7 @@ namespace TallaRen.Timex.PullZKPlugin.PullZKDataManager
         private IEnumerable<T> GetTemplatesForUpdate<T>(Func<IEnumerable<Employee>,
             IEnumerable<T>> templatesGetter) where T : Template
         {
-            return uploadDataManager.Employees.Batch(20)
+            return uploadDataManager.Employees.Batch(SdkCommon.MaxBatchEmpsCountWithTemplates)
                 .SelectMany(templatesGetter);
         }
 
