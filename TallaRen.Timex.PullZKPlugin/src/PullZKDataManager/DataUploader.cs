@@ -38,7 +38,7 @@ namespace TallaRen.Timex.PullZKPlugin.PullZKDataManager
         private readonly IElementContainer container;
         private readonly TransactionInfo dataTransaction;
         private readonly IDeviceInfo deviceInfo;
-        private readonly LifetimeProgress lifetimeInfo;
+        private readonly LifetimeProgress progress;
         private readonly DeviceData nativeTerminal;
         private readonly Dictionary<int, int> dicRabotaDveriVoVremennoyZone = new Dictionary<int, int>();
         private readonly Dictionary<int, int> dicRazblokirovkaDveriPoVremennoyZone = new Dictionary<int, int>();
@@ -75,7 +75,7 @@ namespace TallaRen.Timex.PullZKPlugin.PullZKDataManager
             vzAlways = repositoryTymeZones.Collection.First(item => item.TimeZoneType == EDefaultTimeZoneType.Always);
             vzNever = repositoryTymeZones.Collection.First(item => item.TimeZoneType == EDefaultTimeZoneType.Never);
 
-            lifetimeInfo = new LifetimeProgress(lifetime);
+            progress = new LifetimeProgress(lifetime);
 
             try
             {
@@ -109,7 +109,7 @@ namespace TallaRen.Timex.PullZKPlugin.PullZKDataManager
             // Success is recorded only after every step has finished, so a cancellation or error
             // part-way through never leaves the saved snapshot looking complete.
             dataTransaction.WasTransactionSucceeded = true;
-            lifetimeInfo.IncrementCurrentProgress(30);
+            progress.IncrementCurrentProgress(30);
         }
 
         /// <summary>
@@ -120,19 +120,19 @@ namespace TallaRen.Timex.PullZKPlugin.PullZKDataManager
         /// </summary>
         private void SetTotalProgress()
         {
-            lifetimeInfo.TotalProgress += 30;
-            lifetimeInfo.TotalProgress += uploadDataManager.TimeZones.Count;
-            lifetimeInfo.TotalProgress += uploadDataManager.Employees.Count;
-            lifetimeInfo.TotalProgress += uploadDataManager.Employees.Count;
-            lifetimeInfo.TotalProgress += uploadDataManager.FirstOpenInfo.Count;
-            lifetimeInfo.TotalProgress += uploadDataManager.Holidays.Count;
-            lifetimeInfo.TotalProgress += uploadDataManager.UsersAuthorize.Count;
-            lifetimeInfo.TotalProgress += 30;
+            progress.TotalProgress += 30;
+            progress.TotalProgress += uploadDataManager.TimeZones.Count;
+            progress.TotalProgress += uploadDataManager.Employees.Count;
+            progress.TotalProgress += uploadDataManager.Employees.Count;
+            progress.TotalProgress += uploadDataManager.FirstOpenInfo.Count;
+            progress.TotalProgress += uploadDataManager.Holidays.Count;
+            progress.TotalProgress += uploadDataManager.UsersAuthorize.Count;
+            progress.TotalProgress += 30;
         }
 
         private void UploadData(SdkWrapper sdk)
         {
-            lifetimeInfo.LifetimeInfo.Canceler.ThrowIfCancellationRequested();
+            progress.LifetimeInfo.Canceler.ThrowIfCancellationRequested();
 
             // Removals run before additions so that stale entries are gone before new ones that
             // might reuse the same keys are written.
@@ -228,7 +228,7 @@ namespace TallaRen.Timex.PullZKPlugin.PullZKDataManager
                 ApplyRsSettings(deviceProperties, prevSettings.Item1);
                 ApplyCommPassword(deviceProperties, prevSettings.Item1);
                 nativeTerminal.Device.RunBatchParamsSetter();
-                lifetimeInfo.IncrementCurrentProgress(10);
+                progress.IncrementCurrentProgress(10);
 
                 // Passing false means these appliers are not wrapped in a batch of their own.
                 RunBatchSetterIfNeed(false,
@@ -237,12 +237,12 @@ namespace TallaRen.Timex.PullZKPlugin.PullZKDataManager
                     () => ApplySoundSettings(deviceProperties, prevSettings.Item1, fullUpload),
                     () => SetupPunktiDostupaVremennieZoni(sdk),
                     () => ApplyPunktiDostupaSettings(prevSettings.Item2));
-                lifetimeInfo.IncrementCurrentProgress(10);
+                progress.IncrementCurrentProgress(10);
                 nativeTerminal.Device.StartBatchParamsSetter(canceler);
                 ApplyTerminalWiegandInputSettings(deviceProperties, prevSettings.Item1);
                 ApplyTerminalWiegandOutputSettings(deviceProperties, prevSettings.Item1);
                 nativeTerminal.Device.RunBatchParamsSetter();
-                lifetimeInfo.IncrementCurrentProgress(10);
+                progress.IncrementCurrentProgress(10);
 
 
                 canceler.ThrowIfCancellationRequested();
@@ -550,23 +550,23 @@ namespace TallaRen.Timex.PullZKPlugin.PullZKDataManager
             TimexLog.Application.LogMessage("Загружаю данные на терминал");
 
             UploadHolidays();
-            lifetimeInfo.IncrementCurrentProgress(uploadDataManager.Holidays.Count);
+            progress.IncrementCurrentProgress(uploadDataManager.Holidays.Count);
 
             UploadVremennieZoni();
-            lifetimeInfo.IncrementCurrentProgress(uploadDataManager.TimeZones.Count);
+            progress.IncrementCurrentProgress(uploadDataManager.TimeZones.Count);
 
             UploadUsers();
-            lifetimeInfo.IncrementCurrentProgress(uploadDataManager.Employees.Count);
+            progress.IncrementCurrentProgress(uploadDataManager.Employees.Count);
 
             UploadUsersauthorize();
-            lifetimeInfo.IncrementCurrentProgress(uploadDataManager.UsersAuthorize.Count);
+            progress.IncrementCurrentProgress(uploadDataManager.UsersAuthorize.Count);
 
             UploadFirstCardOpenDoorFromTerminal();
-            lifetimeInfo.IncrementCurrentProgress(uploadDataManager.FirstOpenInfo.Count);
+            progress.IncrementCurrentProgress(uploadDataManager.FirstOpenInfo.Count);
 
             if (deviceInfo.FMaxVein > 0)
                 UploadVeinsTemplatesToTerminal(sdk);
-            lifetimeInfo.IncrementCurrentProgress(uploadDataManager.Employees.Count);
+            progress.IncrementCurrentProgress(uploadDataManager.Employees.Count);
 
             TimexLog.Application.LogMessage("Завершил загрузку данных");
         }
