@@ -101,19 +101,19 @@ namespace TallaRen.GalvoLor.Communication
         private List<byte> GeneratePackage(ECommandType commandType, EGroupCommandType groupCommandType, ECommandAction action,
             IEnumerable<byte> data)
         {
-            var reader = new MessageWriter();
-            reader.Write((byte) commandType);
-            reader.Write((byte) groupCommandType);
-            reader.Write((byte) action);
-            reader.Write(data);
-            reader.Write(Properties.Password);
+            var body = new MessageWriter();
+            body.Write((byte) commandType);
+            body.Write((byte) groupCommandType);
+            body.Write((byte) action);
+            body.Write(data);
+            body.Write(Properties.Password);
 
             var message = new MessageWriter();
             message.Write((byte) 'S');
             message.Write((byte) 'B');
-            message.Write((ushort) reader.Message.Count);
-            message.Write(reader.Message);
-            message.Write(Crc16Ccitt.ComputeChecksumBytes(reader.Message));
+            message.Write((ushort) body.Message.Count);
+            message.Write(body.Message);
+            message.Write(Crc16Ccitt.ComputeChecksumBytes(body.Message));
 
             // Encryption wraps the whole frame including header and checksum, so Cryptography must
             // be set whenever ShouldCryptography is true.

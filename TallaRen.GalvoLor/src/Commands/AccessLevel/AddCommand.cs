@@ -48,7 +48,7 @@ namespace TallaRen.GalvoLor.Commands.AccessLevel
 
                 // One flag per reader 0..63, true when the level lists a setting for that reader;
                 // these flags become the active mask.
-                var doorModes =
+                var activeReaders =
                     Enumerable.Range(0, 64)
                       .Select(i => this.accessLevel.ZoneAndAccessModes.Any(item => item.ReaderNumber == i))
                       .ToList();
@@ -57,7 +57,7 @@ namespace TallaRen.GalvoLor.Commands.AccessLevel
                 // readers not listed get zone and mode zero. SingleOrFallback throws if a reader
                 // number appears twice.
                 var doorConfigs =
-                    doorModes.Select(
+                    activeReaders.Select(
                         (isActive, index) =>
                         this.accessLevel.ZoneAndAccessModes.Where(item => item.ReaderNumber == index).SingleOrFallback(
                             () => new Data.AccessLevel.ZoneAndAccessMode { ReaderNumber = (byte)index }))
@@ -72,7 +72,7 @@ namespace TallaRen.GalvoLor.Commands.AccessLevel
                            .Select(item => (byte)((item[0] << 4) | item[1]))
                            .ForEach(message.Write);
 
-                var activeMask = doorModes.ToMask();
+                var activeMask = activeReaders.ToMask();
                 message.Write(activeMask);
 
                 var triggerModeMask = doorConfigs.Select(item => item.IsTriggerModeOn).ToMask();

@@ -11,8 +11,8 @@ namespace TallaRen.GalvoLor.Commands.ChangeStateCommands
     {
         #region Constructors
 
-        internal RelayStateChanger(byte inputNumber, ERelayCommand inputCommand, int param, Connector connector)
-            : base(inputNumber, (byte)inputCommand, ECommandAction.ChangeRelayState, connector)
+        internal RelayStateChanger(byte relayNumber, ERelayCommand relayCommand, int param, Connector connector)
+            : base(relayNumber, (byte)relayCommand, ECommandAction.ChangeRelayState, connector)
         {
             // Appended after the base fields, so it follows the relay number.
             this.Message.Write(param);
