@@ -91,7 +91,7 @@ namespace TallaRen.GalvoLor
         public void ActionDoor(byte doorNumber, EDoorCommand newMode, int timeout = 0)
         {
             // Door numbers above 64 are rejected locally. 0 is not rejected here.
-            if (doorNumber > 64)
+            if (doorNumber > Constants.MaxDoorsCount)
             {
                 throw new ArgumentException();
             }
@@ -107,7 +107,7 @@ namespace TallaRen.GalvoLor
         public void ChangeInputState(byte inputNumber, EInputMode newMode)
         {
             // Input numbers above 12 are rejected before anything is sent.
-            if (inputNumber > 12)
+            if (inputNumber > Constants.MaxInputsCount)
             {
                 throw new ArgumentException();
             }
@@ -126,7 +126,7 @@ namespace TallaRen.GalvoLor
         {
             // Documented range is 1-64, but only values above 64 are rejected here. 0 passes
             // through to the device. The timeout is not range-checked.
-            if (relayNumber > 64)
+            if (relayNumber > Constants.MaxRelaysCount)
             {
                 throw new ArgumentException();
             }
@@ -141,7 +141,7 @@ namespace TallaRen.GalvoLor
         public void AddHolidays(Holidays holidays)
         {
             // At most 32 holidays per add. A larger set throws before anything is sent.
-            if (holidays.Count > 32)
+            if (holidays.Count > Constants.MaxHolidaysCount)
             {
                 throw new ArgumentException();
             }
@@ -691,7 +691,7 @@ namespace TallaRen.GalvoLor
         public void AddDoor(Door door)
         {
             // A door can reference at most 8 reader rules.
-            if (door.ReaderRules.Count > 8)
+            if (door.ReaderRules.Count > Door.MaxRulesCount)
             {
                 throw new ArgumentException();
             }
@@ -749,7 +749,7 @@ namespace TallaRen.GalvoLor
         public void AddGate(Gate gate)
         {
             // A gate can group at most 64 doors.
-            if (gate.Doors.Count > 64)
+            if (gate.Doors.Count > Constants.MaxDoorsCount)
             {
                 throw new ArgumentException();
             }
@@ -806,7 +806,7 @@ namespace TallaRen.GalvoLor
         public void AddReaderRule(ReaderRule readerRule)
         {
             // A reader rule can hold at most 8 groups.
-            if (readerRule.Groups.Count > 8)
+            if (readerRule.Groups.Count > Constants.MaxReaderGroupsCount)
             {
                 throw new ArgumentException();
             }
@@ -1062,7 +1062,7 @@ namespace TallaRen.GalvoLor
         /// </summary>
         private static void CheckIntervalsCount(List<ushort> intervals)
         {
-            if (intervals.Count > 5)
+            if (intervals.Count > Constants.MaxIntervalsPerDayCount)
             {
                 throw new ArgumentException();
             }

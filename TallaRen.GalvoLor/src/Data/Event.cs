@@ -162,7 +162,7 @@ namespace TallaRen.GalvoLor.Data {
         /// </summary>
         public uint? LastLogNumber {
             // A negative PinCode wraps on the cast, so -1 reads back as 4294967295.
-            get { return this.Number == 0 && this.Status == 1 && this.MessageType == 18 && this.Source == 250 && this.SourceNumber == 250 ? (uint)this.PinCode : (uint?)null; }
+            get { return this.Number == 0 && this.Status == 1 && this.MessageType == 18 && this.Source == Constants.MessageControllerStatus && this.SourceNumber == 250 ? (uint)this.PinCode : (uint?)null; }
         }
 
         public override string ToString() {

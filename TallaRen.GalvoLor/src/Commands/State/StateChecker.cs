@@ -57,7 +57,7 @@ namespace TallaRen.GalvoLor.Commands.State
         {
             var message = new MessageReader(this.Send());
 
-            return Enumerable.Range(0, 64).Select(_ => message.ReadBool()).ToList();
+            return Enumerable.Range(0, Constants.MaxDoorsCount).Select(_ => message.ReadBool()).ToList();
         }
 
         /// <summary>
@@ -67,7 +67,7 @@ namespace TallaRen.GalvoLor.Commands.State
         {
             var message = new MessageReader(this.Send());
 
-            return Enumerable.Range(0, 64).Select(_ => (EDoorMode)message.ReadByte()).ToList();
+            return Enumerable.Range(0, Constants.MaxDoorsCount).Select(_ => (EDoorMode)message.ReadByte()).ToList();
         }
 
         /// <summary>
@@ -77,7 +77,7 @@ namespace TallaRen.GalvoLor.Commands.State
         {
             var message = new MessageReader(this.Send());
 
-            return Enumerable.Range(0, 12).Select(_ => message.ReadUshort()).ToList();
+            return Enumerable.Range(0, Constants.MaxInputsCount).Select(_ => message.ReadUshort()).ToList();
         }
 
         #endregion
