@@ -552,9 +552,8 @@ namespace TallaRen.GalvoLor
         private int ReadAreaCount(EGroupCommandType area)
         {
             var receivedData = new Command(ECommandType.ServiceCommand, area, ECommandAction.GetCount, tcp).Send();
-            var msgReader = new MessageReader(receivedData);
             // The count comes back as the first int in the reply payload.
-            return msgReader.ReadInt();
+            return new MessageReader(receivedData).ReadInt();
         }
 
         /// <summary>
@@ -934,8 +933,7 @@ namespace TallaRen.GalvoLor
         public DateTime GetTime()
         {
             var data = new Command(ECommandType.ServiceCommand, EGroupCommandType.Settings, ECommandAction.Read, tcp).Send();
-            var msgReader = new MessageReader(data);
-            return msgReader.ReadDateTime();
+            return new MessageReader(data).ReadDateTime();
         }
 
 
@@ -967,10 +965,9 @@ namespace TallaRen.GalvoLor
         public long ReadLastEventNumber()
         {
             var data = new Command(ECommandType.ServiceCommand, EGroupCommandType.Settings, ECommandAction.ReadLastId, tcp).Send();
-            var msgReader = new MessageReader(data);
             // The device sends the last id as an unsigned 32-bit value. It is widened to long so
             // ids above int.MaxValue stay positive.
-            return msgReader.ReadUint();
+            return new MessageReader(data).ReadUint();
         }
 
         /// <summary>
@@ -980,8 +977,7 @@ namespace TallaRen.GalvoLor
         public int ReadEventCount()
         {
             var data = new Command(ECommandType.ServiceCommand, EGroupCommandType.Settings, ECommandAction.ReadEventCount, tcp).Send();
-            var msgReader = new MessageReader(data);
-            return msgReader.ReadInt();
+            return new MessageReader(data).ReadInt();
         }
 
         #endregion

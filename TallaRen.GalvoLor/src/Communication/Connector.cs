@@ -205,8 +205,7 @@ namespace TallaRen.GalvoLor.Communication
             {
                 // On error the two bytes after the flag are skipped and the following ushort is
                 // cast straight to EErrors.
-                var errorCode = reader.Skip(2).ReadUshort();
-                throw new GalvoLorException((EErrors) errorCode);
+                throw new GalvoLorException((EErrors) reader.Skip(2).ReadUshort());
             }
 
             var length = reader.ReadUshort();

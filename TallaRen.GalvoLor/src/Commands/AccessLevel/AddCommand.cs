@@ -72,11 +72,9 @@ namespace TallaRen.GalvoLor.Commands.AccessLevel
                            .Select(item => (byte)((item[0] << 4) | item[1]))
                            .ForEach(message.Write);
 
-                var activeMask = activeReaders.ToMask();
-                message.Write(activeMask);
+                message.Write(activeReaders.ToMask());
 
-                var triggerModeMask = doorConfigs.Select(item => item.IsTriggerModeOn).ToMask();
-                message.Write(triggerModeMask);
+                message.Write(doorConfigs.Select(item => item.IsTriggerModeOn).ToMask());
 
                 // Pads the record to the fixed size the controller expects.
                 message.WriteReserved(14);

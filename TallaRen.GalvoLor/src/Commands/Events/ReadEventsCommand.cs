@@ -40,8 +40,7 @@ namespace TallaRen.GalvoLor.Commands.Events
 		{
 			try
 			{
-				var reply = new MessageReader(Send());
-				var eventt = reply.ReadEvent();
+				var eventt = new MessageReader(Send()).ReadEvent();
 				return (Event.EStatus)eventt.Status == Event.EStatus.Read ? eventt : null;
 			}
 			catch (GalvoLorException exception)

@@ -13,8 +13,7 @@ namespace TallaRen.GalvoLor.Commands.Settings
 
 		public bool Get()
 		{
-			var reply = new MessageReader(Send());
-			return reply.ReadBool();
+			return new MessageReader(Send()).ReadBool();
 		}
 	}
 }

@@ -142,8 +142,7 @@ namespace TallaRen.GalvoLor.Communication.Realtime
                             throw new GalvoLorException(EErrors.CheckSumIsInvalid);
                         }
                         
-                        var ev = ReadMessageCommand.Parse(list);
-                        subject.OnNext(ev);
+                        subject.OnNext(ReadMessageCommand.Parse(list));
                     }
                 }
 
