@@ -9,9 +9,9 @@ namespace TallaRen.GalvoLor.TestHelpers
     internal sealed class ResetRelaysCommand
     {
         /// <summary>
-        /// Despite the name, this is the reset action code, one above the deactivate code.
+        /// The reset action code, one above the deactivate code.
         /// </summary>
-        private const byte DeactivateCode = 0x75;
+        private const byte ResetCode = 0x75;
 
         private readonly DeviceSimulatorConnector connector;
 
@@ -32,7 +32,7 @@ namespace TallaRen.GalvoLor.TestHelpers
 
         public void Send()
         {
-            connector.Send(DeactivateCode, Data);
+            connector.Send(ResetCode, Data);
         }
     }
 }
