@@ -71,14 +71,14 @@ namespace TallaRen.Timex.MelradexPlugin.ConfigurationBuilder
 
         public void ReplaceNumber(EType type, byte oldNum, byte newNum)
         {
-            var type2 = type.TranslateToMelradexType();
+            var melradexType = type.TranslateToMelradexType();
             // Swaps only when oldNum is in use and newNum is free; anything else leaves the pool
             // unchanged.
-            if (!unusedNumbers.ContainsKey(type2) || unusedNumbers[type2].Contains(oldNum) || !unusedNumbers[type2].Contains(newNum))
+            if (!unusedNumbers.ContainsKey(melradexType) || unusedNumbers[melradexType].Contains(oldNum) || !unusedNumbers[melradexType].Contains(newNum))
             {
                 return;
             }
-            var list = unusedNumbers[type2];
+            var list = unusedNumbers[melradexType];
             list.Add(oldNum);
             list.Remove(newNum);
         }

@@ -70,7 +70,7 @@ namespace TallaRen.Timex.MelradexPlugin.MelradexUploader
                     var list = vz.ToList();
                     return new
                     {
-                        numTimeZone = GetTimeZoneKey(list),
+                        timeZoneKey = GetTimeZoneKey(list),
                         intervalsByDay = list.SelectMany(zone => zone.Days)
                             .Where(day => day.Start.HasValue && day.End.HasValue)
                             .GroupBy(gr => gr.DayType)
@@ -88,8 +88,8 @@ namespace TallaRen.Timex.MelradexPlugin.MelradexUploader
                     };
                 })
                 .ToList()
-                .DistinctBy(item => item.numTimeZone)
-                .OrderBy(item => item.numTimeZone)
+                .DistinctBy(item => item.timeZoneKey)
+                .OrderBy(item => item.timeZoneKey)
                 .ToList();
 
             // An interval shared by several days or zones gets a single number.
@@ -104,7 +104,7 @@ namespace TallaRen.Timex.MelradexPlugin.MelradexUploader
             {
                 // A key already present from an earlier build keeps its index and gets no second
                 // zone entry.
-                if (TimeZonesDictionary.ContainsKey(timezone.numTimeZone))
+                if (TimeZonesDictionary.ContainsKey(timezone.timeZoneKey))
                 {
                     continue;
                 }
@@ -114,7 +114,7 @@ namespace TallaRen.Timex.MelradexPlugin.MelradexUploader
                 // This throws once the index would reach 256, so at most 255 real zones fit beside
                 // zone 0.
                 CheckTimeZonesCount(numTimeZone);
-                TimeZonesDictionary[timezone.numTimeZone] = (byte)numTimeZone;
+                TimeZonesDictionary[timezone.timeZoneKey] = (byte)numTimeZone;
 
                 var melradexTimeZone = new DateTimeZone { Number = (byte)numTimeZone };
 

@@ -119,7 +119,7 @@ namespace TallaRen.Timex.MelradexPlugin.MelradexUploader.Snapshot
       // employee whose levels match no reader gets no account at all.
       this.snapshot.AddRange(employees.Where(item => this.accessLevelsNumberDictionary.ContainsKey(GetAggregationAccessLevelNumber(item.AccessLevels)))
                                       .OrderBy(item => item.Oid.Decode())
-        .Select((item, accessLevelId) => new TallaRen.GalvoLor.Data.Account
+        .Select((item, index) => new TallaRen.GalvoLor.Data.Account
           {
             Number = item.Pin,
             Card1Number = item.CardNumber,

@@ -283,30 +283,30 @@ namespace TallaRen.Timex.MelradexPlugin.Plugin.Elements
         /// </summary>
         private Descriptor GetDescriptor()
         {
-            var oldFirmwareVersion = galvoLor.GetDescriptor();
-            var newFirmwareVersion = oldFirmwareVersion.Copy();
-            SetProperty(newFirmwareVersion, desc => desc.IP.ToString(),
+            var deviceDescriptor = galvoLor.GetDescriptor();
+            var newDescriptor = deviceDescriptor.Copy();
+            SetProperty(newDescriptor, desc => desc.IP.ToString(),
                 (desc, ip) => desc.IP = IPAddress.Parse(ip), properties, prop => properties.Ip, (prop, ip) => prop.Ip = ip);
-            SetProperty(newFirmwareVersion, desc => desc.Port,
+            SetProperty(newDescriptor, desc => desc.Port,
                 (desc, port) => desc.Port = port, properties, prop => properties.Port, (prop, port) => prop.Port = port);
-            SetProperty(newFirmwareVersion, desc => desc.Mask.ToString(),
+            SetProperty(newDescriptor, desc => desc.Mask.ToString(),
                 (desc, mask) => desc.Mask = IPAddress.Parse(mask), properties, prop => properties.Netmask, (prop, mask) => prop.Netmask = mask);
-            SetProperty(newFirmwareVersion, desc => desc.Gateway.ToString(),
+            SetProperty(newDescriptor, desc => desc.Gateway.ToString(),
                 (desc, gateway) => desc.Gateway = IPAddress.Parse(gateway), properties, prop => properties.Gateway, (prop, gateway) => prop.Gateway = gateway);
-            SetProperty(newFirmwareVersion, desc => desc.ServerIP.ToString(),
+            SetProperty(newDescriptor, desc => desc.ServerIP.ToString(),
                 (desc, ip) => desc.ServerIP = IPAddress.Parse(ip), properties, prop => properties.ServerIp, (prop, ip) => prop.ServerIp = ip);
-            SetProperty(newFirmwareVersion, desc => desc.ServerPort,
+            SetProperty(newDescriptor, desc => desc.ServerPort,
                 (desc, port) => desc.ServerPort = port, properties, prop => properties.ServerPort, (prop, port) => prop.ServerPort = port);
-            SetProperty(newFirmwareVersion, desc => desc.Number,
+            SetProperty(newDescriptor, desc => desc.Number,
                 (desc, controllerNumber) => desc.Number = controllerNumber, properties, prop => properties.ControllerNumber, (prop, controllerNumber) => prop.ControllerNumber = controllerNumber);
-            SetProperty(newFirmwareVersion, desc => desc.PushStatusInterval,
+            SetProperty(newDescriptor, desc => desc.PushStatusInterval,
                 (desc, interval) => desc.PushStatusInterval = interval, properties, prop => properties.PushStatusInterval, (prop, interval) => prop.PushStatusInterval = interval);
             // FirmwareVersion and MacAddress are read-only on the device, so they are always taken
             // from the descriptor.
-            properties.FirmwareVersion = newFirmwareVersion.FirmwareVersion.ToString();
-            properties.MacAddress = new PhysicalAddress(newFirmwareVersion.MacAddress).ToString();
+            properties.FirmwareVersion = newDescriptor.FirmwareVersion.ToString();
+            properties.MacAddress = new PhysicalAddress(newDescriptor.MacAddress).ToString();
             
-            return !oldFirmwareVersion.EqualsEditableProperties(newFirmwareVersion) ? newFirmwareVersion : null;
+            return !deviceDescriptor.EqualsEditableProperties(newDescriptor) ? newDescriptor : null;
         }
 
         private static void SetProperty<T>(Descriptor descriptor, Func<Descriptor, T> getDescProp, Action<Descriptor, T> setDescProp, DeviceProperties deviceProps, Func<DeviceProperties, T> getDeviceProp, Action<DeviceProperties, T> setDeviceProp)
