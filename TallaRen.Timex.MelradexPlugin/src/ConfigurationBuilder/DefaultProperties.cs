@@ -1,4 +1,5 @@
 using TallaRen.GalvoLor.Communication;
+using TallaRen.GalvoLor.Data;
 using TallaRen.Timex.MelradexPlugin.Plugin.Properties;
 
 namespace TallaRen.Timex.MelradexPlugin.ConfigurationBuilder
@@ -49,11 +50,11 @@ namespace TallaRen.Timex.MelradexPlugin.ConfigurationBuilder
             {
                 Number = number,
                 Debounce = 66,
-                EventMaxLevel = 1300,
-                EventMinLevel = 700,
-                NormalMaxLevel = 2500,
-                NormalMinLevel = 1700,
-                UncontrolLevel = 500,
+                EventMaxLevel = Input.EventMaxLevelOn1kOhm,
+                EventMinLevel = Input.EventMinLevelOn1kOhm,
+                NormalMaxLevel = Input.NormalMaxLevelOn1kOhm,
+                NormalMinLevel = Input.NormalMinLevelOn1kOhm,
+                UncontrolLevel = Input.DefaultUncontrolLevel,
                 IsControl = false
             };
         }

@@ -106,10 +106,10 @@ namespace TallaRen.Timex.MelradexPlugin.Plugin.UI
             configurationController = new ConfigurationController(configurationProperties.Composite);
             SetupElementsPanel();
             SetupSystemTree();
-            // Math.Max(Math.Max(12, 6), 4) is 12, so the default lookup holds device values 0 to
+            // The largest pool is the 12 inputs, so the default lookup holds device values 0 to
             // 11, shown as 1 to 12. While a cell is being edited, systemTreeList_ShownEditor swaps
             // in a narrower list.
-            repositoryNumbers.DataSource = Enumerable.Range(0, Math.Max(Math.Max(12, 6), 4))
+            repositoryNumbers.DataSource = Enumerable.Range(0, Math.Max(Math.Max(MelradexElementsNumbersPool.InputsCount, MelradexElementsNumbersPool.OutputsCount), MelradexElementsNumbersPool.ReadersCount))
                 .Select(item => new NumberMapping((byte)item)).ToList();
             systemTreeList.ForceInitialize();
             treeListElements.BestFitColumns(true);
