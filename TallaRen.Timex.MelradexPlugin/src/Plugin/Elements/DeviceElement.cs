@@ -24,7 +24,6 @@ namespace TallaRen.Timex.MelradexPlugin.Plugin.Elements
     using TallaRen.GalvoLor.Communication;
     using TallaRen.GalvoLor.Data;
     using DevExpress.Data.Filtering;
-    using DevExpress.Xpo;
     using Newtonsoft.Json;
     using Newtonsoft.Json.Linq;
     using System;
@@ -80,7 +79,7 @@ namespace TallaRen.Timex.MelradexPlugin.Plugin.Elements
             var lastNumber = galvoLor.ReadEvent(-1)?.Number ?? 0;
             using (var uow = new TimexUnitOfWork())
             {
-                var elementXpo = ((Session)uow).FindObject<ExternalSystemObjectXPO>(new BinaryOperator(ExpressionHelper.GetPropertyPath<ExternalSystemObjectXPO>(item => item.ID), elementContainer.Id));
+                var elementXpo = uow.FindObject<ExternalSystemObjectXPO>(new BinaryOperator(ExpressionHelper.GetPropertyPath<ExternalSystemObjectXPO>(item => item.ID), elementContainer.Id));
                 // The device's newest event number is read before archive loading starts, so
                 // events stored during the parse fall after the saved cursor and are fetched on
                 // the next run. If the device returns no event, the number is 0.
