@@ -104,11 +104,9 @@ namespace TallaRen.Timex.MelradexPlugin.ConfigurationBuilder
 
             // Passing properties replaces the defaults entirely; the number inside them is not
             // checked against number.
-            var newElement =
+            return
                 new MelradexComposite(GenerateName(ResManager.ExitButton, accessPoint), EType.ExitButton, number,
                     JsonConvert.SerializeObject(properties ?? DefaultProperties.GetDefaultInputProperties(number)), accessPoint);
-
-            return newElement;
         }
 
         public static MelradexComposite CreateDoorSensor(byte number, MelradexComposite accessPoint, InputProperties properties = null)
@@ -116,11 +114,9 @@ namespace TallaRen.Timex.MelradexPlugin.ConfigurationBuilder
             if (accessPoint == null || accessPoint.Type != EType.AccessPoint)
                 throw new ArgumentException(nameof(accessPoint));
 
-            var newElement =
+            return
                 new MelradexComposite(GenerateName(ResManager.DoorSensor, accessPoint), EType.DoorSensor, number,
                     JsonConvert.SerializeObject(properties ?? DefaultProperties.GetDefaultInputProperties(number)), accessPoint);
-
-            return newElement;
         }
 
         public static MelradexComposite CreateInput(byte number, MelradexComposite device, InputProperties properties = null)
@@ -128,11 +124,9 @@ namespace TallaRen.Timex.MelradexPlugin.ConfigurationBuilder
             if (device == null || device.Type != EType.AccessControlPanel)
                 throw new ArgumentException(nameof(device));
 
-            var newInput =
+            return
                 new MelradexComposite(GenerateName(ResManager.Input, device), EType.Input, number,
                     JsonConvert.SerializeObject(properties ?? DefaultProperties.GetDefaultInputProperties(number)), device);
-
-            return newInput;
 
             }
 

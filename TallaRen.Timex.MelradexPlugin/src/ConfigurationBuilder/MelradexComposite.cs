@@ -148,8 +148,7 @@ namespace TallaRen.Timex.MelradexPlugin.ConfigurationBuilder
             elementContainer.elementNumber = number ?? 0;
             srcContainer.Children.ForEach(item =>
             {
-                var childElement = CreateComposite(item);
-                elementContainer.AddChild(childElement, false);
+                elementContainer.AddChild(CreateComposite(item), false);
             });
 
             return elementContainer;

@@ -270,10 +270,8 @@ namespace TallaRen.Timex.MelradexPlugin.MelradexUploader.Snapshot
           {
             var usedTimeZonesIds = Helper.GetUsedTimeZonesIds(tree).ToArray();
 
-            var logicalTimeZones = sdk.GetLogicalTimeZones(session, usedTimeZonesIds);
-
             // A null result from the SDK is treated as no time zones.
-            return logicalTimeZones ?? Enumerable.Empty<LogicalTimeZone>();
+            return sdk.GetLogicalTimeZones(session, usedTimeZonesIds) ?? Enumerable.Empty<LogicalTimeZone>();
           }));
     }
 
