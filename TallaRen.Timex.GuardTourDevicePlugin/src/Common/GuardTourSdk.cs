@@ -211,11 +211,11 @@ namespace TallaRen.Timex.GuardTourDevicePlugin.Common
         /// <summary>
         /// Uses the given type directly, without checking the recorded connection state.
         /// </summary>
-        public void SetId(EConnectionType connectionTypes, int id)
+        public void SetId(EConnectionType connectionType, int id)
         {
             using (this.sdkLocker.WriteLock())
             {
-                using (Connector connector = this.CreateConnector(connectionTypes))
+                using (Connector connector = this.CreateConnector(connectionType))
                 {
                     connector.Sdk.SetId(id);
                 }
@@ -234,9 +234,9 @@ namespace TallaRen.Timex.GuardTourDevicePlugin.Common
             return this.connectionsInfo.IsConnected(deviceId);
         }
 
-        public bool IsConnected(EConnectionType connectionTypes)
+        public bool IsConnected(EConnectionType connectionType)
         {
-            return this.connectionsInfo.IsConnected(connectionTypes);
+            return this.connectionsInfo.IsConnected(connectionType);
         }
 
         public List<GuardTourDeviceRecord> GetRecords(IEnumerable<EConnectionType> connectionTypes)
