@@ -82,14 +82,14 @@ namespace TallaRen.Timex.GlobalLinksPlugin.DeviceOperations.Service
             operationCreated = false;
         }
 
-        public void TakeAway(IOperation trigger)
+        public void TakeAway(IOperation operation)
         {
-            if (trigger == null)
+            if (operation == null)
             {
                 throw new ArgumentException();
             }
             // Throws InvalidCastException for an IOperation this manager did not create.
-            var plugin = (ServiceOperationsPlugin) trigger;
+            var plugin = (ServiceOperationsPlugin) operation;
             // Unsubscribes so a removed operation can no longer mark the cycle as changed.
             plugin.OperationCreated -= OnOperationCreated;
             operations.Remove(plugin);

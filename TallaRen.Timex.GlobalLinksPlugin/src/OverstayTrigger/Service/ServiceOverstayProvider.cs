@@ -80,9 +80,9 @@ namespace TallaRen.Timex.GlobalLinksPlugin.OverstayTrigger.Service
                 throw new System.ArgumentException();
             }
             
-            var temp = (ServiceOverstayPlugin)plugin;
-            temp.Dispose();
-            this.triggers.Remove(temp);
+            var trigger = (ServiceOverstayPlugin)plugin;
+            trigger.Dispose();
+            this.triggers.Remove(trigger);
         }
 
         public void Dispose()

@@ -63,9 +63,9 @@ namespace TallaRen.Timex.GlobalLinksPlugin.OverstayTrigger.UI
                 throw new System.ArgumentException();
             }
 
-            var temp = (UIOverstayPlugin)plugin;
-            temp.Dispose();
-            this.triggers.Remove(temp);
+            var trigger = (UIOverstayPlugin)plugin;
+            trigger.Dispose();
+            this.triggers.Remove(trigger);
         }
 
         public void Dispose()
