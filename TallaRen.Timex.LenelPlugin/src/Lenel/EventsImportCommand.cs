@@ -45,10 +45,10 @@ namespace TallaRen.Timex.LenelPlugin.Lenel
         private ElementSettings settings;
         private TimeZonesManager tzManager;
 
-        public EventsImportCommand(string connProperties, string systemId)
+        public EventsImportCommand(string connectionString, string systemId)
         {
-            connectionString = connProperties;
-            reader = new LinqReader(connProperties, null, null, null);
+            this.connectionString = connectionString;
+            reader = new LinqReader(connectionString, null, null, null);
             this.systemId = systemId;
         }
         public void ImportRealtimeEvents(ElementSettings elementSettings, SDK.ExternalSystem.Interfaces.ICanceler importCanceler)

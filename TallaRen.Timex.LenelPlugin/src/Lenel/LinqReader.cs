@@ -23,11 +23,11 @@ namespace TallaRen.Timex.LenelPlugin.Lenel
         /// <summary>
         /// settings may be null here, but GetEmployees reads importSettings and needs a value.
         /// </summary>
-        public LinqReader(string connProperties, string companyFieldName = null, string companyRemoteFieldName = null,
+        public LinqReader(string connectionString, string companyFieldName = null, string companyRemoteFieldName = null,
             ImportSettings settings = null)
         {
             importSettings = settings;
-            connectionString = connProperties;
+            this.connectionString = connectionString;
             this.companyFieldName = companyFieldName;
             this.companyRemoteFieldName = companyRemoteFieldName;
             // When no remote field name is given, the company is a plain column on UDFEMP named
