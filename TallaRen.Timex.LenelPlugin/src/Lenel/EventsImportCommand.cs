@@ -147,12 +147,12 @@ namespace TallaRen.Timex.LenelPlugin.Lenel
                     reader.CheckConnection();
                     regPointsManager.GetAllRegPointIds()
                         .Batch(1000)
-                        .ForEach(item1 =>
+                        .ForEach(regPointIds =>
                         {
                             if (cancellationToken.IsCancellationRequested)
                                 return;
 
-                            var events = reader.GetEvents(eventsPackCount, importEventsFrom, item1);
+                            var events = reader.GetEvents(eventsPackCount, importEventsFrom, regPointIds);
 
                             // Skips the pack when every returned event was already recorded in the
                             // cache on an earlier pass, which happens when the start time is pinned to
