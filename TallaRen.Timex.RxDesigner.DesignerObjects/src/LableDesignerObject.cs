@@ -91,16 +91,16 @@ namespace TallaRen.Timex.RxDesigner.DesignerObjects
         {
             base.Draw(graphics);
             graphics.TextRenderingHint = TextRenderingHint.AntiAliasGridFit;
-            var text = this;
+            var label = this;
             var zoom = Zoom.Instance;
             // A new font scaled by the zoom is built on every draw; for example, 9 pt at a zoom
             // factor of 2 draws at 18 pt.
-            var fontZoom = new Font(text.TextFont.FontFamily, text.TextFont.Size * zoom.ZoomFactor, text.TextFont.Style,
-                text.TextFont.Unit, text.TextFont.GdiCharSet, text.TextFont.GdiVerticalFont);
+            var fontZoom = new Font(label.TextFont.FontFamily, label.TextFont.Size * zoom.ZoomFactor, label.TextFont.Style,
+                label.TextFont.Unit, label.TextFont.GdiCharSet, label.TextFont.GdiVerticalFont);
             var rectangleZoom = Rectangle.Round(zoom.ToZoomRectangle(Location, Size));
             // The alignment is turned into TextRenderer flags, so the screen placement matches the
             // exported TextAlignment.
-            TextRenderer.DrawText(graphics, text.Text, fontZoom, rectangleZoom, text.TextColor, Color.Empty, textAlign.ConvertToTextFlags());
+            TextRenderer.DrawText(graphics, label.Text, fontZoom, rectangleZoom, label.TextColor, Color.Empty, textAlign.ConvertToTextFlags());
         }
 
         internal override XRControl ToXRControl()
