@@ -73,8 +73,7 @@ namespace TallaRen.Timex.GuardTourDeviceSDK
             // Only the last six characters are used as the ID. A reply shorter than six
             // characters is used whole, and an empty reply after all five attempts is rejected
             // by CheckAndConvertReturnValue.
-            var strId = termNo.Length < 6 ? termNo : termNo.Substring(termNo.Length - 6);
-            return CheckAndConvertReturnValue(strId);
+            return CheckAndConvertReturnValue(termNo.Length < 6 ? termNo : termNo.Substring(termNo.Length - 6));
         }
 
         /// <summary>

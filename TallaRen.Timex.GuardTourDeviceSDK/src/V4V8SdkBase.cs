@@ -63,8 +63,7 @@ namespace TallaRen.Timex.GuardTourDeviceSDK
             // DeviceOperationFailedException, and non-numeric text raises FormatException. The
             // number is cast without a range check, so a value other than 1 or 2 gives an enum
             // value with no name.
-            int result = CheckAndConvertReturnValue(NativeSdk.GetParamter((int)ModeCommand));
-            return (EGuardTourDeviceMode)result;
+            return (EGuardTourDeviceMode)CheckAndConvertReturnValue(NativeSdk.GetParamter((int)ModeCommand));
         }
 
         /// <summary>
