@@ -48,9 +48,8 @@ namespace TallaRen.SmartStationPlugin.Elements
 
         public string Record(IElementContainer elementContainer, ILifetimeInfo lifetimeInfo)
         {
-            var settings = RecordOperation((id, channel) => DvrProxy.StartRecord(id, channel));
             // The JSON has the RecordEventSettings shape that PlayArchiveVideo reads back.
-            return JsonConvert.SerializeObject(settings);
+            return JsonConvert.SerializeObject(RecordOperation((id, channel) => DvrProxy.StartRecord(id, channel)));
         }
 
         public void StopRecord(IElementContainer elementContainer, ILifetimeInfo lifetimeInfo)
@@ -92,13 +91,12 @@ namespace TallaRen.SmartStationPlugin.Elements
                 startTime = DvrProxy.GetServerTime();
                 recordAction(Id, channel);
             }
-            var settings = new RecordEventSettings
+            return new RecordEventSettings
             {
                 ChannelId = channel,
                 RecordStartTime = startTime,
                 PrealarmRecordDuration = Properties.PrealarmRecordingTime ?? 0
             };
-            return settings;
         }
 
         private string GetChannel(EChannelResolution resolution)

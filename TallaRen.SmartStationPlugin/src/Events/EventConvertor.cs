@@ -77,8 +77,7 @@ namespace TallaRen.SmartStationPlugin.Events
             // 1970-01-01 00:00:01.5 UTC.
             if (!Double.TryParse(ts, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out ms))
                 return StartUnixEpoch;
-            var timeSpan = TimeSpan.FromMilliseconds(ms);
-            return StartUnixEpoch + timeSpan;
+            return StartUnixEpoch + TimeSpan.FromMilliseconds(ms);
         }
 
         public static string ConvertToTimestamp(DateTime time)
