@@ -95,8 +95,7 @@ namespace TallaRen.Timex.GlobalLinksPlugin.OverstayTrigger.UI
                     {
                         return Enumerable.Empty<System.Reflection.PropertyInfo>();
                     }
-                    var parentProperty = item.PropertyType.GetProperties();
-                    return parentProperty;
+                    return item.PropertyType.GetProperties();
                 }, (node, parentSelectedValue) =>
                 {
                     ResultDataItemDescription item;
