@@ -254,8 +254,7 @@ namespace TallaRen.Timex.LenelPlugin.Lenel
             {
                 canceler.ThrowIfCancellationRequested();
 
-                var events = reader.GetEvents(eventsPackCount, timeLoadFrom, pointsPack.Select(item => item.Key));
-                evs = events;
+                evs = reader.GetEvents(eventsPackCount, timeLoadFrom, pointsPack.Select(item => item.Key));
 
                 // In a do-while loop, continue jumps to the condition, and an empty list fails it,
                 // so this ends the loop.
