@@ -95,8 +95,7 @@ namespace TallaRen.Timex.SagemPlugin.Sagem.Elements
                 // ToDictionary throws on duplicate Pin values, so the import fails before any
                 // terminal user is read.
                 var employeesDict = uow.ControllerEmployees.Collection.ToDictionary(item => item.Pin);
-                var terminalUsers = sdkSagemGet().GetUsersFromTerminal();
-                foreach (var terminalUser in terminalUsers)
+                foreach (var terminalUser in sdkSagemGet().GetUsersFromTerminal())
                 {
                     // Terminal users are matched to employees by Pin, and existing employees are
                     // updated in place rather than duplicated.
