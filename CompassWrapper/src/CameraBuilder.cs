@@ -142,7 +142,7 @@ namespace CompassWrapper
                 }
                 finally
                 {
-                    ((IDisposable) orb_).Dispose();
+                    orb_.Dispose();
                 }
             }
         }
