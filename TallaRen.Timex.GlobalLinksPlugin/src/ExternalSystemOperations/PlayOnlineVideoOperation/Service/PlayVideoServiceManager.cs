@@ -48,7 +48,7 @@ namespace TallaRen.Timex.GlobalLinksPlugin.ExternalSystemOperations.PlayOnlineVi
         public IOperation Get(string type)
         {
             // Only the "PlayOnlineVideo" type is accepted; any other string throws.
-            if (type != "PlayOnlineVideo")
+            if (type != PlayVideoGeneralManager.PlayVideo)
                 throw new ArgumentException("type");
 
             var operation = new PlayVideoServicePlugin(timexUnitOfWork);
