@@ -45,10 +45,10 @@ namespace TallaRen.Timex.LenelPlugin.Lenel
         private ElementSettings settings;
         private TimeZonesManager tzManager;
 
-        public EventsImportCommand(string connProperties, string systemId)
+        public EventsImportCommand(string connectionString, string systemId)
         {
-            connectionString = connProperties;
-            reader = new LinqReader(connProperties, null, null, null);
+            this.connectionString = connectionString;
+            reader = new LinqReader(connectionString, null, null, null);
             this.systemId = systemId;
         }
         public void ImportRealtimeEvents(ElementSettings elementSettings, SDK.ExternalSystem.Interfaces.ICanceler importCanceler)
@@ -147,12 +147,12 @@ namespace TallaRen.Timex.LenelPlugin.Lenel
                     reader.CheckConnection();
                     regPointsManager.GetAllRegPointIds()
                         .Batch(1000)
-                        .ForEach(item1 =>
+                        .ForEach(regPointIds =>
                         {
                             if (cancellationToken.IsCancellationRequested)
                                 return;
 
-                            var events = reader.GetEvents(eventsPackCount, importEventsFrom, item1);
+                            var events = reader.GetEvents(eventsPackCount, importEventsFrom, regPointIds);
 
                             // Skips the pack when every returned event was already recorded in the
                             // cache on an earlier pass, which happens when the start time is pinned to
@@ -254,8 +254,7 @@ namespace TallaRen.Timex.LenelPlugin.Lenel
             {
                 canceler.ThrowIfCancellationRequested();
 
-                var events = reader.GetEvents(eventsPackCount, timeLoadFrom, pointsPack.Select(item => item.Key));
-                evs = events;
+                evs = reader.GetEvents(eventsPackCount, timeLoadFrom, pointsPack.Select(item => item.Key));
 
                 // In a do-while loop, continue jumps to the condition, and an empty list fails it,
                 // so this ends the loop.
