@@ -124,7 +124,7 @@ namespace TallaRen.GalvoLor.TestHelpers
 
             // The checksum is the last two bytes and covers everything before them; it is checked
             // only after the command fields and error flag pass.
-            if (!answer.TakeLast(2).ToList().SequenceEqual(Crc16Ccitt.ComputeChecksumBytes(answer.SkipLast(2))))
+            if (!answer.TakeLast(2).SequenceEqual(Crc16Ccitt.ComputeChecksumBytes(answer.SkipLast(2))))
                 throw new GalvoLorException(EErrors.CheckSumIsInvalid);
         }
     }

@@ -18,19 +18,31 @@ namespace Timex.Tests
             while (true)
             {
                 var port = Interlocked.Increment(ref last);
-                var listener = new TcpListener(IPAddress.Loopback, port);
-                try
+                if (IsFree(port))
                 {
-                    listener.Start();
                     return port;
                 }
-                catch (SocketException)
-                {
-                }
-                finally
-                {
-                    listener.Stop();
-                }
+            }
+        }
+
+        /// <summary>
+        /// Whether a listener can be started on the port of 127.0.0.1 now.
+        /// </summary>
+        public static bool IsFree(int port)
+        {
+            var listener = new TcpListener(IPAddress.Loopback, port);
+            try
+            {
+                listener.Start();
+                return true;
+            }
+            catch (SocketException)
+            {
+                return false;
+            }
+            finally
+            {
+                listener.Stop();
             }
         }
     }

@@ -69,7 +69,7 @@ namespace Timex.Tests.GalvoLor
                 }
 
                 // The first listener has let the port go before the stream is subscribed again.
-                Assert.True(SpinWait.SpinUntil(() => IsFree(port), TimeSpan.FromSeconds(10)));
+                Assert.True(SpinWait.SpinUntil(() => Ports.IsFree(port), TimeSpan.FromSeconds(10)));
                 var error = new ManualResetEventSlim();
                 using (stream.Subscribe(events.Add, exception => error.Set()))
                 {
@@ -85,25 +85,6 @@ namespace Timex.Tests.GalvoLor
 
                     Assert.True(error.Wait(TimeSpan.FromSeconds(10)));
                 }
-            }
-        }
-
-        private static bool IsFree(int port)
-        {
-            var listener = new TcpListener(IPAddress.Loopback, port);
-            listener.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
-            try
-            {
-                listener.Start();
-                return true;
-            }
-            catch (SocketException)
-            {
-                return false;
-            }
-            finally
-            {
-                listener.Stop();
             }
         }
     }
