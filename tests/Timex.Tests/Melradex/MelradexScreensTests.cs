@@ -89,6 +89,17 @@ namespace Timex.Tests.Melradex
             var panel = plugin.GetConnectionSettingsControl(EAppearanceType.Settings);
             Assert.Equal(new[] { "Ip", "Port", "Password" }, VisibleFields(Descendants<PropertyGridControl>(panel).Single()));
             AssertShowsAndReports(panel, "{\"Ip\":\"127.0.0.9\"}", "127.0.0.9", "Port", "4371");
+            var cleared = plugin.GetConnectionSettingsControl(EAppearanceType.Settings);
+            using (Show(cleared))
+            {
+                // An address cleared to nothing is refused with the empty-value error.
+                var grid = Descendants<PropertyGridControl>(cleared).Single();
+                grid.FocusedRow = grid.GetRowByFieldName("Ip");
+                grid.ShowEditor();
+                grid.ActiveEditor.EditValue = null;
+                Assert.False(grid.PostEditor());
+                Assert.Equal(ResManager.ValueCantBeEmpty, grid.ActiveEditor.ErrorText);
+            }
 
             var wizard = plugin.GetConnectionSettingsControl(EAppearanceType.Wizard);
             var changes = 0;
@@ -130,6 +141,13 @@ namespace Timex.Tests.Melradex
                 var controller = Nodes(system).First();
                 Assert.Equal(DragDropEffects.Move, palette.DragNodeTo(PaletteNode(palette, EType.Output), controller));
                 Assert.Equal(DragDropEffects.None, palette.DragNodeTo(PaletteNode(palette, EType.Reader), Nodes(system).ElementAt(1)));
+
+                // A name cleared to nothing is refused with the empty-value error.
+                system.FocusedNode = controller;
+                system.ShowEditor();
+                system.ActiveEditor.EditValue = null;
+                Assert.False(system.PostEditor());
+                Assert.Equal(ResManager.ValueCantBeEmpty, system.ActiveEditor.ErrorText);
             }
 
             var output = plugin.GetConfiguration(custom.GetSettings()).Children.Single(item => item.Type == EType.Output);

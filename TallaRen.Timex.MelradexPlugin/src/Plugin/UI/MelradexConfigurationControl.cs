@@ -267,7 +267,7 @@ namespace TallaRen.Timex.MelradexPlugin.Plugin.UI
             var treeList = (TreeList) sender;
             // Cells in the auto-filter row may be left empty, because an empty filter clears
             // filtering. Real cells must not be blank.
-            if (treeList.Selection.OfType<TreeListAutoFilterNode>().Any() || !string.IsNullOrWhiteSpace(e.Value.ToString()))
+            if (treeList.Selection.OfType<TreeListAutoFilterNode>().Any() || !string.IsNullOrWhiteSpace(e.Value?.ToString()))
             {
                 return;
             }

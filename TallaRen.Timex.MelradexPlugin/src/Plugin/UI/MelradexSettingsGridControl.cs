@@ -48,7 +48,7 @@ namespace TallaRen.Timex.MelradexPlugin.Plugin.UI
       // Passes only when both the validated value and the editor's current text are non-empty.
       // Otherwise it appends the empty-value message to any error already set, one message per
       // line.
-      if ( !string.IsNullOrEmpty ( baseContainerValidateEditorEventArgs.Value.ToString () ) && !string.IsNullOrEmpty ( propertyGridSettings.ActiveEditor.Text ) ) return;
+      if ( !string.IsNullOrEmpty ( baseContainerValidateEditorEventArgs.Value?.ToString () ) && !string.IsNullOrEmpty ( propertyGridSettings.ActiveEditor.Text ) ) return;
       baseContainerValidateEditorEventArgs.ErrorText = string.IsNullOrEmpty ( baseContainerValidateEditorEventArgs.ErrorText ) ?
         ResManager.ValueCantBeEmpty : string.Join ( Environment.NewLine, new[] { baseContainerValidateEditorEventArgs.ErrorText, ResManager.ValueCantBeEmpty } );
       baseContainerValidateEditorEventArgs.Valid = false;
