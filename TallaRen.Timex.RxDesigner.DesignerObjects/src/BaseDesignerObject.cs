@@ -98,7 +98,8 @@ namespace TallaRen.Timex.RxDesigner.DesignerObjects
             double zoomFactor = Zoom.Instance.ZoomFactor;
             RectangleF rectangleZoom = Zoom.Instance.ToZoomRectangle(Location, Size);
 
-            graphics.FillRectangle(new SolidBrush(BackColor), rectangleZoom);
+            using (var backBrush = new SolidBrush(BackColor))
+                graphics.FillRectangle(backBrush, rectangleZoom);
             // Every side gets a border: sides that are not set show as a 1-pixel Gainsboro
             // outline, so the element stays visible while being edited.
             ControlPaint.DrawBorder(graphics, Rectangle.Round(rectangleZoom), ConvertToColor(BorderSide.Left), ConvertToWidth(BorderSide.Left, zoomFactor), ButtonBorderStyle.Solid, ConvertToColor(BorderSide.Top),

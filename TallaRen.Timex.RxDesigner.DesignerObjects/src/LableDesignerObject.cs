@@ -95,7 +95,7 @@ namespace TallaRen.Timex.RxDesigner.DesignerObjects
             var zoom = Zoom.Instance;
             // A new font scaled by the zoom is built on every draw; for example, 9 pt at a zoom
             // factor of 2 draws at 18 pt.
-            var fontZoom = new Font(label.TextFont.FontFamily, label.TextFont.Size * zoom.ZoomFactor, label.TextFont.Style,
+            using var fontZoom = new Font(label.TextFont.FontFamily, label.TextFont.Size * zoom.ZoomFactor, label.TextFont.Style,
                 label.TextFont.Unit, label.TextFont.GdiCharSet, label.TextFont.GdiVerticalFont);
             var rectangleZoom = Rectangle.Round(zoom.ToZoomRectangle(Location, Size));
             // The alignment is turned into TextRenderer flags, so the screen placement matches the

@@ -83,7 +83,7 @@ namespace TallaRen.Timex.RxDesigner.DesignerObjects
             Zoom zoom = Zoom.Instance;
             // The scaled width is truncated to an int, so at a zoom factor of 0.5 a width of 1
             // becomes 0, which GDI+ draws as the thinnest visible pen.
-            Pen pen = new Pen(ColorLine, (int)(LineWidth * zoom.ZoomFactor)) {DashStyle = LineStyle};
+            using Pen pen = new Pen(ColorLine, (int)(LineWidth * zoom.ZoomFactor)) {DashStyle = LineStyle};
             RectangleF rectangleZoom = zoom.ToZoomRectangle(Location, Size);
             switch (Direction)
             {
