@@ -36,10 +36,10 @@ namespace TallaRen.Timex.GuardTourDeviceSDK
         /// </summary>
         private void SetModel()
         {
-            // Writing 1 sets only bit 0 of the model flags (record reading) and clears the others.
-            // The result is not checked. This runs before every read, erase, clock write and ID
-            // write.
-            NativeSdk.SetModel((int)SetModelCommand, 1);
+            // Writing 3 sets bits 0 (record reading) and 1 (ID changing and patrol starting) of the
+            // model flags and clears the others. The result is not checked. This runs before every
+            // read, erase, clock write and ID write.
+            NativeSdk.SetModel((int)SetModelCommand, 3);
         }
 
         /// <summary>

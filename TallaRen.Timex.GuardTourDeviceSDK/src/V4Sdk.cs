@@ -79,8 +79,8 @@ namespace TallaRen.Timex.GuardTourDeviceSDK
         protected override EGuardTourDeviceCommand TurnOffAutoShutdownCommand
         {
             // This is the same parameter as SetModelCommand. TurnOffAutoShutdown writes 0 to it,
-            // which clears every model bit, including record reading, until SetModel sets bit 0
-            // again.
+            // which clears every model bit, including record reading, until SetModel sets bits 0
+            // and 1 again.
             get { return EGuardTourDeviceCommand.V4Model; }
         }
 

@@ -55,7 +55,8 @@ namespace Timex.Tests.GuardTourDeviceSDK
             sdk.SetId(654321);
             Assert.Equal("00654321", reader.Termno);
             Assert.Equal(654321, sdk.GetId());
-            Assert.Equal("1", reader.Parameters[(int)EGuardTourDeviceCommand.V4Model]);
+            // The model flags allow the ID change: bit 1 set with bit 0 (record reading).
+            Assert.Equal("3", reader.Parameters[(int)EGuardTourDeviceCommand.V4Model]);
 
             Assert.Throws<ArgumentException>(() => sdk.SetId(0));
             Assert.Throws<ArgumentException>(() => sdk.SetId(1000000));
